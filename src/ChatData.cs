@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ChatData 
+{
+	public string userName;
+	public string chatMessage;	
+}

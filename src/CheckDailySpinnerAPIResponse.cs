@@ -1,0 +1,13 @@
+using UnityEngine;
+
+class CheckDailySpinnerAPIResponse : APIResponse
+{
+	public int status;
+	public string message;
+
+
+
+
+
+
+}

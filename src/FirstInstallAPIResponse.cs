@@ -1,0 +1,6 @@
+class FirstInstallAPIResponse : APIResponse
+{
+    public int status;
+    public string message;
+    
+}

@@ -1,0 +1,6 @@
+class ForgotPasswordAPIResponse : APIResponse
+{
+	public int status;
+	public string message;
+
+}

@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+class EventAPIResponse : APIResponse {
+    public List<EventData> listEvent = new List<EventData>();
+
+}
+
+public class GameEventSystem : MonoBehaviour
+{
+    public void Load_Event() {
+    
+        StaticData.platformType = EnumData.PlatformType.android;
+
+        APIRequest request = new APIRequest();
+        request.apiName = "telvifenEvent.php";
+      
+        List<SecurityEncryptionData> securityEncryptionDatas = new List<SecurityEncryptionData>();
+        if (NetworkConfig.IsUsingEncryption)
+        {
+            securityEncryptionDatas.Add(SecurityEncryptionUtility.Encrypt(StaticData.key.ToString()));
+            securityEncryptionDatas.Add(SecurityEncryptionUtility.Encrypt(StaticData.platformType.ToString()));
+            request.formData.AddField("key", securityEncryptionDatas[0].encrypted);
+            request.formData.AddField("ivKey", securityEncryptionDatas[0].iv);
+            request.formData.AddField("platformID", securityEncryptionDatas[1].encrypted);
+            request.formData.AddField("ivPlatformID", securityEncryptionDatas[1].iv);
+        }
+        else
+        {
+            request.formData.AddField("key", StaticData.key);
+            request.formData.AddField("platformID", StaticData.platformType.ToString());
+        }
+        securityEncryptionDatas.Clear();
+
+        request.callback = EventCallback;
+        request.parser = EventResponseParser;
+
+        StartCoroutine(CoreAPI.instance.SendRequestToServer(request));
+    }
+
+    public void EventCallback(APIResponse response) {
+    
+        if (response.isError){
+            Debug.Log(response.errorMessage);
+       
+        }else{
+           
+            EventAPIResponse castedResponse = (EventAPIResponse)response;
+            
+            Debug.Log(castedResponse.listEvent);
+            StaticData.listEventData = castedResponse.listEvent;
+            
+        }
+    }
+
+    public APIResponse EventResponseParser(string jsonText) {   
+        EventAPIResponse response = new EventAPIResponse();
+        
+        Dictionary<string, object> jsonDict = CasinoMiniJSON.Json.Deserialize(jsonText) as Dictionary<string, object>;
+        
+       
+       
+            EventData eventData = new EventData();
+
+            eventData.eventID = APIUtility.GetInt(jsonDict, "eventId");
+            eventData.urlEvent = APIUtility.GetString(jsonDict, "urlEvent");
+            eventData.urlImage = APIUtility.GetString(jsonDict, "urlImage");
+            eventData.urlThumbnail = APIUtility.GetString(jsonDict, "urlThumbnail");
+            
+            response.listEvent.Add(eventData);   
+    
+        return response ;
+        
+    }
+   
+}

@@ -1,0 +1,20 @@
+namespace PokerHelper
+{
+    public class Card
+    {
+        public string id;
+        public CardNumber number;
+        public CardSymbol symbol;
+
+        public Card(string cardId, int inputNumber, int inputSymbol)
+        {
+            id = cardId;
+            if (inputNumber == 1)
+            {
+                inputNumber = 14;
+            }
+            number = (CardNumber)inputNumber;
+            symbol = (CardSymbol)inputSymbol;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace PokerHelper
+{
+    public class CombinationResult
+    {
+        public CardCombination combinationType;
+        public List<Card> comboCards = new List<Card>();
+        public int stregth;
+    }
+}

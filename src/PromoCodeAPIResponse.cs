@@ -1,0 +1,9 @@
+class PromoCodeAPIResponse : APIResponse
+{
+    #region Public Variables
+
+    public int status;
+    public string message;
+
+    #endregion
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+#region ReferralCodeAPIResponse
+public class ReferralCodeAPIResponse : APIResponse
+{
+	public string referralCode;
+}
+#endregion

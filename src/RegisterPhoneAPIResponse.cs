@@ -1,0 +1,6 @@
+class RegisterPhoneAPIResponse : APIResponse
+{
+	public int status;
+	public string message;
+	public string sessionId;
+}

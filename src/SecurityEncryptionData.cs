@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class SecurityEncryptionData
+{
+	public string encrypted;
+	public string iv;
+}

@@ -1,0 +1,6 @@
+internal class TelvifenCreateRoomResponse : APIResponse
+{
+	public PrivateGameTableData privateGameTableData;
+	public int gameStatus;
+	public int botStatus;
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+
+
+internal class TelvifenGetRoomListResponse : APIResponse
+{
+	public List<PrivateGameTableData> listPrivateTable = new List<PrivateGameTableData>();
+}

@@ -1,0 +1,5 @@
+internal class UpdatePCUAPIResponse : APIResponse
+	{
+	public int status;
+	public string message;
+	}

@@ -1,0 +1,6 @@
+class VerifySessionAPIResponse : APIResponse
+{
+    public int status;
+    public string message;
+    public int playerId;
+}

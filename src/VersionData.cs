@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class VersionData 
+{
+	public string store;
+	public string language;
+}
