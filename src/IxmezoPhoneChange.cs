@@ -3,9 +3,7 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 using CasinoMiniJSON;
-using UnityEngine.Networking;
 
-using CasinoLib;
 
 public class IxmezoPhoneChange : MonoBehaviour
 {

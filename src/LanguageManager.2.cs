@@ -563,7 +563,7 @@ public class LanguageManager : MonoBehaviour
 	/// <param name="image">Image.</param>
 	/// <param name="sprites">Sprites.</param>
 	/// <param name="isIcon">If set to <c>true</c> then image will be set to native size after changing sprite.</param>
-	public void AssetMultilanguageChanger(Image image, Sprite[] sprites, bool isIcon)
+	public void AssetMultilanguageChanger(Image image, Sprite[] sprites, bool isIcon = false)
 	{
 		if (image.preserveAspect == false)
 			image.preserveAspect = true;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Facebook.Unity;
-using iOSNativeHandlerCasino.SimpleJSON;
 public class LobbyInvite : MonoBehaviour
 {
     public Text referralCodePlayer;

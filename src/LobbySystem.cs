@@ -11,9 +11,7 @@ using UnityEngine.SceneManagement;
 using DG.Tweening;
 
 using Facebook.Unity;
-using DG.Tweening.Plugins.Options;
 
-using UnityEngine.Networking;
 using SocketIO;
 
 public class LobbySystem : MonoBehaviour {

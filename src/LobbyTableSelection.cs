@@ -241,14 +241,14 @@ public class LobbyTableSelection : MonoBehaviour
             return;
         }
 
-        channelSitNGo myRes = (channelSitNGo)response;
+        SitAndGoTableSelectionSystem.channelSitNGo myRes = (SitAndGoTableSelectionSystem.channelSitNGo)response;
         GlobalSystem.instance.ShowLoadingRotation(false);
         CreateSitAndGo();
     }
 
     public APIResponse channelSitNGoResponseParser(string jsonText)
     {
-        channelSitNGo myRes = new channelSitNGo();
+        SitAndGoTableSelectionSystem.channelSitNGo myRes = new SitAndGoTableSelectionSystem.channelSitNGo();
 
         Debug.Log("SIT N GO: " + jsonText);
 

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 
-using Spine.Unity;
 
 using CasinoMiniJSON;
 using Facebook.Unity;

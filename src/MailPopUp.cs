@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using CasinoMiniJSON;
 using DG.Tweening;
 using System.Text;
-using UnityEngine.Networking;
 
 public class MailPopUp : MonoBehaviour
 {

@@ -20,6 +20,8 @@ public enum TurnState
     river
 }
 
+namespace PokerHelper
+{
 public enum CardCombination
 {
     HighCard,
@@ -33,15 +35,4 @@ public enum CardCombination
     StraightFlush,
     RoyalFlush
 }
-
-public class PlayerWinnerData
-{
-    public CardCombination combinationType;
-    public string comboMessage;
-    public System.Collections.Generic.List<string> comboCards;
-
-    public PlayerWinnerData()
-    {
-        comboCards = new System.Collections.Generic.List<string>();
-    }
 }

@@ -3463,7 +3463,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         return actionTypeTemp;
     }
 
-    public void SendAction(EnumData.PokerPlayerActionType action, long value)
+    public void SendAction(EnumData.PokerPlayerActionType action, long value = 0)
     {
         if (pokerGameplay.isActionChosen) return;
         pokerGameplay.isActionChosen = true;

@@ -364,10 +364,10 @@ public class PokerTutorialSystem : MonoBehaviour {
     {
 		if (indexPlayer >= 0) {
 			if (indexPlayer == 4) {
-				playerFrame.AnimateChipToDealer(destinationChips);		//Special case for player
+				playerFrame.AnimateChipToDealer(destinationChips, null);		//Special case for player
 				GlobalSystem.instance.playSoundClipType(EnumData.SfxType.chipsBet);
 			} else {
-				listPlayer[indexPlayer].AnimateChipToDealer(destinationChips);
+				listPlayer[indexPlayer].AnimateChipToDealer(destinationChips, null);
 				GlobalSystem.instance.playSoundClipType(EnumData.SfxType.chipsBet);
 			}
 			
@@ -379,11 +379,11 @@ public class PokerTutorialSystem : MonoBehaviour {
 		if (indexPlayer >= 0) {
 			if (indexPlayer == 4) {
 
-				playerFrame.AnimateChipFromDealer(destinationChips);		//Special case for player
+				playerFrame.AnimateChipFromDealer(destinationChips, null);		//Special case for player
 				playerFrame.ShowPlayerWinChipText(winGain);
 				GlobalSystem.instance.playSoundClipType(EnumData.SfxType.chipsGet);
 			} else {
-				listPlayer[indexPlayer].AnimateChipFromDealer(destinationChips);
+				listPlayer[indexPlayer].AnimateChipFromDealer(destinationChips, null);
 				listPlayer[indexPlayer].ShowPlayerWinChipText(winGain);
 				GlobalSystem.instance.playSoundClipType(EnumData.SfxType.chipsGet);
 			}

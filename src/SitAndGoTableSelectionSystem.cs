@@ -19,7 +19,7 @@ public class SitAndGoTableSelectionSystem : MonoBehaviour {
 
     EnumData.PopupState popupState;
 
-	private class channelSitNGo : APIResponse
+	public class channelSitNGo : APIResponse
     {
 		public List<GameTableData> data = new List<GameTableData>();
     }

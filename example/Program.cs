@@ -1,0 +1,204 @@
+// The start: does the Unity player's part (the scene table, the frames, a user's taps) and no more.
+// Usage: dotnet run --project example -- [commands-file]   (commands from standard input when no file is named)
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+	// Each scene with the root components it holds, as the game's scenes would.
+	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
+	{
+		{ "Landing", new[] { "GlobalSystem", "LanguageManager", "FontManagerUtility", "LandingPageSystem" } },
+		{ "Loading", new[] { "LoadingSystem" } },
+		{ "Login", new[] { "LoginSystem", "LoginMultilanguage" } },
+		{ "Connect", new[] { "LoginSystem" } },
+		{ "Create Character", new[] { "CreateCharacterSystem", "CreateCharacterMultiLanguage" } },
+		{ "Lobby", new[] { "LobbySystem", "HUDSystem", "LobbyMultiLanguage" } },
+		{ "Game Type", new[] { "LobbyGameTypeSelection", "GameTypeMultiLanguage" } },
+		{ "Poker", new[] { "PokerSystem", "PokerGamePlaySystem", "PokerGameplaySocketManager", "PokerMultiLanguage" } },
+		{ "Poker Tutorial", new[] { "PokerTutorialSystem", "PokerTutoMultiLanguage" } },
+		{ "Shop Big", new[] { "LobbyShop" } },
+		{ "Setting", new[] { "LobbyLanguageSelection" } },
+		{ "Poker 7 Seat", new[] { "PokerSystem", "PokerGamePlaySystem", "PokerGameplaySocketManager" } },
+	};
+
+	static Assembly game = typeof(SceneUtility).Assembly;
+
+	public static int Main(string[] args)
+	{
+		Boot(Environment.GetEnvironmentVariable("GAME_DATA_PATH")
+			?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".pokergame"));
+		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		string line;
+		while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null && Run(line))
+		{
+		}
+		EngineHost.Quit();
+		return 0;
+	}
+
+	// Chooses the Local environment, registers the scenes and loads the first one.
+	public static void Boot(string dataPath)
+	{
+		NetworkConfig.runEnvironment = NetworkConfig.EnvironmentType.Local;
+		Application.persistentDataPath = dataPath;
+		Directory.CreateDirectory(dataPath);
+		foreach (var scene in scenes)
+		{
+			EngineHost.RegisterScene(scene.Key, scene.Value.Select(game.GetType).Where(t => t != null).ToArray());
+		}
+		EngineHost.LoadScene("Landing");
+		// The global objects sit under GlobalSystem's object, which survives scene loads.
+		Transform global = UnityEngine.Object.FindObjectOfType<GlobalSystem>().transform;
+		UnityEngine.Object.FindObjectOfType<LanguageManager>().transform.SetParent(global);
+		UnityEngine.Object.FindObjectOfType<FontManagerUtility>().transform.SetParent(global);
+		EngineHost.RunFrames(2);
+	}
+
+	// Runs one command line, then a frame; false on quit.
+	public static bool Run(string line)
+	{
+		line = line.Trim();
+		if (line.Length == 0 || line.StartsWith("#")) return true;
+		Console.WriteLine("> " + line);
+		try
+		{
+			if (!Command(line)) return false;
+		}
+		catch (Exception e)
+		{
+			Console.WriteLine("command failed: " + (e.InnerException ?? e).Message);
+		}
+		EngineHost.RunFrame();
+		return true;
+	}
+
+	static bool Command(string line)
+	{
+		string[] parts = line.Split(' ', 2);
+		string rest = parts.Length > 1 ? parts[1] : string.Empty;
+		switch (parts[0])
+		{
+			case "wait":
+				EngineHost.RunFrames(int.Parse(rest));
+				break;
+			case "click":
+				Click(rest);
+				break;
+			case "type":
+				{
+					string[] a = rest.Split(' ', 2);
+					((InputField)Field(a[0])).text = a.Length > 1 ? a[1] : string.Empty;
+					break;
+				}
+			case "toggle":
+				{
+					string[] a = rest.Split(' ', 2);
+					((Toggle)Field(a[0])).isOn = a[1] == "on";
+					break;
+				}
+			case "recv":
+				{
+					string[] a = rest.Split(' ', 2);
+					SocketIO.SocketIOComponent.ServerEvent(a[0], a.Length > 1 ? a[1] : "{}");
+					break;
+				}
+			case "signin":
+				SignIn(rest.Split(' '));
+				break;
+			case "show":
+				Show();
+				break;
+			case "quit":
+				return false;
+			default:
+				Console.WriteLine("unknown command: " + parts[0]);
+				break;
+		}
+		return true;
+	}
+
+	// The component of the scene with that type name; added on a new root object when the scene lacks it.
+	static Component Find(string typeName)
+	{
+		Type type = game.GetType(typeName) ?? typeof(GameObject).Assembly.GetType("UnityEngine.UI." + typeName);
+		if (type == null) throw new Exception("no component type " + typeName);
+		Component found = (Component)UnityEngine.Object.FindObjectOfType(type);
+		return found != null ? found : new GameObject(typeName).AddComponent(type);
+	}
+
+	static object Field(string path)
+	{
+		string[] p = path.Split('.');
+		object target = Find(p[0]);
+		for (int i = 1; i < p.Length; i++)
+		{
+			Type t = target.GetType();
+			FieldInfo f = null;
+			for (; f == null && t != null; t = t.BaseType)
+				f = t.GetField(p[i], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly);
+			if (f == null) throw new Exception("no field " + p[i]);
+			target = f.GetValue(target);
+		}
+		return target;
+	}
+
+	static void Click(string rest)
+	{
+		string[] a = rest.Split(' ', 2);
+		int dot = a[0].LastIndexOf('.');
+		Component target = Find(a[0].Substring(0, dot));
+		string name = a[0].Substring(dot + 1);
+		MethodInfo method = null;
+		for (Type t = target.GetType(); method == null && t != null; t = t.BaseType)
+			method = t.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly)
+				.Where(m => m.Name == name && m.GetParameters().Length == (a.Length > 1 ? 1 : 0)).FirstOrDefault();
+		if (method == null) throw new Exception("no method " + a[0]);
+		object[] callArgs = a.Length > 1 ? new[] { Convert(a[1], method.GetParameters()[0].ParameterType) } : new object[0];
+		object result = method.Invoke(target, callArgs);
+		if (result is System.Collections.IEnumerator routine) ((MonoBehaviour)target).StartCoroutine(routine);
+	}
+
+	static object Convert(string value, Type type)
+	{
+		if (type == typeof(string)) return value;
+		if (type.IsEnum) return Enum.Parse(type, value);
+		if (typeof(UnityEngine.Object).IsAssignableFrom(type)) return Find(value);
+		return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	static void SignIn(string[] a)
+	{
+		string name = string.Join(" ", a.Skip(2).Take(a.Length - 3));
+		if (a[0] == "facebook") Facebook.Unity.FB.SignInAccount = new Facebook.Unity.FB.Account(a[1], name, a[a.Length - 1], "http://127.0.0.1/picture/" + a[1] + ".png");
+		else GooglePlayManager.SignInAccount = new GooglePlayManager.Account(a[1], name, a[a.Length - 1], "http://127.0.0.1/picture/" + a[1] + ".png");
+	}
+
+	// Each active object of the scene with what it shows.
+	static void Show()
+	{
+		Console.WriteLine("scene " + Application.loadedLevelName);
+		foreach (GameObject go in EngineHost.AllGameObjects)
+		{
+			if (!go.activeInHierarchy) continue;
+			List<string> shown = new List<string>();
+			Text text = go.GetComponents<Text>().FirstOrDefault();
+			if (text != null && !string.IsNullOrEmpty(text.text)) shown.Add("text \"" + text.text.Replace("\n", "\\n") + "\"");
+			Image image = go.GetComponents<Image>().FirstOrDefault();
+			if (image != null && image.sprite != null) shown.Add("sprite " + image.sprite.name);
+			Toggle toggle = go.GetComponents<Toggle>().FirstOrDefault();
+			if (toggle != null) shown.Add(toggle.isOn ? "on" : "off");
+			if (shown.Count > 0) Console.WriteLine("  " + HierarchyPath(go.transform) + ": " + string.Join(", ", shown));
+		}
+	}
+
+	static string HierarchyPath(Transform t)
+	{
+		return t.parent == null ? t.name : HierarchyPath(t.parent) + "/" + t.name;
+	}
+}

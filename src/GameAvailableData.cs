@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GameAvailableData
+{
+	public int gameID;
+	public bool isAvailable;
+}

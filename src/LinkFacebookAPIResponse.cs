@@ -1,0 +1,5 @@
+public class LinkFacebookAPIResponse : APIResponse
+{
+	public string playerName;
+	public string playerAvatar;
+}

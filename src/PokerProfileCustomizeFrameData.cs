@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PokerProfileCustomizeFrameData
+{
+	public int frameID;
+	public bool isNeedToBuy;
+}

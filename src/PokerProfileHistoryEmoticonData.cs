@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PokerProfileHistoryEmoticonData
+{
+	public int receivedEmoticonImageID;
+	public int emoticonUsedCounter;
+}

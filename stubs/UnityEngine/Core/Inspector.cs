@@ -1,0 +1,136 @@
+// Stand-in for what Unity's scenes and prefabs put in a component's inspector fields (they are not written here).
+// When a game component is added, each null public or [SerializeField] field (inherited ones too; not static,
+// readonly, [NonSerialized] or [HideInInspector]) gets:
+//   - a game component type: the existing instance of that type (FindObjectOfType, active or not, not the component
+//     itself), else a new child GameObject named after the field holding a new one (filled the same way);
+//   - an engine component type (Text, Image, Transform, ...): always a new child named after the field holding one,
+//     since a scene never shares one Text between two fields;
+//   - GameObject: a new child named after the field;
+//   - an asset type (Sprite, Texture2D, AudioClip, Font, Material, ...): a blank placeholder named after the field.
+// Arrays and List<T> of these get new children / placeholders in their null slots ("field[i]"); a null one gets
+// 5 slots of components or GameObjects (the only such arrays in the game are five-card hands and four glow objects,
+// and code walks the card arrays by Length next to five-card lists) or 16 slots of assets (indexed by language,
+// level or chip stack, never walked by Length). Empty lists stay empty.
+// Engine components (from this assembly) manage their own fields and are not filled.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	internal static class Inspector
+	{
+		private const int ComponentSlots = 5;
+		private const int AssetSlots = 16;
+
+		internal static void Fill(MonoBehaviour mb)
+		{
+			if (mb.m_Filled)
+				return;
+			mb.m_Filled = true;
+			for (Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour) && t.Assembly != PlayerLoop.EngineAssembly; t = t.BaseType)
+			{
+				foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!IsInspectorField(field))
+						continue;
+					try
+					{
+						FillField(mb, field);
+					}
+					catch (Exception e)
+					{
+						Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+					}
+				}
+			}
+		}
+
+		private static bool IsInspectorField(FieldInfo field)
+		{
+			return (field.IsPublic || field.IsDefined(typeof(SerializeField), false))
+				&& !field.IsInitOnly && !field.IsLiteral && !field.IsDefined(typeof(NonSerializedAttribute), false)
+				&& !field.IsDefined(typeof(HideInInspector), false);
+		}
+
+		private static void FillField(MonoBehaviour owner, FieldInfo field)
+		{
+			Type type = field.FieldType;
+			if (type.IsArray && type.GetArrayRank() == 1)
+			{
+				Type element = type.GetElementType();
+				if (!Fillable(element))
+					return;
+				Array array = (Array)field.GetValue(owner);
+				if (array == null)
+				{
+					array = Array.CreateInstance(element, Slots(element));
+					field.SetValue(owner, array);
+				}
+				for (int i = 0; i < array.Length; i++)
+					if (array.GetValue(i) == null)
+						array.SetValue(Make(element, field.Name + "[" + i + "]", owner, false), i);
+			}
+			else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				Type element = type.GetGenericArguments()[0];
+				if (!Fillable(element))
+					return;
+				IList list = (IList)field.GetValue(owner);
+				if (list == null)
+				{
+					list = (IList)Activator.CreateInstance(type);
+					for (int i = 0; i < Slots(element); i++)
+						list.Add(null);
+					field.SetValue(owner, list);
+				}
+				for (int i = 0; i < list.Count; i++)
+					if (list[i] == null)
+						list[i] = Make(element, field.Name + "[" + i + "]", owner, false);
+			}
+			else if (Fillable(type) && field.GetValue(owner) == null)
+			{
+				field.SetValue(owner, Make(type, field.Name, owner, true));
+			}
+		}
+
+		private static int Slots(Type element)
+		{
+			return IsAsset(element) ? AssetSlots : ComponentSlots;
+		}
+
+		private static bool Fillable(Type type)
+		{
+			return type == typeof(GameObject) || PlayerLoop.CanAdd(type) || IsAsset(type);
+		}
+
+		private static bool IsAsset(Type type)
+		{
+			return typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type)
+				&& type != typeof(GameObject) && type != typeof(Object) && !type.IsAbstract
+				&& type.GetConstructor(Type.EmptyTypes) != null;
+		}
+
+		private static Object Make(Type type, string name, MonoBehaviour owner, bool useExisting)
+		{
+			if (IsAsset(type))
+			{
+				Object asset = (Object)Activator.CreateInstance(type);
+				asset.name = name;
+				return asset;
+			}
+			if (useExisting && type != typeof(GameObject) && type.Assembly != PlayerLoop.EngineAssembly)
+			{
+				Component existing = PlayerLoop.FindComponent(type, owner, true);
+				if (existing != null)
+					return existing;
+			}
+			GameObject child = new GameObject(name);
+			child.transform.SetParent(owner.transform, false);
+			if (type == typeof(GameObject))
+				return child;
+			return PlayerLoop.AddComponent(child, type);
+		}
+	}
+}

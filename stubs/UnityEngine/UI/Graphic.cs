@@ -1,0 +1,23 @@
+// Stand-in for Unity's UnityEngine.UI.Graphic: colour and settings are kept, nothing is drawn (the engine can't be had here).
+namespace UnityEngine.UI
+{
+	public abstract class Graphic : MonoBehaviour
+	{
+		private Color m_Color = Color.white;
+		private bool m_RaycastTarget = true;
+
+		public Color color
+		{
+			get { return m_Color; }
+			set { m_Color = value; }
+		}
+
+		public bool raycastTarget
+		{
+			get { return m_RaycastTarget; }
+			set { m_RaycastTarget = value; }
+		}
+
+		public RectTransform rectTransform { get { return transform as RectTransform; } }
+	}
+}

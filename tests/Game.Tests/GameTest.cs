@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Facebook.Unity;
+using GameServerStandIn;
+using SocketIO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the program as a new player would: a fresh engine, fresh game statics, its own data folder
+// and its own copy of the backend stand-in's answers, served on 127.0.0.1:80 from this process.
+public abstract class GameTest : IDisposable
+{
+	static GameServer server;
+	static readonly Assembly game = typeof(SceneUtility).Assembly;
+	protected readonly string answers;
+	protected readonly string dataPath;
+	readonly int requestsBefore;
+	readonly StringWriter console = new StringWriter();
+	readonly TextWriter realConsole = Console.Out;
+
+	protected GameTest()
+	{
+		string root = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		answers = Path.Combine(root, "answers");
+		dataPath = Path.Combine(root, "data");
+		Directory.CreateDirectory(answers);
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data")))
+			File.Copy(file, Path.Combine(answers, Path.GetFileName(file)));
+		if (server == null)
+		{
+			server = new GameServer(answers);
+			server.Start();
+		}
+		server.DataFolder = answers;
+		requestsBefore = server.Requests.Count;
+		Console.SetOut(console);
+
+		EngineHost.Reset();
+		ResetStatics();
+		FB.SignInAccount = null;
+		GooglePlayManager.SignInAccount = null;
+		SocketIOComponent.Emitted.Clear();
+		UM_InAppPurchaseManager.SetPaidAnswerForTest(false);
+		Program.Boot(dataPath);
+	}
+
+	// The game's static fields as a new process has them: their first values, kept before any test ran.
+	static Dictionary<FieldInfo, object> initialStatics;
+
+	static void ResetStatics()
+	{
+		if (initialStatics == null)
+		{
+			initialStatics = new Dictionary<FieldInfo, object>();
+			foreach (Type type in game.GetTypes().Where(t => !t.ContainsGenericParameters))
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!field.IsLiteral && !field.IsInitOnly)
+						initialStatics[field] = field.GetValue(null);
+		}
+		foreach (KeyValuePair<FieldInfo, object> pair in initialStatics)
+			pair.Key.SetValue(null, Copy(pair.Value));
+	}
+
+	static object Copy(object value)
+	{
+		if (value == null || value is string || value is Delegate || value is UnityEngine.Object || value.GetType().IsValueType) return value;
+		if (value is Array array) return array.Clone();
+		if (value is System.Collections.IEnumerable) return Activator.CreateInstance(value.GetType(), value);
+		return typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(realConsole);
+	}
+
+	// What the backend stand-in received during this test.
+	protected List<ReceivedRequest> Requests { get { return server.Requests.Skip(requestsBefore).ToList(); } }
+
+	protected void Answer(string api, string json)
+	{
+		File.WriteAllText(Path.Combine(answers, api + ".json"), json);
+	}
+
+	// Runs commands as the example's user types them.
+	protected void Run(params string[] lines)
+	{
+		foreach (string line in lines) Program.Run(line);
+	}
+
+	protected string Output { get { return console.ToString(); } }
+
+	protected void ToLobby()
+	{
+		Run("click LandingPageSystem.TapToStartButton", "click LandingPageSystem.GuestButton", "wait 2",
+			"click PokerGlobalConfirm.BtnNo", "wait 30");
+		Assert.Equal("Lobby", Application.loadedLevelName);
+	}
+
+	protected static T Find<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+}
