@@ -10,7 +10,8 @@
 // Arrays and List<T> of these get new children / placeholders in their null slots ("field[i]"); a null one gets
 // 5 slots of components or GameObjects (the only such arrays in the game are five-card hands and four glow objects,
 // and code walks the card arrays by Length next to five-card lists) or 16 slots of assets (indexed by language,
-// level or chip stack, never walked by Length). Empty lists stay empty.
+// level or chip stack, never walked by Length). Empty lists stay empty. A null field of a [Serializable] plain class
+// gets a new object of that class, as Unity's serializer gives it.
 // Engine components (from this assembly) manage their own fields and are not filled.
 using System;
 using System.Collections;
@@ -92,6 +93,12 @@ namespace UnityEngine
 			else if (Fillable(type) && field.GetValue(owner) == null)
 			{
 				field.SetValue(owner, Make(type, field.Name, owner, true));
+			}
+			else if (type.IsClass && !type.IsAbstract && type.IsSerializable && !typeof(Object).IsAssignableFrom(type)
+				&& type.Assembly != typeof(string).Assembly && type.GetConstructor(Type.EmptyTypes) != null && field.GetValue(owner) == null)
+			{
+				// A [Serializable] plain class: Unity's serializer always gives the field an object.
+				field.SetValue(owner, Activator.CreateInstance(type));
 			}
 		}
 
