@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	// Each scene with the root components it holds, as the game's scenes would.
+	// Each scene with the root components it holds, as the game's scenes would ('+' joins the components of one object).
 	static readonly Dictionary<string, string[]> scenes = new Dictionary<string, string[]>
 	{
 		{ "Landing", new[] { "GlobalSystem", "LanguageManager", "FontManagerUtility", "LandingPageSystem" } },
@@ -20,11 +20,25 @@ public static class Program
 		{ "Create Character", new[] { "CreateCharacterSystem", "CreateCharacterMultiLanguage" } },
 		{ "Lobby", new[] { "LobbySystem", "HUDSystem", "LobbyMultiLanguage" } },
 		{ "Game Type", new[] { "LobbyGameTypeSelection", "GameTypeMultiLanguage" } },
-		{ "Poker", new[] { "PokerSystem", "PokerGamePlaySystem", "PokerGameplaySocketManager", "PokerMultiLanguage" } },
-		{ "Poker Tutorial", new[] { "PokerTutorialSystem", "PokerTutoMultiLanguage" } },
+		{ "Poker", new[] { "PokerSystem+PokerGamePlaySystem+PokerGameplaySocketManager", "PokerMultiLanguage" } },
+		{ "Poker Tutorial", new[] { "PokerTutorialSystem", "PokerTutoMultiLanguage", "PokerGamePlaySystem" } },
 		{ "Shop Big", new[] { "LobbyShop" } },
 		{ "Setting", new[] { "LobbyLanguageSelection" } },
-		{ "Poker 7 Seat", new[] { "PokerSystem", "PokerGamePlaySystem", "PokerGameplaySocketManager" } },
+		{ "Poker 7 Seat", new[] { "PokerSystem+PokerGamePlaySystem+PokerGameplaySocketManager" } },
+	};
+
+	// The inspector lists to which the scenes give a set number of places (component.field: places), as the code indexes
+	// them: the poker table's 7 seats (their parents, play and win-effect spots), 14 hole-card spots (seat i and i + 7),
+	// the own seat's 2, 5 community cards; the tutorial's 4 seats; the table selection's 3 tab banners (silver, gold,
+	// diamond), a Sit & Go row's 3 prize labels and the lobby guide's 4 image buttons with their overlays.
+	static readonly Dictionary<string, int> listSlots = new Dictionary<string, int>
+	{
+		{ "PokerSystem.listParentSeat", 7 }, { "PokerSystem.listParentPlay", 7 }, { "PokerSystem.listParentWinEffect", 7 },
+		{ "PokerSystem.listCardTable", 5 }, { "PokerSystem.listCardTableCover", 5 },
+		{ "PokerIngameCard.listCardContainer", 14 }, { "PokerIngameCard.listCardPlayerSit", 2 },
+		{ "PokerTutorialSystem.listParentSeat", 4 }, { "PokerTutorialSystem.listCardTable", 5 }, { "PokerTutorialSystem.listCardTableCover", 5 },
+		{ "LobbyTableSelection.listBanner", 3 }, { "TableSitAndGo.listRankReward", 3 },
+		{ "LobbyGuide.guideDetailsButtonBG", 4 }, { "LobbyGuide.guideDetailsButtonBGOverlay", 4 },
 	};
 
 	static Assembly game = typeof(SceneUtility).Assembly;
@@ -50,7 +64,13 @@ public static class Program
 		Directory.CreateDirectory(dataPath);
 		foreach (var scene in scenes)
 		{
-			EngineHost.RegisterScene(scene.Key, scene.Value.Select(game.GetType).Where(t => t != null).ToArray());
+			EngineHost.RegisterScene(scene.Key, scene.Value.Select(root => root.Split('+').Select(game.GetType).Where(t => t != null).ToArray())
+				.Where(root => root.Length > 0).ToArray());
+		}
+		foreach (var slots in listSlots)
+		{
+			string[] p = slots.Key.Split('.');
+			EngineHost.RegisterListSlots(game.GetType(p[0]), p[1], slots.Value);
 		}
 		EngineHost.LoadScene("Landing");
 		// The global objects sit under GlobalSystem's object, which survives scene loads.
@@ -104,13 +124,23 @@ public static class Program
 				}
 			case "recv":
 				{
-					string[] a = rest.Split(' ', 2);
-					SocketIO.SocketIOComponent.ServerEvent(a[0], a.Length > 1 ? a[1] : "{}");
+					// The event's name may hold spaces ("receive invitation success"); its JSON starts at the first '{'.
+					int json = rest.IndexOf('{');
+					SocketIO.SocketIOComponent.ServerEvent(json < 0 ? rest : rest.Substring(0, json).Trim(), json < 0 ? "{}" : rest.Substring(json));
 					break;
 				}
 			case "signin":
 				SignIn(rest.Split(' '));
 				break;
+			case "key":
+				EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest));
+				break;
+			case "mouse":
+				{
+					string[] a = rest.Split(' ');
+					EngineHost.MoveMouse(float.Parse(a[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(a[1], System.Globalization.CultureInfo.InvariantCulture));
+					break;
+				}
 			case "show":
 				Show();
 				break;
@@ -179,7 +209,7 @@ public static class Program
 		else GooglePlayManager.SignInAccount = new GooglePlayManager.Account(a[1], name, a[a.Length - 1], "http://127.0.0.1/picture/" + a[1] + ".png");
 	}
 
-	// Each active object of the scene with what it shows.
+	// Each active object of the scene with what it shows (a disabled Text or Image shows nothing).
 	static void Show()
 	{
 		Console.WriteLine("scene " + Application.loadedLevelName);
@@ -188,9 +218,9 @@ public static class Program
 			if (!go.activeInHierarchy) continue;
 			List<string> shown = new List<string>();
 			Text text = go.GetComponents<Text>().FirstOrDefault();
-			if (text != null && !string.IsNullOrEmpty(text.text)) shown.Add("text \"" + text.text.Replace("\n", "\\n") + "\"");
+			if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) shown.Add("text \"" + text.text.Replace("\n", "\\n") + "\"");
 			Image image = go.GetComponents<Image>().FirstOrDefault();
-			if (image != null && image.sprite != null) shown.Add("sprite " + image.sprite.name);
+			if (image != null && image.enabled && image.sprite != null) shown.Add("sprite " + image.sprite.name);
 			Toggle toggle = go.GetComponents<Toggle>().FirstOrDefault();
 			if (toggle != null) shown.Add(toggle.isOn ? "on" : "off");
 			if (shown.Count > 0) Console.WriteLine("  " + HierarchyPath(go.transform) + ": " + string.Join(", ", shown));

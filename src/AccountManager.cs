@@ -20,6 +20,7 @@ public class AccountManager : MonoBehaviour
 
 	private Action sessionCallback;
 	private bool isBinding;
+	private Action<LinkFacebookAPIResponse> facebookBindCallback;
 
 	private int dataFBCount;
 	private UserSocialProfileData userSocialData = new UserSocialProfileData();
@@ -258,9 +259,11 @@ public class AccountManager : MonoBehaviour
 		FacebookSignIn();
 	}
 
-	public void FacebookBind()
+	// The callback (LobbyProfile's) gets the linked account's name and picture
+	public void FacebookBind(Action<LinkFacebookAPIResponse> callback = null)
 	{
 		isBinding = true;
+		facebookBindCallback = callback;
 		FacebookSignIn();
 	}
 
@@ -437,6 +440,14 @@ public class AccountManager : MonoBehaviour
 		else if (Application.isMobilePlatform)
 		{
 			GlobalSystem.instance.RegisterDeviceToGCM();
+		}
+
+		if (isBinding && facebookBindCallback != null)
+		{
+			LinkFacebookAPIResponse linkData = new LinkFacebookAPIResponse();
+			linkData.playerName = faceData.playerName;
+			linkData.playerAvatar = faceData.playerAvatar;
+			facebookBindCallback(linkData);
 		}
 
 		FinishLogin();

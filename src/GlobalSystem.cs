@@ -93,6 +93,9 @@ public class GlobalSystem : MonoBehaviour
 
 		LoadLocalSettingData();
 
+		// The cache of loaded images (CoreAPI.LoadImage saves each one there)
+		ImageUtility.CreateLocalImageDirectory();
+
 		// Network
 		new CoreAPI();
 		CoreAPI.instance.SetPingAddress();
@@ -111,6 +114,9 @@ public class GlobalSystem : MonoBehaviour
 		// Assets
 		new AssetManager().Init();
 		new BadgeManager().Init();
+
+		// Shop (the store's purchases reach it in every scene)
+		gameObject.AddComponent<ShopManager>();
 	}
 
 	#endregion

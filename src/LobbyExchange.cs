@@ -193,11 +193,11 @@ public class LobbyExchange : MonoBehaviour
 
     private void GetAlriLiaItemsCallback(APIResponse response)
     {
-        APIAlriLiaItemsResponse res = (APIAlriLiaItemsResponse)response;
+        APIAlriLiaItemsResponse res = response as APIAlriLiaItemsResponse;
 
-        if (res.isError)
+        if (response.isError)
         {
-            Debug.Log(res.errorMessage);
+            Debug.Log(response.errorMessage);
         }
         else
         {

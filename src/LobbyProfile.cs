@@ -743,7 +743,7 @@ public class LobbyProfile : MonoBehaviour {
 
 	#region bindingaccount
 	public void BindFacebookAccount(){
-		AccountManager.Instance.FacebookBind ();
+		AccountManager.Instance.FacebookBind (FacebookBindCallback);
 	}
 
 	private void FacebookBindCallback(LinkFacebookAPIResponse response){

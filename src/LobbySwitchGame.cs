@@ -25,6 +25,7 @@ public class LobbySwitchGame : MonoBehaviour
     void Start()
     {
         TranslateText();
+        CreateGameSelection();
     }
 
     void CreateGameSelection()

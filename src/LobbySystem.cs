@@ -732,7 +732,7 @@ public class LobbySystem : MonoBehaviour {
 		}
 		else
 		{
-			request.formData.AddField ("memberId", StaticData.apiSession);
+			request.formData.AddField ("memberId", StaticData.playerId);
 		}
 
 		encryption.Clear ();

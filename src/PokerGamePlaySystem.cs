@@ -975,8 +975,8 @@ public class PokerGamePlaySystem: MonoBehaviour
                 break;
 
             case PokerHelper.CardCombination.FullHouse:
-                PokerHelper.Card fullHouse1 = PokerHelper.PokerHandChecker.GetCardById(winData.comboCards[0]);
-                PokerHelper.Card fullHouse2 = PokerHelper.PokerHandChecker.GetCardById(winData.comboCards[2]);
+                PokerHelper.Card fullHouse1 = PokerHelper.PokerHandChecker.GetCardById(winData.comboCards[2]);
+                PokerHelper.Card fullHouse2 = PokerHelper.PokerHandChecker.GetCardById(winData.comboCards[0]);
             returnText = "Full House " + fullHouse1.number.ToString() + "s over " + fullHouse2.number.ToString() + "s";
                 break;
 

@@ -2,8 +2,8 @@ namespace PokerHelper
 {
     public enum CardSymbol
     {
-        Clubs = 1,
-        Diamonds = 2,
+        Clubs = 2,
+        Diamonds = 1,
         Hearts = 3,
         Spades = 4
     }

@@ -161,11 +161,11 @@ namespace PokerHelper
                 int match2Amount = match2.Count;
                 int match3Amount = match3.Count;
                 
-                if (match3Amount > 0 && match2Amount > 0)
+                if (match3Amount > 1 || (match3Amount > 0 && match2Amount > 0))
                 {
                     result.combinationType = CardCombination.FullHouse;
                     result.comboCards.Clear();
-                    AppendList(result.comboCards, match2[match2Amount - 1].cards);
+                    AppendList(result.comboCards, match3Amount > 1 ? match3[0].cards.GetRange(0, 2) : match2[match2Amount - 1].cards);
                     AppendList(result.comboCards, match3[match3Amount - 1].cards);
                 }
                 else
@@ -206,7 +206,7 @@ namespace PokerHelper
             CardCombination cardCombination = result.combinationType;
             if (flush != null && straight != null)
             {
-                MatchCard straghtFlush = GetFlushCombination(straight.cards);
+                MatchCard straghtFlush = GetStraightCombination(flush.cards);
                 if (straghtFlush != null)
                 {
                     int sFCount = straghtFlush.cards.Count;
@@ -252,14 +252,6 @@ namespace PokerHelper
         {
             MatchCard matchStraight = null;
             int totalCount = checkCards.Count;
-            bool findAceCard = false;
-            List<Card> listACard = checkCards.FindAll(x => x.number == CardNumber.King);
-            int findKingAmount = listACard.Count;
-            if(findKingAmount > 0)
-            {
-                findAceCard = true;
-            }
-            
             for (int i = 0; i <= totalCount - 5; i++)
             {
                 MatchCard match = new MatchCard();
@@ -275,15 +267,7 @@ namespace PokerHelper
                         match.count++;    
                         for (int j = 0; j < aCardCount; j++)
                         {
-                            if (findAceCard)
-                            {
-                                match.cards.Add(aCard[j]);    
-                            }
-                            else
-                            {
-                                match.cards.Insert(0,aCard[j]);    
-                            }
-                            
+                            match.cards.Insert(0,aCard[j]);    
                         }
                     }
                 }

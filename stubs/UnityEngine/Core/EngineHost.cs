@@ -11,7 +11,21 @@ namespace UnityEngine
 		// Build indexes (Application.LoadLevel(int), loadedLevel) follow the order of registration.
 		public static void RegisterScene(string sceneName, params Type[] rootComponentTypes)
 		{
-			PlayerLoop.RegisterScene(sceneName, rootComponentTypes);
+			PlayerLoop.RegisterScene(sceneName, Array.ConvertAll(rootComponentTypes, type => new[] { type }));
+		}
+
+		// The same, where a root GameObject holds several components (as one object of the scene holds the scripts that
+		// GetComponent each other); it is named after its first type.
+		public static void RegisterScene(string sceneName, params Type[][] roots)
+		{
+			PlayerLoop.RegisterScene(sceneName, roots);
+		}
+
+		// The number of places that the scenes give an inspector list of a component (seats, card places): an empty
+		// List field of that name gets that many slots, filled as the inspector fills them, when the component is added.
+		public static void RegisterListSlots(Type componentType, string fieldName, int count)
+		{
+			Inspector.RegisterListSlots(componentType, fieldName, count);
 		}
 
 		// Loads at once when called between frames (Awake/OnEnable run now, Start on the next frame; a load that the
@@ -38,6 +52,19 @@ namespace UnityEngine
 				PlayerLoop.RunFrame();
 		}
 
+		// The user presses a key (the device's Back key is Escape): Input.GetKeyDown reads it as down during the next frame.
+		public static void PressKey(KeyCode key)
+		{
+			Input.s_PressedKey = key;
+			Input.s_PressedFrame = Time.frameCount + 1;
+		}
+
+		// The user's finger (the pointer) is at that screen position, as a drag moves it.
+		public static void MoveMouse(float x, float y)
+		{
+			Input.s_MousePosition = new Vector3(x, y, 0f);
+		}
+
 		// Set by Application.Quit (after OnApplicationQuit and PlayerPrefs.Save).
 		public static bool QuitRequested { get { return PlayerLoop.s_QuitRequested; } }
 
@@ -50,10 +77,12 @@ namespace UnityEngine
 		// Live GameObjects, each root followed by its children (depth first).
 		public static IEnumerable<GameObject> AllGameObjects { get { return PlayerLoop.HierarchyOrder(); } }
 
-		// For tests: forgets every object (DontDestroyOnLoad ones too; no OnDestroy is called), the scenes,
+		// For tests: forgets every object (DontDestroyOnLoad ones too; no OnDestroy is called), the scenes and list slots,
 		// the loaded level, time and the quit flag.
 		public static void Reset()
 		{
+			Input.s_PressedFrame = -1;
+			Input.s_MousePosition = Vector3.zero;
 			PlayerLoop.Reset();
 		}
 	}

@@ -10,8 +10,10 @@
 // Arrays and List<T> of these get new children / placeholders in their null slots ("field[i]"); a null one gets
 // 5 slots of components or GameObjects (the only such arrays in the game are five-card hands and four glow objects,
 // and code walks the card arrays by Length next to five-card lists) or 16 slots of assets (indexed by language,
-// level or chip stack, never walked by Length). Empty lists stay empty. A null field of a [Serializable] plain class
-// gets a new object of that class, as Unity's serializer gives it.
+// level or chip stack, never walked by Length). An empty list of which the host gave the scene's number of places
+// (EngineHost.RegisterListSlots: seats, card places) gets that many slots; other empty lists stay empty (the game
+// appends to them at run time). A null field of a [Serializable] plain class (a [HideInInspector] one too) gets a new
+// object of that class, as Unity's serializer gives it.
 // Engine components (from this assembly) manage their own fields and are not filled.
 using System;
 using System.Collections;
@@ -24,6 +26,17 @@ namespace UnityEngine
 	{
 		private const int ComponentSlots = 5;
 		private const int AssetSlots = 16;
+		private static readonly Dictionary<string, int> s_ListSlots = new Dictionary<string, int>();
+
+		internal static void RegisterListSlots(Type componentType, string fieldName, int count)
+		{
+			s_ListSlots[componentType.FullName + "." + fieldName] = count;
+		}
+
+		internal static void ClearListSlots()
+		{
+			s_ListSlots.Clear();
+		}
 
 		internal static void Fill(MonoBehaviour mb)
 		{
@@ -52,7 +65,15 @@ namespace UnityEngine
 		{
 			return (field.IsPublic || field.IsDefined(typeof(SerializeField), false))
 				&& !field.IsInitOnly && !field.IsLiteral && !field.IsDefined(typeof(NonSerializedAttribute), false)
-				&& !field.IsDefined(typeof(HideInInspector), false);
+				&& (!field.IsDefined(typeof(HideInInspector), false) || IsPlainData(field.FieldType));
+		}
+
+		// A [Serializable] plain class, which Unity's serializer always gives an object (a [HideInInspector] field too:
+		// it is only hidden from the inspector, still serialized).
+		private static bool IsPlainData(Type type)
+		{
+			return type.IsClass && !type.IsAbstract && type.IsSerializable && !typeof(Object).IsAssignableFrom(type)
+				&& type.Assembly != typeof(string).Assembly && type.GetConstructor(Type.EmptyTypes) != null;
 		}
 
 		private static void FillField(MonoBehaviour owner, FieldInfo field)
@@ -86,6 +107,11 @@ namespace UnityEngine
 						list.Add(null);
 					field.SetValue(owner, list);
 				}
+				else if (list.Count == 0 && s_ListSlots.TryGetValue(field.DeclaringType.FullName + "." + field.Name, out int slots))
+				{
+					for (int i = 0; i < slots; i++)
+						list.Add(null);
+				}
 				for (int i = 0; i < list.Count; i++)
 					if (list[i] == null)
 						list[i] = Make(element, field.Name + "[" + i + "]", owner, false);
@@ -94,8 +120,7 @@ namespace UnityEngine
 			{
 				field.SetValue(owner, Make(type, field.Name, owner, true));
 			}
-			else if (type.IsClass && !type.IsAbstract && type.IsSerializable && !typeof(Object).IsAssignableFrom(type)
-				&& type.Assembly != typeof(string).Assembly && type.GetConstructor(Type.EmptyTypes) != null && field.GetValue(owner) == null)
+			else if (IsPlainData(type) && field.GetValue(owner) == null)
 			{
 				// A [Serializable] plain class: Unity's serializer always gives the field an object.
 				field.SetValue(owner, Activator.CreateInstance(type));

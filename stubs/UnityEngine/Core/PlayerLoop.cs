@@ -40,7 +40,7 @@ namespace UnityEngine
 		private static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 		private static readonly List<PendingDestroy> s_PendingDestroys = new List<PendingDestroy>();
 		private static readonly List<MonoBehaviour> s_Deferred = new List<MonoBehaviour>();
-		private static readonly List<KeyValuePair<string, Type[]>> s_Scenes = new List<KeyValuePair<string, Type[]>>();
+		private static readonly List<KeyValuePair<string, Type[][]>> s_Scenes = new List<KeyValuePair<string, Type[][]>>();
 		private static readonly Dictionary<Type, Magic> s_Magic = new Dictionary<Type, Magic>();
 
 		private static int s_DeferDepth;
@@ -614,17 +614,17 @@ namespace UnityEngine
 
 		#region Scenes
 
-		internal static void RegisterScene(string name, Type[] rootTypes)
+		internal static void RegisterScene(string name, Type[][] roots)
 		{
 			for (int i = 0; i < s_Scenes.Count; i++)
 			{
 				if (s_Scenes[i].Key == name)
 				{
-					s_Scenes[i] = new KeyValuePair<string, Type[]>(name, rootTypes);
+					s_Scenes[i] = new KeyValuePair<string, Type[][]>(name, roots);
 					return;
 				}
 			}
-			s_Scenes.Add(new KeyValuePair<string, Type[]>(name, rootTypes));
+			s_Scenes.Add(new KeyValuePair<string, Type[][]>(name, roots));
 		}
 
 		internal static string SceneName(int index)
@@ -662,7 +662,7 @@ namespace UnityEngine
 		}
 
 		// Destroys the scene's objects (not the DontDestroyOnLoad ones), then makes one root GameObject per registered
-		// root component type; all fields are filled before any Awake runs. Start comes on the next frame.
+		// root, holding its component types; all fields are filled before any Awake runs. Start comes on the next frame.
 		internal static void LoadNow(string name)
 		{
 			int index = s_Scenes.FindIndex(s => s.Key == name);
@@ -683,18 +683,21 @@ namespace UnityEngine
 			try
 			{
 				List<MonoBehaviour> roots = new List<MonoBehaviour>();
-				foreach (Type type in s_Scenes[index].Value)
+				foreach (Type[] root in s_Scenes[index].Value)
 				{
-					GameObject go = new GameObject(type.Name);
-					try
+					GameObject go = new GameObject(root[0].Name);
+					foreach (Type type in root)
 					{
-						MonoBehaviour mb = AddComponent(go, type, false) as MonoBehaviour;
-						if (mb != null)
-							roots.Add(mb);
-					}
-					catch (TargetInvocationException e)
-					{
-						Debug.LogException(e.InnerException ?? e);
+						try
+						{
+							MonoBehaviour mb = AddComponent(go, type, false) as MonoBehaviour;
+							if (mb != null)
+								roots.Add(mb);
+						}
+						catch (TargetInvocationException e)
+						{
+							Debug.LogException(e.InnerException ?? e);
+						}
 					}
 				}
 				foreach (MonoBehaviour mb in roots)
@@ -799,6 +802,7 @@ namespace UnityEngine
 			s_PendingDestroys.Clear();
 			s_Deferred.Clear();
 			s_Scenes.Clear();
+			Inspector.ClearListSlots();
 			s_DeferDepth = 0;
 			s_InFrame = false;
 			s_PendingLoad = null;

@@ -1,11 +1,17 @@
-// Stand-in for Unity's UnityEngine.Input: no keyboard, mouse or touch reaches the game here (the engine can't be had here).
+// Stand-in for Unity's UnityEngine.Input: no keyboard, mouse or touch reaches the game here but a key that the host presses and where it puts the pointer (the engine can't be had here).
 namespace UnityEngine
 {
 	public static class Input
 	{
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		// Where the host put the pointer (EngineHost.MoveMouse), the screen's corner until then.
+		public static Vector3 mousePosition { get { return s_MousePosition; } }
+		internal static Vector3 s_MousePosition;
 
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		// The key that the host pressed (EngineHost.PressKey) reads as down during the frame that it was pressed for.
+		internal static KeyCode s_PressedKey;
+		internal static int s_PressedFrame = -1;
+
+		public static bool GetKeyDown(KeyCode key) { return key == s_PressedKey && Time.frameCount == s_PressedFrame; }
 		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 	}

@@ -1,0 +1,82 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Create Character (A16): the nickname and referral checks, then the avatar and PCU updates and the Lobby.
+public class CreateCharacterTests : GameTest
+{
+	// A new Facebook player is sent here from the Login scene.
+	void ToCreateCharacter()
+	{
+		Answer("telvifenLoginFacebook.php", "{\"status\":1,\"sessionId\":\"fb-s\",\"playerId\":2002,\"playerName\":\"Budi\",\"playerAvatar\":\"\",\"titleData\":[]," +
+			"\"playerCoin\":[],\"userLinkData\":[{\"memberId\":2002,\"memberEmail\":\"\",\"memberMobile\":\"\",\"facebookId\":\"fb-2002\",\"googleId\":\"\"}],\"isNewPlayer\":1}");
+		Facebook.Unity.FB.LogOut();
+		PlayerPrefs.SetString("isFirstTimeInstall", "Test from Editor");
+		GlobalSystem.instance.Logout();
+		Run("wait 2", "signin facebook fb-2002 Budi Santoso budi@mail.test", "click LoginSystem.Btn_Facebook", "wait 5");
+		Assert.Equal("Create Character", Application.loadedLevelName);
+	}
+
+	string Popup()
+	{
+		Assert.True(GlobalSystem.instance.popupSingle.gameObject.activeSelf);
+		string text = GlobalSystem.instance.popupSingle.txtConfirm.text;
+		Run("click PokerGlobalSingleButton.BtnSingle");
+		return text;
+	}
+
+	string[] Apis()
+	{
+		return Requests.Select(r => r.Path.Substring(r.Path.LastIndexOf('/') + 1)).ToArray();
+	}
+
+	[Fact]
+	public void ANicknameAndReferralCodeAreSavedThenThePlayerGoesToTheLobby()
+	{
+		Answer("telvifenUpdateAvatar.php", "{\"status\":1,\"message\":\"\",\"nickName\":\"Budi88\",\"avatar\":\"\",\"rewards\":0}");
+		Answer("telvifenUpdatePCU.php", "{\"status\":1,\"message\":\"\"}");
+		ToCreateCharacter();
+		Assert.Equal("Budi", Find<CreateCharacterSystem>().fieldNickname.text);
+		Run("type CreateCharacterSystem.fieldNickname Budi88", "type CreateCharacterSystem.fieldReferralCode ABCD1234", "click CreateCharacterSystem.Btn_OK", "wait 5");
+
+		Assert.Equal(new[] { "telvifenUpdateAvatar.php", "telvifenUpdatePCU.php" }, Apis().Skip(1).Take(2));
+		var avatar = Requests[1].Form;
+		Assert.Equal(new[] { "Budi88", "ABCD1234" }, new[] { avatar["nickName"], avatar["referralCode"] });
+		Assert.Equal("2002", Requests[2].Form["memberId"]);
+		Assert.Equal("Lobby", Application.loadedLevelName);
+		Assert.Equal("Budi88", StaticData.userName);
+	}
+
+	[Fact]
+	public void AShortNicknameOrAReferralCodeNotOfEightCharactersIsRefused()
+	{
+		ToCreateCharacter();
+		Run("type CreateCharacterSystem.fieldNickname Bud", "click CreateCharacterSystem.Btn_OK");
+		Assert.Equal("login_create_btn_ok", Popup());
+		Run("type CreateCharacterSystem.fieldNickname Budi", "type CreateCharacterSystem.fieldReferralCode ABC123", "click CreateCharacterSystem.Btn_OK");
+		Assert.Equal("login_referral_code_fail", Popup());
+		Assert.Equal(string.Empty, Find<CreateCharacterSystem>().fieldReferralCode.text);
+		Assert.Single(Requests);
+	}
+
+	[Fact]
+	public void ARefusedUpdateShowsTheUploadErrorAndStays()
+	{
+		Answer("telvifenUpdateAvatar.php", "{\"status\":0,\"message\":\"Nickname taken\"}");
+		ToCreateCharacter();
+		Run("type CreateCharacterSystem.fieldNickname Budi88", "click CreateCharacterSystem.Btn_OK", "wait 3");
+		Assert.Equal("<color=#FFFFFF>login_error_upload</color>", Popup());
+		Assert.Equal("Create Character", Application.loadedLevelName);
+		Assert.DoesNotContain("telvifenUpdatePCU.php", Apis());
+	}
+
+	[Fact]
+	public void AGuestHasNoReferralField()
+	{
+		PlayerPrefs.SetString("isFirstTimeInstall", "Test from Editor");
+		GlobalSystem.instance.Logout();
+		Run("wait 2", "click LoginSystem.Btn_Guest", "click PokerGlobalConfirm.BtnYes", "wait 3");
+		Assert.Equal("Create Character", Application.loadedLevelName);
+		Assert.False(Find<CreateCharacterSystem>().fieldReferralCode.gameObject.activeSelf);
+	}
+}

@@ -1,0 +1,153 @@
+using System.Linq;
+using Facebook.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Facebook friends (L13), gifts of chips to them (L14), invites and the referral code (L15).
+public class FriendTests : GameTest
+{
+	const string TwoFriends = "{\"status\":1,\"data\":[" +
+		"{\"playerId\":3003,\"playerName\":\"Budi Santoso\",\"playerAvatar\":\"\",\"okSend\":1,\"profileStatus\":0,\"playerCoin\":[" +
+		"{\"currencyID\":1,\"chip\":88000},{\"currencyID\":2,\"chip\":450},{\"currencyID\":3,\"chip\":7}]}," +
+		"{\"playerId\":3004,\"playerName\":\"Sari Dewi\",\"playerAvatar\":\"\",\"okSend\":0,\"profileStatus\":1,\"playerCoin\":[" +
+		"{\"currencyID\":1,\"chip\":5000},{\"currencyID\":2,\"chip\":0},{\"currencyID\":3,\"chip\":0}]}]}";
+
+	void FacebookToLobby()
+	{
+		Answer("telvifenLoginFacebook.php", "{\"status\":1,\"sessionId\":\"fb-2002\",\"playerId\":2002,\"playerName\":\"Rina Putri\",\"playerAvatar\":\"\"," +
+			"\"titleData\":[],\"playerCoin\":[{\"currencyId\":1,\"chip\":250000},{\"currencyId\":2,\"chip\":1200},{\"currencyId\":3,\"chip\":30}]," +
+			"\"userLinkData\":[{\"memberId\":2002,\"facebookId\":\"5550001\"}],\"isNewPlayer\":0}");
+		FB.SignInAccount = new FB.Account("5550001", "Rina Putri", "rina@mail.test", string.Empty);
+		Run("click LandingPageSystem.TapToStartButton", "click LandingPageSystem.FacebookButton", "wait 30");
+		Assert.Equal("Lobby", Application.loadedLevelName);
+	}
+
+	ListFriend[] Friends()
+	{
+		Transform parent = Find<LobbyFriendList>().friendListParent;
+		return Enumerable.Range(0, parent.childCount).Select(i => parent.GetChild(i).GetComponent<ListFriend>()).ToArray();
+	}
+
+	static string Popup()
+	{
+		return GlobalSystem.instance.popupSingle.gameObject.activeSelf ? GlobalSystem.instance.popupSingle.txtConfirm.text : null;
+	}
+
+	static string Says(string key)
+	{
+		string text = LanguageManager.instance.SafeGetTranslationString(key);
+		return string.IsNullOrEmpty(text) ? key : text;
+	}
+
+	[Fact]
+	public void AFacebookPlayerSeesTheFriendsAndAFriendsInfo()
+	{
+		Answer("telvifenGetFbFriendsData.php", TwoFriends);
+		FacebookToLobby();
+		Run("click LobbySystem.ShowPopupFriendList", "click LobbyFriendList.CallFriendList", "wait 5");
+		Assert.Contains("\"data\":[]", Requests.Last(r => r.Path.EndsWith("telvifenGetFbFriendsData.php")).Form["data"]);
+		Assert.Equal(new[] { "Budi Santoso", "Sari Dewi" }, Friends().Select(f => f.nicknameText.text));
+
+		Friends()[0].BtnInfo();
+		LobbyFriendInfo info = Find<LobbyFriendList>().popupInfo.GetComponent<LobbyFriendInfo>();
+		Assert.Equal(new[] { "Budi Santoso", "3003", "88000", "450", "7" },
+			new[] { info.nickname.text, info.playerID.text, info.silverValue.text, info.goldValue.text, info.diamondValue.text });
+		Assert.True(info.Statistic.activeSelf);
+
+		Friends()[1].BtnInfo();
+		Assert.False(info.Statistic.activeSelf);
+		Assert.Equal(Says("popup_hide_player_detail"), info.TextHideStatus.text);
+	}
+
+	[Fact]
+	public void AGuestIsAskedToBindFacebookAndGetsNoList()
+	{
+		ToLobby();
+		Run("click LobbySystem.ShowPopupFriendList", "click LobbyFriendList.CallFriendList", "wait 3");
+		PokerGlobalConfirm confirm = GlobalSystem.instance.popupConfirm;
+		Assert.True(confirm.gameObject.activeSelf);
+		Assert.Equal(Says("lobby_friend_warning"), confirm.txtConfirm.text);
+		Assert.DoesNotContain(Requests, r => r.Path.EndsWith("telvifenGetFbFriendsData.php"));
+	}
+
+	[Fact]
+	public void NoFriendsShowsTheEmptyText()
+	{
+		Answer("telvifenGetFbFriendsData.php", "{\"status\":1,\"data\":[]}");
+		FacebookToLobby();
+		Run("click LobbyFriendList.CallFriendList");
+		// The scene starts the empty text hidden (the inspector stand-in makes its objects active).
+		Text empty = Find<LobbyFriendList>().noFriendsOnlineText;
+		empty.gameObject.SetActive(false);
+		Run("wait 5");
+		Assert.True(empty.gameObject.activeSelf);
+		Assert.Equal(Says("lobby_friend_empty"), empty.text);
+	}
+
+	[Fact]
+	public void SendingChipsToAFriendSendsTheIdAndDisablesItsButton()
+	{
+		Answer("telvifenGetFbFriendsData.php", TwoFriends);
+		Answer("telvifenSendChips.php", "{\"status\":1,\"message\":\"\"}");
+		FacebookToLobby();
+		Run("click LobbyFriendList.CallFriendList", "wait 5");
+		Assert.True(Friends()[0].btnSendChips.interactable);
+		Assert.False(Friends()[1].btnSendChips.interactable);
+
+		Run("click ListFriend.BtnSendChips", "wait 3");
+		Assert.Equal("3003", Requests.Last().Form["receiverId"]);
+		Assert.Equal(Says("lobby_friend_chip_sent"), Popup());
+		Assert.False(Friends()[0].btnSendChips.interactable);
+	}
+
+	[Fact]
+	public void AGiftRefusedByTheServerShowsTheFailure()
+	{
+		Answer("telvifenGetFbFriendsData.php", TwoFriends);
+		Answer("telvifenSendChips.php", "{\"status\":0,\"message\":\"Daily gift limit reached\"}");
+		FacebookToLobby();
+		Run("click LobbyFriendList.CallFriendList", "wait 5", "click ListFriend.BtnSendChips", "wait 3");
+		Assert.Equal(Says("lobby_friend_chip_fail"), Popup());
+		Assert.True(Friends()[0].btnSendChips.interactable);
+	}
+
+	[Fact]
+	public void TheInviteDialogsAnswerIsShownAndTheChosenFriendsAreSent()
+	{
+		FacebookToLobby();
+		Run("click LobbySystem.ShopPopupInvite", "wait 2");
+		Assert.Equal(Says("lobby_invite_cancel"), Popup());
+		Assert.DoesNotContain(Requests, r => r.Path.EndsWith("telvifenInviteFbFriends.php"));
+
+		Answer("telvifenInviteFbFriends.php", "{\"status\":1,\"message\":\"\"}");
+		Find<LobbySystem>().InviteCallBack(new FacebookResult("{\"request\":\"7\",\"to\":\"11,12\"}", null));
+		Run("wait 3");
+		Assert.Equal("11,12", Requests.Last().Form["friends"]);
+		Assert.Equal(Says("lobby_invite_succ"), Popup());
+	}
+
+	[Fact]
+	public void TheReferralCodeIsShownAndCopied()
+	{
+		Answer("telvifenGetReferralCode.php", "{\"status\":1,\"code\":\"RINA2002\"}");
+		ToLobby();
+		Run("click LobbyInvite.ChangeContent", "wait 3");
+		Assert.Equal("RINA2002", Find<LobbyInvite>().referralCodePlayer.text);
+		Run("click LobbyInvite.CopyReferralText");
+		Assert.Equal("RINA2002", UniPasteBoard.GetClipBoardString());
+		Assert.Equal(Says("invite_copy_referral"), Popup());
+	}
+
+	[Fact]
+	public void WithoutAReferralCodeThereIsNothingToCopy()
+	{
+		Answer("telvifenGetReferralCode.php", "{\"status\":1,\"code\":\"\"}");
+		ToLobby();
+		UniPasteBoard.SetClipBoardString(string.Empty);
+		Run("click LobbyInvite.ChangeContent", "wait 3", "click LobbyInvite.CopyReferralText");
+		Assert.Equal("--------", Find<LobbyInvite>().referralCodePlayer.text);
+		Assert.Equal(string.Empty, UniPasteBoard.GetClipBoardString());
+		Assert.Null(Popup());
+	}
+}

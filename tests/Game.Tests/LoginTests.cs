@@ -1,0 +1,224 @@
+using System.Linq;
+using Facebook.Unity;
+using SocketIO;
+using UnityEngine;
+using Xunit;
+
+// The first screen (A3) and the Login scene: saved session (A4), first install (A5), guest, Facebook and Google
+// login (A6-A8), its smaller actions (A18) and the socket session (A19).
+public class LoginTests : GameTest
+{
+	const string Account = "\"titleData\":[],\"playerCoin\":[{\"currencyId\":1,\"chip\":50000}],\"userLinkData\":[{\"memberId\":2002,\"memberEmail\":\"\",\"memberMobile\":\"\",\"facebookId\":\"fb-2002\",\"googleId\":\"\"}]";
+
+	public LoginTests()
+	{
+		FB.LogOut();
+	}
+
+	// The game leaves for the Login scene by logging out (status 9, a ban); the first-install call is already done.
+	void ToLogin()
+	{
+		PlayerPrefs.SetString("isFirstTimeInstall", "Test from Editor");
+		GlobalSystem.instance.Logout();
+		Run("wait 2");
+		Assert.Equal("Login", Application.loadedLevelName);
+	}
+
+	string Popup()
+	{
+		Assert.True(GlobalSystem.instance.popupSingle.gameObject.activeSelf);
+		return GlobalSystem.instance.popupSingle.txtConfirm.text;
+	}
+
+	string[] Apis()
+	{
+		return Requests.Select(r => r.Path.Substring(r.Path.LastIndexOf('/') + 1)).ToArray();
+	}
+
+	[Fact]
+	public void TheFirstScreenOffersFacebookAndGuestAndLogsInWithTheSignedInFacebookAccount()
+	{
+		Answer("telvifenLoginFacebook.php", "{\"status\":1,\"sessionId\":\"fb-s\",\"playerId\":2002,\"playerName\":\"Budi\",\"playerAvatar\":\"\"," + Account + ",\"isNewPlayer\":0}");
+		Run("click LandingPageSystem.TapToStartButton");
+		LandingPageSystem landing = Find<LandingPageSystem>();
+		Assert.True(landing.facebookButton.activeSelf && landing.guestButton.activeSelf);
+		Assert.False(landing.tapToStartButton.activeSelf);
+
+		Run("click LandingPageSystem.FacebookButton", "wait 5");
+		Assert.Empty(Requests);
+
+		Run("signin facebook fb-2002 Budi Santoso budi@mail.test", "click LandingPageSystem.FacebookButton", "wait 40");
+		var login = Requests.Single(r => r.Path.EndsWith("telvifenLoginFacebook.php")).Form;
+		Assert.Equal(new[] { "fb-2002", "Budi Santoso", "budi@mail.test", "0" },
+			new[] { login["facebookId"], login["userName"], login["userEmail"], login["userAge"] });
+		Assert.Equal("Lobby", Application.loadedLevelName);
+		Assert.Equal("fb-s", PlayerPrefs.GetString("sessionID"));
+	}
+
+	[Fact]
+	public void TapToStartWithASavedSessionGoesStraightToLoading()
+	{
+		DataUtility.SaveSessionID("s-saved");
+		DataUtility.LoadSessionID();
+		Run("click LandingPageSystem.TapToStartButton", "wait 30");
+		Assert.Equal("Lobby", Application.loadedLevelName);
+		Assert.Equal("telvifenInitial.php", Apis()[0]);
+		Assert.Equal("s-saved", Requests[0].Form["sessionId"]);
+	}
+
+	[Fact]
+	public void TheFirstScreensGuestConfirmCanSwitchToFacebook()
+	{
+		Run("click LandingPageSystem.TapToStartButton", "click LandingPageSystem.GuestButton", "wait 2",
+			"signin facebook fb-2002 Budi Santoso budi@mail.test", "click PokerGlobalConfirm.BtnYes", "wait 5");
+		Assert.Equal(new[] { "telvifenLoginFacebook.php" }, Apis());
+	}
+
+	[Fact]
+	public void TheLoginSceneResumesASavedSessionToTheLobby()
+	{
+		StaticData.apiSession = "s-4";
+		EngineHost.LoadScene("Login");
+		Run("wait 5");
+		Assert.Equal("s-4", Requests.Single(r => r.Path.EndsWith("telvifenCheckSession.php")).Form["sessionId"]);
+		Assert.Equal("Lobby", Application.loadedLevelName);
+		Assert.Equal("GuestPlayer", StaticData.userName);
+		Assert.Equal(EnumData.LoginType.guest, StaticData.loginType);
+	}
+
+	[Fact]
+	public void AResumedSessionWithoutACharacterIsSentToCreateCharacterAndARefusedOneIsCleared()
+	{
+		Answer("telvifenCheckSession.php", "{\"status\":1,\"playerId\":5,\"nickName\":\"\",\"avatar\":\"\",\"avatarCreated\":0,\"titleData\":[],\"chips\":[],\"userLinkData\":[{\"memberId\":5,\"memberEmail\":\"\",\"memberMobile\":\"0812345678\",\"facebookId\":\"\",\"googleId\":\"\"}]}");
+		StaticData.apiSession = "s-5";
+		EngineHost.LoadScene("Login");
+		Run("wait 5");
+		Assert.Equal("login_create_warning", Popup());
+		Assert.Equal(EnumData.LoginType.phone, StaticData.loginType);
+		Run("click PokerGlobalSingleButton.BtnSingle", "wait 2");
+		Assert.Equal("Create Character", Application.loadedLevelName);
+
+		Answer("telvifenCheckSession.php", "{\"status\":0,\"message\":\"Session expired\"}");
+		DataUtility.SaveSessionID("s-6");
+		StaticData.apiSession = "s-6";
+		EngineHost.LoadScene("Login");
+		Run("wait 5");
+		Assert.Equal("Session expired", Popup());
+		Assert.Equal(string.Empty, StaticData.apiSession + PlayerPrefs.GetString("sessionID"));
+		Assert.Equal("Login", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheFirstVisitToLoginSendsTheInstallOnceAndWelcomes()
+	{
+		Answer("telvifenFirstInstall.php", "{\"status\":1,\"message\":\"\"}");
+		GlobalSystem.instance.Logout();
+		Run("wait 5");
+		Assert.Equal("Test from Editor", Requests.Single(r => r.Path.EndsWith("telvifenFirstInstall.php")).Form["Imei"]);
+		Assert.Equal("login_welcome", Popup());
+		Assert.Equal("Test from Editor", PlayerPrefs.GetString("isFirstTimeInstall"));
+
+		GlobalSystem.instance.Logout();
+		Run("wait 5");
+		Assert.Single(Apis(), "telvifenFirstInstall.php");
+	}
+
+	[Fact]
+	public void GuestLoginOnTheLoginSceneAsksThenRegistersOnTheSocketAndLeavesForCreateCharacter()
+	{
+		GlobalSystem.instance.ChangePort("ws://127.0.0.1:9100/socket.io/");
+		ToLogin();
+		SocketIOComponent.Emitted.Clear();
+		Run("click LoginSystem.Btn_Guest");
+		Assert.Contains("Login as guest?", Find<PokerGlobalConfirm>().txtConfirm.text);
+		Run("click PokerGlobalConfirm.BtnYes", "wait 3");
+		Assert.Equal("guest", Requests.Single(r => r.Path.EndsWith("telvifenLoginGuest.php")).Form["login_type"]);
+		Assert.Equal("Create Character", Application.loadedLevelName);
+		Assert.Equal("guest-session-1001", PlayerPrefs.GetString("sessionID"));
+		Assert.Equal("{\"sessionId\":\"guest-session-1001\",\"playerId\":\"1001\"}", SocketIOComponent.Emitted.Single(e => e.Event == "register").Json);
+	}
+
+	[Fact]
+	public void AFailedGuestLoginShowsWhyAndStays()
+	{
+		ToLogin();
+		Answer("telvifenLoginGuest.php", "{\"status\":1,\"sessionId\":\"\",\"playerId\":0,\"playerName\":\"\",\"titleData\":[],\"playerCoin\":[]}");
+		Run("click LoginSystem.Btn_Guest", "click PokerGlobalConfirm.BtnYes", "wait 3");
+		Assert.Equal("fail_login", Popup());
+		Assert.Equal("Login", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void FacebookLoginOnTheLoginSceneSendsTheAccountAndANewPlayerCreatesACharacter()
+	{
+		Answer("telvifenLoginFacebook.php", "{\"status\":1,\"sessionId\":\"fb-s\",\"playerId\":2002,\"playerName\":\"Budi\",\"playerAvatar\":\"\"," + Account + ",\"isNewPlayer\":1}");
+		ToLogin();
+		Run("click LoginSystem.Btn_Facebook", "wait 5");
+		Assert.Empty(Requests);
+
+		Run("signin facebook fb-2002 Budi Santoso budi@mail.test", "click LoginSystem.Btn_Facebook", "wait 5");
+		var login = Requests.Single(r => r.Path.EndsWith("telvifenLoginFacebook.php")).Form;
+		Assert.Equal(new[] { "fb-2002", "Budi Santoso", "http://127.0.0.1/picture/fb-2002.png", "budi@mail.test", "", "0" },
+			new[] { "facebookId", "userName", "userProfile", "userEmail", "userGender", "userAge" }.Select(f => login[f]));
+		Assert.Equal("Create Character", Application.loadedLevelName);
+		Assert.Equal(EnumData.LoginType.facebook, StaticData.loginType);
+		Run("wait 3");
+		Assert.Equal("Budi", Find<CreateCharacterSystem>().fieldNickname.text);
+	}
+
+	[Fact]
+	public void ARefusedFacebookLoginShowsTheServerFailureAndLogsOutOfFacebook()
+	{
+		Answer("telvifenLoginFacebook.php", "{\"status\":0,\"message\":\"Banned\"}");
+		ToLogin();
+		Run("signin facebook fb-2002 Budi Santoso budi@mail.test", "click LoginSystem.Btn_Facebook", "wait 5");
+		Assert.Equal("login_fb_login_failed_server", Popup());
+		Assert.False(FB.IsLoggedIn);
+		Assert.Equal("Login", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void GoogleLoginSendsTheSignedInAccountAndGoesOn()
+	{
+		Answer("telvifenLoginGoogle.php", "{\"status\":1,\"sessionId\":\"gp-s\",\"playerId\":3003,\"playerName\":\"Sari\",\"playerAvatar\":\"\"," + Account + ",\"isNewPlayer\":0}");
+		ToLogin();
+		Run("click LoginSystem.Btn_Google_Plus", "wait 3");
+		Assert.Equal("login_google_process_failed", Popup());
+		Assert.Empty(Requests);
+
+		Run("signin google gp-3003 Sari Dewi sari@mail.test", "click PokerGlobalSingleButton.BtnSingle", "wait 3");
+		var login = Requests.Single(r => r.Path.EndsWith("telvifenLoginGoogle.php")).Form;
+		Assert.Equal(new[] { "gp-3003", "Sari Dewi", "sari@mail.test", "http://127.0.0.1/picture/gp-3003.png" },
+			new[] { "googleId", "userName", "userEmail", "userProfile" }.Select(f => login[f]));
+		Assert.Equal("Lobby", Application.loadedLevelName);
+		Assert.Equal("gp-s", StaticData.apiSession);
+	}
+
+	[Fact]
+	public void TheLoginScenesLabelsEulaAndBackKey()
+	{
+		ToLogin();
+		Assert.Equal("login_btn_phone_number", Find<LoginMultilanguage>().loginBtnPhoneNumber.text);
+		Run("click LoginSystem.Btn_EULA");
+		Assert.Contains("open url http://www.studio.example/poker/support/", Output);
+
+		Run("key Escape");
+		Assert.Contains("exit the game?", Find<PokerGlobalConfirm>().txtConfirm.text);
+		Run("click PokerGlobalConfirm.BtnNo", "key Escape", "click PokerGlobalConfirm.BtnYes");
+		Assert.True(EngineHost.QuitRequested);
+	}
+
+	[Fact]
+	public void ABanFromTheSocketShowsItsReasonOnTheLoginSceneAndPingIsAnsweredOutsideThePokerScene()
+	{
+		PlayerPrefs.SetString("isFirstTimeInstall", "Test from Editor");
+		ToLobby();
+		Run("recv ping {\"socketId\":\"p-1\"}", "wait 1");
+		Assert.Contains(SocketIOComponent.Emitted, e => e.Event == "pong" && e.Json == "{\"socketId\":\"p-1\"}");
+
+		Run("recv banned {\"reason\":\"Cheating\"}", "wait 3");
+		Assert.Equal("Login", Application.loadedLevelName);
+		Assert.Contains("Cheating", Popup());
+		Assert.Contains("Whoops!", GlobalSystem.instance.popupSingle.txtNotice.text);
+	}
+}
