@@ -422,7 +422,11 @@ public class GlobalSystem : MonoBehaviour
 
 	public void SpriteChipFormatter(Image image, int currencyId)
 	{
-		image.sprite = chipSprite[currencyId - 1];
+		// A table whose currency is not told yet (a Sit & Go before it is joined) keeps its sprite
+		if (currencyId > 0)
+		{
+			image.sprite = chipSprite[currencyId - 1];
+		}
 	}
 
 	public void SpriteStackChipFormatter(Image image, int stackId, EnumData.CurrencyType currency)

@@ -384,6 +384,8 @@ public class PokerTableTests : PokerTableTest
 		Run("click LobbySystem.ShowPopupSelectGameType", "click LobbyGameTypeSelection.SetGameType 2", "click LobbyTableSelection.TranslateText", "wait 5",
 			"click TableSitAndGo.BtnSelect", "click SitAndGoTableSelectionPopup.BtnTableConfirmEnter", "wait 60");
 		Assert.Equal("Poker", Application.loadedLevelName);
+		// The table starts before the Sit & Go tells its currency.
+		Assert.DoesNotContain("IndexOutOfRangeException", Output);
 	}
 
 	static string SitAndGoPlayers(string cards = "")
