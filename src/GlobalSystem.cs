@@ -480,12 +480,39 @@ public class GlobalSystem : MonoBehaviour
 
 	#region Player
 
+	// The balances as the server has them now (asked as PokerGamePlaySystem.UpdateCurrentChip asks), then the HUD
 	public void refreshPlayerCoin()
 	{
+		APIRequest request = new APIRequest();
+		request.apiName = "telvifenCheckSession.php";
+		request.callback = RefreshPlayerCoinCallback;
+		request.parser = RefreshPlayerCoinParser;
+		StartCoroutine(CoreAPI.instance.SendRequestToServer(request));
+	}
+
+	void RefreshPlayerCoinCallback(APIResponse response)
+	{
+		if (response.isError)
+		{
+			Debug.Log(response.errorMessage);
+		}
+		else
+		{
+			StaticData.listStaticCurrency = ((CheckSessionAPIResponse)response).listCurrency;
+		}
+
 		if (HUDSystem.instance != null)
 		{
 			HUDSystem.instance.SetChips();
 		}
+	}
+
+	APIResponse RefreshPlayerCoinParser(string jsonText)
+	{
+		CheckSessionAPIResponse response = new CheckSessionAPIResponse();
+		Dictionary<string, object> jsonDic = Json.Deserialize(jsonText) as Dictionary<string, object>;
+		response.listCurrency = GlobalUtility.ParseCurrencyData(jsonDic["chips"] as List<object>);
+		return response;
 	}
 
 	public void backToLobby()

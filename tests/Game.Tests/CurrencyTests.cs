@@ -20,6 +20,7 @@ public class CurrencyTests : GameTest
 	public void GoldConvertedToSilverIsSentAndTheNewBalancesShow()
 	{
 		Answer("telvifenConvertChips.php", "{\"status\":1,\"message\":\"Converted\",\"chip\":[{\"currencyId\":1,\"chip\":175000},{\"currencyId\":2,\"chip\":2900},{\"currencyId\":3,\"chip\":56}]}");
+		Answer("telvifenCheckSession.php", "{\"status\":1,\"playerId\":1001,\"chips\":[{\"currencyId\":1,\"chip\":175000},{\"currencyId\":2,\"chip\":2900},{\"currencyId\":3,\"chip\":56}]}");
 		LobbyShop shop = OpenConvert("isGold");
 		Run("type LobbyShop.inputChips 500", "click LobbyShop.inputChipOrigin");
 		Assert.Equal("50K", shop.leftResultText.text);

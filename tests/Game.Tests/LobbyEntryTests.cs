@@ -124,6 +124,12 @@ public class LobbyEntryTests : GameTest
 		Assert.Equal("5K", wheel.TextRewardChip.text);
 		Assert.Equal("SilverRewardSprite[2]", wheel.ChipSprite.sprite.name);
 		Assert.False(wheel.ButtonClose.activeSelf);
+
+		// The wheel stops on the prize (the scene's needle); the reward shows with the balances the server has now.
+		Answer("telvifenCheckSession.php", "{\"status\":1,\"playerId\":1001,\"chips\":[{\"currencyId\":1,\"chip\":130000},{\"currencyId\":2,\"chip\":3400},{\"currencyId\":3,\"chip\":56}]}");
+		Run("click DailySpinSystem2.StopRotate", "wait 90");
+		Assert.True(wheel.PopUpRewardDailySpin.activeSelf);
+		Assert.Contains("130K", Find<HUDSystem>().silver.text);
 	}
 
 	[Fact]

@@ -77,7 +77,8 @@ public class ShopTests : GameTest
 		Run("click ButtonBuyChip.btn_PressShopScene", "wait 40");
 		Assert.Contains(SocketIO.SocketIOComponent.Emitted, e => e.Event == "update coin purchase" && e.Json.Contains("\"playerId\":\"1001\""));
 
-		Run("recv update coin purchase success {\"purchasedCoin\":100000,\"currencyId\":1,\"coinTotal\":[225000,3400,56]}", "wait 1");
+		Answer("telvifenCheckSession.php", "{\"status\":1,\"playerId\":1001,\"chips\":[{\"currencyId\":1,\"chip\":225000},{\"currencyId\":2,\"chip\":3400},{\"currencyId\":3,\"chip\":56}]}");
+		Run("recv update coin purchase success {\"purchasedCoin\":100000,\"currencyId\":1,\"coinTotal\":[225000,3400,56]}", "wait 3");
 		Assert.Contains("225K", Find<HUDSystem>().silver.text);
 		Assert.Equal("shop_succ_trans", GlobalSystem.instance.popupSingle.txtConfirm.text);
 	}
