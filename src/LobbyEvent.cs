@@ -1,14 +1,12 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 public class LobbyEvent : MonoBehaviour
 {
-	public Text rewardValue;
-	public Image rewardImage;
+	// The daily login panel's tile of the reward just claimed
+	public LoginBonus rewardTile;
 
 	public void ShowReward(RewardDailyLoginData data)
 	{
-		rewardValue.text = data.rewardStringValue;
-		GlobalSystem.instance.SpriteStackChipFormatter(rewardImage, data.stackSize, data.currType);
+		rewardTile.Init(data, 0, true);
 	}
 }

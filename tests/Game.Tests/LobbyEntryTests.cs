@@ -81,9 +81,11 @@ public class LobbyEntryTests : GameTest
 		LobbySystem lobby = LobbySystem.instance;
 		Assert.True(lobby.popupEvent.activeSelf);
 		Assert.True(lobby.panelDailyLogin.activeSelf);
-		LobbyEvent reward = lobby.popupEvent.GetComponent<LobbyEvent>();
+		LoginBonus reward = lobby.popupEvent.GetComponent<LobbyEvent>().rewardTile;
 		Assert.Equal("2.5K", reward.rewardValue.text);
 		Assert.Equal("goldStackSprite[0]", reward.rewardImage.sprite.name);
+		Assert.Equal("Day 1", reward.dailyTxt.text);
+		Assert.False(reward.clearImage.gameObject.activeSelf);
 		Assert.Equal(5900, StaticData.listStaticCurrency[1].value);
 		Assert.False(StaticData.isShowDailyLogin);
 		Assert.False(Asked("telvifenCheckDailySpinner.php"));
@@ -95,7 +97,7 @@ public class LobbyEntryTests : GameTest
 		Answer("telvifenClaimDailyLogin.php", "{\"status\":0,\"message\":\"already claimed\"}");
 		ToLobby();
 
-		Assert.True(string.IsNullOrEmpty(LobbySystem.instance.popupEvent.GetComponent<LobbyEvent>().rewardValue.text));
+		Assert.True(string.IsNullOrEmpty(LobbySystem.instance.popupEvent.GetComponent<LobbyEvent>().rewardTile.rewardValue.text));
 		Assert.True(Asked("telvifenCheckDailySpinner.php"));
 		Assert.True(StaticData.isSpinAvailable);
 		Assert.Equal("125K", Find<HUDSystem>().silver.text.Replace("<color=#FFFFFF>", "").Replace("</color>", ""));
