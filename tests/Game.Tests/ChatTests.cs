@@ -70,10 +70,4 @@ public class ChatTests : GameTest
 		Assert.Equal(50, Rows().Length);
 		Assert.Contains("<b>P2</b>", Rows()[0]);
 	}
-
-	static string Says(string key)
-	{
-		string text = LanguageManager.instance.SafeGetTranslationString(key);
-		return string.IsNullOrEmpty(text) ? key : text;
-	}
 }

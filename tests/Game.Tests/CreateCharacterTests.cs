@@ -17,17 +17,12 @@ public class CreateCharacterTests : GameTest
 		Assert.Equal("Create Character", Application.loadedLevelName);
 	}
 
-	string Popup()
+	string TakePopup()
 	{
 		Assert.True(GlobalSystem.instance.popupSingle.gameObject.activeSelf);
 		string text = GlobalSystem.instance.popupSingle.txtConfirm.text;
 		Run("click PokerGlobalSingleButton.BtnSingle");
 		return text;
-	}
-
-	string[] Apis()
-	{
-		return Requests.Select(r => r.Path.Substring(r.Path.LastIndexOf('/') + 1)).ToArray();
 	}
 
 	[Fact]
@@ -52,9 +47,9 @@ public class CreateCharacterTests : GameTest
 	{
 		ToCreateCharacter();
 		Run("type CreateCharacterSystem.fieldNickname Bud", "click CreateCharacterSystem.Btn_OK");
-		Assert.Equal("login_create_btn_ok", Popup());
+		Assert.Equal("login_create_btn_ok", TakePopup());
 		Run("type CreateCharacterSystem.fieldNickname Budi", "type CreateCharacterSystem.fieldReferralCode ABC123", "click CreateCharacterSystem.Btn_OK");
-		Assert.Equal("login_referral_code_fail", Popup());
+		Assert.Equal("login_referral_code_fail", TakePopup());
 		Assert.Equal(string.Empty, Find<CreateCharacterSystem>().fieldReferralCode.text);
 		Assert.Single(Requests);
 	}
@@ -65,7 +60,7 @@ public class CreateCharacterTests : GameTest
 		Answer("telvifenUpdateAvatar.php", "{\"status\":0,\"message\":\"Nickname taken\"}");
 		ToCreateCharacter();
 		Run("type CreateCharacterSystem.fieldNickname Budi88", "click CreateCharacterSystem.Btn_OK", "wait 3");
-		Assert.Equal("<color=#FFFFFF>login_error_upload</color>", Popup());
+		Assert.Equal("<color=#FFFFFF>login_error_upload</color>", TakePopup());
 		Assert.Equal("Create Character", Application.loadedLevelName);
 		Assert.DoesNotContain("telvifenUpdatePCU.php", Apis());
 	}

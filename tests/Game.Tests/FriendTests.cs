@@ -29,17 +29,6 @@ public class FriendTests : GameTest
 		return Enumerable.Range(0, parent.childCount).Select(i => parent.GetChild(i).GetComponent<ListFriend>()).ToArray();
 	}
 
-	static string Popup()
-	{
-		return GlobalSystem.instance.popupSingle.gameObject.activeSelf ? GlobalSystem.instance.popupSingle.txtConfirm.text : null;
-	}
-
-	static string Says(string key)
-	{
-		string text = LanguageManager.instance.SafeGetTranslationString(key);
-		return string.IsNullOrEmpty(text) ? key : text;
-	}
-
 	[Fact]
 	public void AFacebookPlayerSeesTheFriendsAndAFriendsInfo()
 	{

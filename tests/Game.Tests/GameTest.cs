@@ -102,6 +102,26 @@ public abstract class GameTest : IDisposable
 		Assert.Equal("Lobby", Application.loadedLevelName);
 	}
 
+	// The single-button popup's message, or null when it is closed.
+	protected static string Popup()
+	{
+		return GlobalSystem.instance.popupSingle.gameObject.activeSelf ? GlobalSystem.instance.popupSingle.txtConfirm.text : null;
+	}
+
+	// What the language pack says for a key (the key itself where the pack has none), with its arguments.
+	protected static string Says(string key, params string[] args)
+	{
+		string text = LanguageManager.instance.SafeGetTranslationString(key);
+		text = string.IsNullOrEmpty(text) ? key : text;
+		return args.Length > 0 ? string.Format(text, args) : text;
+	}
+
+	// The backend APIs asked during this test, in order.
+	protected string[] Apis()
+	{
+		return Requests.Select(r => r.Path.Substring(r.Path.LastIndexOf('/') + 1)).ToArray();
+	}
+
 	protected static T Find<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();

@@ -30,17 +30,6 @@ public class InboxTests : GameTest
 		return Find<LobbyInbox>().popupReadMail.GetComponent<LobbyReadMail>();
 	}
 
-	static string Popup()
-	{
-		return GlobalSystem.instance.popupSingle.gameObject.activeSelf ? GlobalSystem.instance.popupSingle.txtConfirm.text : null;
-	}
-
-	static string Says(string key)
-	{
-		string text = LanguageManager.instance.SafeGetTranslationString(key);
-		return string.IsNullOrEmpty(text) ? key : text;
-	}
-
 	[Fact]
 	public void MailIsListedReadAndDeletedOneOrAll()
 	{

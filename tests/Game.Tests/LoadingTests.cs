@@ -12,11 +12,6 @@ public class LoadingTests : GameTest
 		Assert.Equal("Loading", Application.loadedLevelName);
 	}
 
-	string[] Apis()
-	{
-		return Requests.Select(r => r.Path.Substring(r.Path.LastIndexOf('/') + 1)).ToArray();
-	}
-
 	void AnswerInitial(string key, string value)
 	{
 		string path = Path.Combine(answers, "telvifenInitial.php.json");

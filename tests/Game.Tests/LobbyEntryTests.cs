@@ -11,11 +11,6 @@ public class LobbyEntryTests : GameTest
 {
 	const string GameUrl = "ws://127.0.0.1:9301/socket.io/?EIO=4&transport=websocket";
 
-	static string Says(string key, params string[] args)
-	{
-		return string.Format(LanguageManager.instance.SafeGetTranslationString(key), args);
-	}
-
 	bool Asked(string api)
 	{
 		return Requests.Any(r => r.Path.EndsWith("/" + api));

@@ -24,17 +24,6 @@ public class LoginTests : GameTest
 		Assert.Equal("Login", Application.loadedLevelName);
 	}
 
-	string Popup()
-	{
-		Assert.True(GlobalSystem.instance.popupSingle.gameObject.activeSelf);
-		return GlobalSystem.instance.popupSingle.txtConfirm.text;
-	}
-
-	string[] Apis()
-	{
-		return Requests.Select(r => r.Path.Substring(r.Path.LastIndexOf('/') + 1)).ToArray();
-	}
-
 	[Fact]
 	public void TheFirstScreenOffersFacebookAndGuestAndLogsInWithTheSignedInFacebookAccount()
 	{

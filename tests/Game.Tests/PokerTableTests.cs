@@ -121,11 +121,6 @@ public abstract class PokerTableTest : GameTest
 	}
 
 	// The global one-button popup's message, when it is open.
-	protected static string Popup()
-	{
-		return GlobalSystem.instance.popupSingle.gameObject.activeSelf ? GlobalSystem.instance.popupSingle.txtConfirm.text : null;
-	}
-
 	protected static string History()
 	{
 		return string.Join("|", Table.listHistory.Select(h => h.GetComponent<UnityEngine.UI.Text>().text));

@@ -24,8 +24,6 @@ public class ProfileTests : GameTest
 		return Find<LobbyProfile>();
 	}
 
-	string Popup { get { return GlobalSystem.instance.popupSingle.txtConfirm.text; } }
-
 	ReceivedRequest Sent(string api)
 	{
 		return Requests.Last(r => r.Path.EndsWith(api));
@@ -68,11 +66,11 @@ public class ProfileTests : GameTest
 		Answer("telvifenUpdateAvatar.php", "{\"status\":0,\"message\":\"Server busy\"}");
 		OpenProfile();
 		Run("click LobbyProfile.EditProfile 1", "click LobbyProfile.UploadDataToServer", "wait 3");
-		Assert.Contains("profile_error_upload", Popup);
+		Assert.Contains("profile_error_upload", Popup());
 
 		Answer("telvifenUpdateAvatar.php", "{\"status\":2,\"message\":\"Name already taken\"}");
 		Run("click PokerGlobalSingleButton.BtnSingle", "click LobbyProfile.UploadDataToServer", "wait 3");
-		Assert.Contains("Name already taken", Popup);
+		Assert.Contains("Name already taken", Popup());
 	}
 
 	[Fact]
@@ -84,11 +82,11 @@ public class ProfileTests : GameTest
 		Assert.Contains("lobby_ask_hide_status", GlobalSystem.instance.popupConfirm.txtConfirm.text);
 		Run("click PokerGlobalConfirm.BtnYes", "wait 3");
 		Assert.Equal("1", Sent("telvifenUpdateProfile.php").Form["profileStatus"]);
-		Assert.Contains("lobby_hide_status", Popup);
+		Assert.Contains("lobby_hide_status", Popup());
 
 		Run("click PokerGlobalSingleButton.BtnSingle", "click LobbyProfile.ShowPopupHideStatus", "click PokerGlobalConfirm.BtnYes", "wait 3");
 		Assert.Equal("0", Sent("telvifenUpdateProfile.php").Form["profileStatus"]);
-		Assert.Contains("lobby_unhide_status", Popup);
+		Assert.Contains("lobby_unhide_status", Popup());
 	}
 
 	string FacebookAnswer(string name)
@@ -123,7 +121,7 @@ public class ProfileTests : GameTest
 		OpenProfile();
 		Run("signin facebook 778899 Dewi Lestari Putri dewi@mail.test", "click LobbyProfile.BindFacebookAccount", "wait 5",
 			"click PokerGlobalSingleButton.BtnSingle", "click LobbyProfile.ConfirmFacebookBinding", "wait 3");
-		Assert.Contains("login_create_btn_ok", Popup);
+		Assert.Contains("login_create_btn_ok", Popup());
 		Assert.DoesNotContain(Requests, r => r.Path.EndsWith("telvifenUpdateAvatar.php"));
 	}
 
@@ -151,7 +149,7 @@ public class ProfileTests : GameTest
 		Run("click LobbyLinkMobile.PasteCodeVerify", "click LobbyLinkMobile.SubmitCodeVerify", "wait 3");
 		var verify = Sent("telvifenLinkMobileVerify.php");
 		Assert.Equal(new[] { "081234567890", "482913" }, new[] { verify.Form["mobileNo"], verify.Form["codeVerify"] });
-		Assert.Contains("Verify success", Popup);
+		Assert.Contains("Verify success", Popup());
 	}
 
 	[Fact]
@@ -160,13 +158,13 @@ public class ProfileTests : GameTest
 		Answer("telvifenLinkMobileVerify.php", "{\"status\":0,\"message\":\"Wrong verification code\"}");
 		ToLobby();
 		Run("click LobbyLinkMobile.SubmitPhoneNumber");
-		Assert.Contains("Fill in the goddamn box first", Popup);
+		Assert.Contains("Fill in the goddamn box first", Popup());
 		Run("click PokerGlobalSingleButton.BtnSingle", "click LobbyLinkMobile.SubmitCodeVerify");
-		Assert.Contains("Fill in the goddamn box first again", Popup);
+		Assert.Contains("Fill in the goddamn box first again", Popup());
 		Assert.DoesNotContain(Requests, r => r.Path.Contains("LinkMobile"));
 
 		Run("click PokerGlobalSingleButton.BtnSingle", "type LobbyLinkMobile.mobileNumber 081234567890", "type LobbyLinkMobile.codeVerify 000000",
 			"click LobbyLinkMobile.SubmitCodeVerify", "wait 3");
-		Assert.Contains("Wrong verification code", Popup);
+		Assert.Contains("Wrong verification code", Popup());
 	}
 }
