@@ -17,14 +17,6 @@ public class CreateCharacterTests : GameTest
 		Assert.Equal("Create Character", Application.loadedLevelName);
 	}
 
-	string TakePopup()
-	{
-		Assert.True(GlobalSystem.instance.popupSingle.gameObject.activeSelf);
-		string text = GlobalSystem.instance.popupSingle.txtConfirm.text;
-		Run("click PokerGlobalSingleButton.BtnSingle");
-		return text;
-	}
-
 	[Fact]
 	public void ANicknameAndReferralCodeAreSavedThenThePlayerGoesToTheLobby()
 	{

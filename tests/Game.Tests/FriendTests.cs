@@ -15,12 +15,7 @@ public class FriendTests : GameTest
 
 	void FacebookToLobby()
 	{
-		Answer("telvifenLoginFacebook.php", "{\"status\":1,\"sessionId\":\"fb-2002\",\"playerId\":2002,\"playerName\":\"Rina Putri\",\"playerAvatar\":\"\"," +
-			"\"titleData\":[],\"playerCoin\":[{\"currencyId\":1,\"chip\":250000},{\"currencyId\":2,\"chip\":1200},{\"currencyId\":3,\"chip\":30}]," +
-			"\"userLinkData\":[{\"memberId\":2002,\"facebookId\":\"5550001\"}],\"isNewPlayer\":0}");
-		FB.SignInAccount = new FB.Account("5550001", "Rina Putri", "rina@mail.test", string.Empty);
-		Run("click LandingPageSystem.TapToStartButton", "click LandingPageSystem.FacebookButton", "wait 30");
-		Assert.Equal("Lobby", Application.loadedLevelName);
+		FacebookToLobby("5550001", 2002, "Rina Putri", 250000, 1200, 30);
 	}
 
 	ListFriend[] Friends()

@@ -102,6 +102,32 @@ public abstract class GameTest : IDisposable
 		Assert.Equal("Lobby", Application.loadedLevelName);
 	}
 
+	// A Facebook player (the account the device's sign-in dialog gives) from the first screen to the lobby.
+	protected void FacebookToLobby(string facebookId, int playerId, string name, long silver, long gold, long diamond)
+	{
+		Answer("telvifenLoginFacebook.php", "{\"status\":1,\"sessionId\":\"fb-" + playerId + "\",\"playerId\":" + playerId + ",\"playerName\":\"" + name + "\","
+			+ "\"playerAvatar\":\"\",\"titleData\":[],\"playerCoin\":[{\"currencyId\":1,\"chip\":" + silver + "},{\"currencyId\":2,\"chip\":" + gold + "},"
+			+ "{\"currencyId\":3,\"chip\":" + diamond + "}],\"userLinkData\":[{\"memberId\":" + playerId + ",\"facebookId\":\"" + facebookId + "\"}],\"isNewPlayer\":0}");
+		FB.SignInAccount = new FB.Account(facebookId, name, "player@mail.test", string.Empty);
+		Run("click LandingPageSystem.TapToStartButton", "click LandingPageSystem.FacebookButton", "wait 60");
+		Assert.Equal("Lobby", Application.loadedLevelName);
+	}
+
+	// Whether the backend was asked that API during this test.
+	protected bool Asked(string api)
+	{
+		return Requests.Any(r => r.Path.EndsWith("/" + api));
+	}
+
+	// The single-button popup's message, after which its button is pressed.
+	protected string TakePopup()
+	{
+		Assert.True(GlobalSystem.instance.popupSingle.gameObject.activeSelf);
+		string text = GlobalSystem.instance.popupSingle.txtConfirm.text;
+		Run("click PokerGlobalSingleButton.BtnSingle");
+		return text;
+	}
+
 	// The single-button popup's message, or null when it is closed.
 	protected static string Popup()
 	{

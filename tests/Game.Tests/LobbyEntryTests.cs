@@ -11,11 +11,6 @@ public class LobbyEntryTests : GameTest
 {
 	const string GameUrl = "ws://127.0.0.1:9301/socket.io/?EIO=4&transport=websocket";
 
-	bool Asked(string api)
-	{
-		return Requests.Any(r => r.Path.EndsWith("/" + api));
-	}
-
 	ReceivedRequest Last(string api)
 	{
 		return Requests.Last(r => r.Path.EndsWith("/" + api));

@@ -8,22 +8,12 @@ public class LobbyPlayTests : GameTest
 {
 	const string ChannelUrl = "ws://127.0.0.1:9103/socket.io/?EIO=4&transport=websocket";
 
-	bool Asked(string api)
-	{
-		return Requests.Any(r => r.Path.EndsWith("/" + api));
-	}
-
 	PokerGlobalConfirm Confirm { get { return GlobalSystem.instance.popupConfirm; } }
 
 	// A player with a Facebook account, through the entry popups up to the tutorial offer, which they decline.
 	void FacebookPlayerDeclinesTheTutorial()
 	{
-		Answer("telvifenLoginFacebook.php", "{\"status\":1,\"sessionId\":\"fb-2002\",\"playerId\":2002,\"playerName\":\"Rina\",\"playerAvatar\":\"\"," +
-			"\"titleData\":[],\"playerCoin\":[{\"currencyId\":1,\"chip\":80000},{\"currencyId\":2,\"chip\":900},{\"currencyId\":3,\"chip\":12}]," +
-			"\"userLinkData\":[{\"memberId\":2002,\"facebookId\":\"fb555\"}],\"isNewPlayer\":0}");
-		FB.SignInAccount = new FB.Account("fb555", "Rina", "rina@mail.test", string.Empty);
-		Run("click LandingPageSystem.TapToStartButton", "click LandingPageSystem.FacebookButton", "wait 30");
-		Assert.Equal("Lobby", Application.loadedLevelName);
+		FacebookToLobby("fb555", 2002, "Rina", 80000, 900, 12);
 		Run("click LobbySystem.ClosePopupEvent", "wait 5", "click LobbySystem.CloseBanner", "click LobbySystem.CloseGuide",
 			"click PokerGlobalConfirm.BtnNo", "wait 60");
 	}

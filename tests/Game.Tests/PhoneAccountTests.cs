@@ -18,14 +18,6 @@ public class PhoneAccountTests : GameTest
 		Assert.Equal("Login", Application.loadedLevelName);
 	}
 
-	string TakePopup()
-	{
-		Assert.True(GlobalSystem.instance.popupSingle.gameObject.activeSelf);
-		string text = GlobalSystem.instance.popupSingle.txtConfirm.text;
-		Run("click PokerGlobalSingleButton.BtnSingle");
-		return text;
-	}
-
 	ReceivedRequest Sent(string api)
 	{
 		return Requests.Single(r => r.Path.EndsWith(api));

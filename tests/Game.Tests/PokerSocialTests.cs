@@ -120,13 +120,9 @@ public class PokerSocialTests : PokerTableTest
 	[Fact]
 	public void AFacebookPlayerInAPrivateRoomSeesTheOnlineFriendsToInvite()
 	{
-		Answer("telvifenLoginFacebook.php", "{\"status\":1,\"sessionId\":\"fb-1001\",\"playerId\":1001,\"playerName\":\"Guest\",\"playerAvatar\":\"\",\"titleData\":[],"
-			+ "\"playerCoin\":[{\"currencyId\":1,\"chip\":125000},{\"currencyId\":2,\"chip\":3400},{\"currencyId\":3,\"chip\":56}],\"userLinkData\":[],\"isNewPlayer\":0}");
 		Answer("telvifenGetInviteListData.php", "{\"status\":1,\"data\":[{\"playerId\":3003,\"playerName\":\"Budi\",\"playerAvatar\":\"\",\"isOnline\":1},"
 			+ "{\"playerId\":3004,\"playerName\":\"Sari\",\"playerAvatar\":\"\",\"isOnline\":0}]}");
-		FB.SignInAccount = new FB.Account("5550001", "Guest", "guest@mail.test", string.Empty);
-		Run("click LandingPageSystem.TapToStartButton", "click LandingPageSystem.FacebookButton", "wait 60");
-		Assert.Equal("Lobby", Application.loadedLevelName);
+		FacebookToLobby("5550001", 1001, "Guest", 125000, 3400, 56);
 
 		// Accepting a friend's invitation enters the private room.
 		Run("recv receive invitation success {\"playerName\":\"Rina\",\"roomId\":77,\"socketUrl\":\"ws://127.0.0.1:9201/\",\"zoneId\":31,\"currencyId\":3,\"tipValue\":1,\"buyIn\":40}",
