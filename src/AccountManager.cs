@@ -140,18 +140,8 @@ public class AccountManager : MonoBehaviour
 			return false;
 		}
 
-		StaticData.listStaticCurrency = checkData.listCurrency;
-		StaticData.playerId = checkData.playerId;
-		StaticData.userName = checkData.nickName;
-		StaticData.playerAvatar = checkData.avatarUrl;
-		StaticData.playerBadge = checkData.badgeUrl;
-		StaticData.titleName = checkData.titleName;
-		StaticData.titleId = checkData.titleId;
-		StaticData.achievememtId = checkData.achievementId;
-		StaticData.userMail = checkData.memberEmail;
-		StaticData.playerMobile = checkData.memberMobile;
-		StaticData.facebookId = checkData.facebookId;
-		StaticData.googleId = checkData.googleId;
+		SetPlayerData(checkData.playerId, checkData.nickName, checkData.listCurrency, checkData.avatarUrl, checkData.badgeUrl, checkData.titleName,
+			checkData.titleId, checkData.achievementId, checkData.memberEmail, checkData.memberMobile, checkData.facebookId, checkData.googleId);
 
 		RegisterSession();
 
@@ -404,18 +394,8 @@ public class AccountManager : MonoBehaviour
 		StaticData.apiSession = faceData.sessionId;
 		DataUtility.SaveSessionID(faceData.sessionId);
 
-		StaticData.playerId = faceData.playerId;
-		StaticData.userName = faceData.playerName;
-		StaticData.listStaticCurrency = faceData.listCurrency;
-		StaticData.playerAvatar = faceData.playerAvatar;
-		StaticData.playerBadge = faceData.playerBadge;
-		StaticData.titleName = faceData.titleName;
-		StaticData.titleId = faceData.titleId;
-		StaticData.achievememtId = faceData.achievementId;
-		StaticData.userMail = faceData.memberEmail;
-		StaticData.playerMobile = faceData.memberMobile;
-		StaticData.facebookId = faceData.facebookId;
-		StaticData.googleId = faceData.googleId;
+		SetPlayerData(faceData.playerId, faceData.playerName, faceData.listCurrency, faceData.playerAvatar, faceData.playerBadge, faceData.titleName,
+			faceData.titleId, faceData.achievementId, faceData.memberEmail, faceData.memberMobile, faceData.facebookId, faceData.googleId);
 
 		RegisterSession();
 
@@ -522,18 +502,8 @@ public class AccountManager : MonoBehaviour
 		StaticData.apiSession = googleData.sessionId;
 		DataUtility.SaveSessionID(googleData.sessionId);
 
-		StaticData.playerId = googleData.playerId;
-		StaticData.userName = googleData.playerName;
-		StaticData.listStaticCurrency = googleData.listCurrency;
-		StaticData.playerAvatar = googleData.playerAvatar;
-		StaticData.playerBadge = googleData.playerBadge;
-		StaticData.titleName = googleData.titleName;
-		StaticData.titleId = googleData.titleId;
-		StaticData.achievememtId = googleData.achievementId;
-		StaticData.userMail = googleData.memberEmail;
-		StaticData.playerMobile = googleData.memberMobile;
-		StaticData.facebookId = googleData.facebookId;
-		StaticData.googleId = googleData.googleId;
+		SetPlayerData(googleData.playerId, googleData.playerName, googleData.listCurrency, googleData.playerAvatar, googleData.playerBadge, googleData.titleName,
+			googleData.titleId, googleData.achievementId, googleData.memberEmail, googleData.memberMobile, googleData.facebookId, googleData.googleId);
 
 		RegisterSession();
 
@@ -563,6 +533,24 @@ public class AccountManager : MonoBehaviour
 		{
 			request.formData.AddField(fieldName, value);
 		}
+	}
+
+	// The player's data of a login or session answer.
+	void SetPlayerData(int playerId, string playerName, List<CurrencyData> listCurrency, string avatar, string badge, string titleName,
+		int titleId, int achievementId, string email, string mobile, string facebookId, string googleId)
+	{
+		StaticData.playerId = playerId;
+		StaticData.userName = playerName;
+		StaticData.listStaticCurrency = listCurrency;
+		StaticData.playerAvatar = avatar;
+		StaticData.playerBadge = badge;
+		StaticData.titleName = titleName;
+		StaticData.titleId = titleId;
+		StaticData.achievememtId = achievementId;
+		StaticData.userMail = email;
+		StaticData.playerMobile = mobile;
+		StaticData.facebookId = facebookId;
+		StaticData.googleId = googleId;
 	}
 
 	void RegisterSession()

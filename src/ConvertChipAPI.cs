@@ -14,10 +14,6 @@ public class ConvertChipAPI : MonoBehaviour
 	private static ConvertChipAPI instance;
 	private Action<bool, string> callback;
 
-	private int convertFrom;
-	private int convertTo;
-	private long convertValue;
-
 	public static ConvertChipAPI Instance
 	{
 		get
@@ -97,23 +93,12 @@ public class ConvertChipAPI : MonoBehaviour
 	public void EmitGetChipToSocket(int originCurId, int resultCurId, long value, Action<bool, string> callback)
 	{
 		this.callback = callback;
-		convertFrom = originCurId;
-		convertTo = resultCurId;
-		convertValue = value;
 
 		PokerGameplaySocketManager.instance.EmitSocketConvert(originCurId, resultCurId, value);
 	}
 
 	public void SocketCallbackSuccess(string message)
 	{
-		// The socket answers only a message: the balances change here as the server changed them
-		// (what the ratio cannot convert stays with the origin currency, as PokerShopConvertConfirm shows).
-		float ratio = GlobalUtility.CurrencyConverter(convertFrom, convertTo);
-		long result = (long)Mathf.Floor(convertValue * ratio);
-
-		StaticData.listStaticCurrency[convertFrom - 1].value -= (long)((1f / ratio) * result);
-		StaticData.listStaticCurrency[convertTo - 1].value += result;
-
 		callback(false, message);
 	}
 

@@ -176,6 +176,7 @@ public class LobbyFriendList : MonoBehaviour
         {
             FriendListAPIResponse res = (FriendListAPIResponse)response;
             friendList = res;
+            StaticData.listFriend = string.Join(",", res.dataFriendList.ConvertAll(x => x.playerId.ToString()));
             isDataDownloaded = true;
             CreateFriendList(friendList.dataFriendList, friendListObj, friendListParent, friendListContainer);
             isFriendListGenerated = true;

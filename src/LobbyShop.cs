@@ -673,7 +673,7 @@ public class LobbyShop : MonoBehaviour
     {
         GlobalSystem.instance.ShowLoadingRotation(false);
 
-        GetShopHistoryDataAPIResponse responseData = (GetShopHistoryDataAPIResponse)response;
+        GetShopHistoryDataAPIResponse responseData = response as GetShopHistoryDataAPIResponse;
 
         if (response.isError)
         {

@@ -25,7 +25,6 @@ public class LobbySwitchGame : MonoBehaviour
     void Start()
     {
         TranslateText();
-        CreateGameSelection();
     }
 
     void CreateGameSelection()

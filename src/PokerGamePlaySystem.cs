@@ -986,7 +986,7 @@ public class PokerGamePlaySystem: MonoBehaviour
                 break;
 
             case PokerHelper.CardCombination.Straight:
-                PokerHelper.Card straight = PokerHelper.PokerHandChecker.GetCardById(winData.comboCards[0]);
+                PokerHelper.Card straight = PokerHelper.PokerHandChecker.GetCardById(winData.comboCards[4]);
             returnText = "Straight " + straight.number.ToString();
                 break;
 
@@ -1018,6 +1018,7 @@ public class PokerGamePlaySystem: MonoBehaviour
     public List<PokerHelper.Card> FindKickerCards(PlayerWinnerData winData)
     {
         List<PokerHelper.Card> returnCards = new List<PokerHelper.Card>();
+        if (winData.comboCards.Count < 5) return returnCards;
 
             switch(winData.combinationType)
             {

@@ -87,6 +87,7 @@ public class PokerIngameShop : MonoBehaviour
         Debug.Log("Create List Shop In Game");
 		scrollRect.horizontalNormalizedPosition = 0f;
 		ClearList ();
+		if (!StaticData.isShopUpdatedByServer) ShopManager.instance.UpdateShopData();
 
 		GameObject tempButtonBuyChip = null;
 		int count = StaticData.listSKU.Count;

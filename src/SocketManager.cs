@@ -80,7 +80,7 @@ public class SocketManager  {
         returnData["socketId"] = socketId;
         EmitEvent("pong", new JSONObject(returnData));
 
-        if (PokerGameplaySocketManager.instance.isActiveAndEnabled)
+        if (PokerGameplaySocketManager.instance != null && PokerGameplaySocketManager.instance.isActiveAndEnabled)
         {
             PokerGameplaySocketManager.instance.SetPingSession();
         }

@@ -1,13 +1,11 @@
 // Stand-in for Easy Movie Texture's MediaPlayerCtrl (no video can be played here: a loaded video never gets ready nor ends).
+using System;
 using UnityEngine;
 
 public class MediaPlayerCtrl : MonoBehaviour
 {
-	public delegate void VideoEnd();
-	public delegate void VideoReady();
-
-	public VideoEnd OnEnd;
-	public VideoReady OnReady;
+	public Action OnEnd;
+	public Action OnReady;
 
 	private string fileName;
 

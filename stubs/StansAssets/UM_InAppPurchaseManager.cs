@@ -21,19 +21,6 @@ public class UM_InAppPurchaseManager : Singleton<UM_InAppPurchaseManager>
 		get { return client; }
 	}
 
-	public static UM_InAppProduct GetProductById(string id)
-	{
-		foreach (UM_InAppProduct product in InAppProducts)
-		{
-			if (product.id == id)
-			{
-				return product;
-			}
-		}
-		Debug.LogWarning("UM_InAppPurchaseManager: no product with id " + id);
-		return null;
-	}
-
 	// Tests only: the one way to have purchases answer paid.
 	public static void SetPaidAnswerForTest(bool paid)
 	{

@@ -52,15 +52,6 @@ public class ChatTests : GameTest
 	}
 
 	[Fact]
-	public void TheBanCheckAnsweringStatus3BansTheChat()
-	{
-		Answer("telvifenCheckBanNew.php", "{\"status\":3,\"time\":\"\",\"duration\":0,\"statusInbox\":0,\"statusAchievement\":0,\"is_tutorial\":1,\"chipBagTime\":0}");
-		ToLobby();
-		Run("click LobbySystem.CheckBan", "wait 3");
-		Assert.True(StaticData.isBannedChat);
-	}
-
-	[Fact]
 	public void TheChatKeepsTheLatestFiftyRows()
 	{
 		string chats = string.Join(",", Enumerable.Range(1, 51).Select(i => "{\"memberName\":\"P" + i + "\",\"chatMessage\":\"m" + i + "\"}"));

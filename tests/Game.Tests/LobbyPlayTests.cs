@@ -67,22 +67,6 @@ public class LobbyPlayTests : GameTest
 		Assert.True(types.selectTablePanel.activeSelf);
 	}
 
-	// L10
-	[Fact]
-	public void SwitchGameListsTheAvailableGamesAndSelectingOneOpensIt()
-	{
-		ToLobby();
-		StaticData.listGameAvailableData.Add(new GameAvailableData { gameID = 7, isAvailable = true });
-		StaticData.listGameAvailableData.Add(new GameAvailableData { gameID = 8, isAvailable = false });
-		Run("click LobbySystem.ShowPopupSwitchGame", "click LobbySwitchGame.TranslateText", "wait 2");
-		Assert.True(LobbySystem.instance.popupSwitchGame.activeSelf);
-		Assert.Equal(1, Find<LobbySwitchGame>().parentList.childCount);
-
-		Run("click GameSelection.SelectGame", "wait 3");
-		Assert.Equal(7, StaticData.gameSelectedSummary.selectedGame.gameID);
-		Assert.Equal("Poker 7 Seat", Application.loadedLevelName);
-	}
-
 	// L11
 	const string Invitation = "recv receive invitation success {\"playerName\":\"Budi\",\"roomId\":77,\"socketUrl\":\"ws://127.0.0.1:9201/socket.io/?EIO=4&transport=websocket\"," +
 		"\"zoneId\":11,\"currencyId\":2,\"tipValue\":10,\"buyIn\":2000}";

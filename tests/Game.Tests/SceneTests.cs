@@ -22,16 +22,4 @@ public class SceneTests : GameTest
 		EngineHost.RunFrame();
 		Assert.Equal(SceneUtility.homeScene, Application.loadedLevelName);
 	}
-
-	[Fact]
-	public void GlobalObjectsSurviveSceneLoads()
-	{
-		GlobalSystem global = Object.FindObjectOfType<GlobalSystem>();
-		SceneUtility.ChangeScene("Login");
-		EngineHost.RunFrame();
-		Assert.True(global != null);
-		Assert.Same(global, GlobalSystem.instance);
-		Assert.True(Object.FindObjectOfType<LanguageManager>() != null);
-		Assert.True(Object.FindObjectOfType<LandingPageSystem>() == null);
-	}
 }

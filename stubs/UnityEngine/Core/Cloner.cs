@@ -2,13 +2,12 @@
 // The copy gets the same GameObjects, active flags, transforms and components; a game component's serialized fields
 // (public or [SerializeField], of a type Unity serializes) are copied, [Serializable] data classes, arrays and lists
 // by value; an engine component's fields are all copied. References to objects inside the copied tree point at the
-// copies; UnityEvents are new events with the same listeners. Awake/OnEnable run on the copies once the whole copy exists.
+// copies. Awake/OnEnable run on the copies once the whole copy exists.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -96,7 +95,7 @@ namespace UnityEngine
 		{
 			if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type.IsValueType)
 				return true;
-			if (typeof(Object).IsAssignableFrom(type) || typeof(UnityEventBase).IsAssignableFrom(type))
+			if (typeof(Object).IsAssignableFrom(type))
 				return true;
 			if (type.IsArray)
 				return allowCollection && type.GetArrayRank() == 1 && IsSerializable(type.GetElementType(), false);
@@ -121,13 +120,6 @@ namespace UnityEngine
 			{
 				Object copy;
 				return map.TryGetValue((Object)value, out copy) ? copy : value;
-			}
-			UnityEventBase unityEvent = value as UnityEventBase;
-			if (unityEvent != null)
-			{
-				UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(value.GetType(), true);
-				copy.CopyListenersFrom(unityEvent);
-				return copy;
 			}
 			Type type = value.GetType();
 			if (type.IsValueType || value is string)

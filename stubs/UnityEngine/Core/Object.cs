@@ -29,11 +29,6 @@ namespace UnityEngine
 		// False once the object is destroyed (what Unity's "== null" tests).
 		internal virtual bool IsAlive { get { return !m_Destroyed; } }
 
-		public int GetInstanceID()
-		{
-			return m_InstanceID;
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().FullName + ")";
@@ -114,13 +109,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj)
 		{
 			Destroy(obj, 0f);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			if (ReferenceEquals(obj, null))
-				return;
-			PlayerLoop.DestroyNow(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)

@@ -74,14 +74,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_Parent)
-				if (t == parent)
-					return true;
-			return false;
-		}
-
 		public void SetParent(Transform parent)
 		{
 			SetParent(parent, true);
@@ -91,11 +83,6 @@ namespace UnityEngine
 		{
 			if (parent == m_Parent)
 				return;
-			if (parent != null && parent.IsChildOf(this))
-			{
-				Debug.LogError("Can't make a Transform the child of its own child: " + name);
-				return;
-			}
 			Vector3 worldPosition = position;
 			Vector3 worldEuler = eulerAngles;
 			if (m_Parent != null)
@@ -129,15 +116,6 @@ namespace UnityEngine
 			SetSiblingIndex(0);
 		}
 
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
-		}
-
-		public int GetSiblingIndex()
-		{
-			return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-		}
 
 		#endregion
 

@@ -10,7 +10,6 @@ namespace UnityEngine
 		private class Store
 		{
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -58,23 +57,6 @@ namespace UnityEngine
 			return Values.ints.TryGetValue(key, out value) ? value : defaultValue;
 		}
 
-		public static void SetFloat(string key, float value)
-		{
-			DeleteKey(key);
-			Values.floats[key] = value;
-		}
-
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			float value;
-			return Values.floats.TryGetValue(key, out value) ? value : defaultValue;
-		}
-
 		public static void SetString(string key, string value)
 		{
 			DeleteKey(key);
@@ -95,23 +77,14 @@ namespace UnityEngine
 		public static bool HasKey(string key)
 		{
 			Store s = Values;
-			return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
+			return s.ints.ContainsKey(key) || s.strings.ContainsKey(key);
 		}
 
-		public static void DeleteKey(string key)
+		private static void DeleteKey(string key)
 		{
 			Store s = Values;
 			s.ints.Remove(key);
-			s.floats.Remove(key);
 			s.strings.Remove(key);
-		}
-
-		public static void DeleteAll()
-		{
-			Store s = Values;
-			s.ints.Clear();
-			s.floats.Clear();
-			s.strings.Clear();
 		}
 
 		public static void Save()

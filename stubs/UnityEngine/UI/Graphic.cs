@@ -4,18 +4,11 @@ namespace UnityEngine.UI
 	public abstract class Graphic : MonoBehaviour
 	{
 		private Color m_Color = Color.white;
-		private bool m_RaycastTarget = true;
 
 		public Color color
 		{
 			get { return m_Color; }
 			set { m_Color = value; }
-		}
-
-		public bool raycastTarget
-		{
-			get { return m_RaycastTarget; }
-			set { m_RaycastTarget = value; }
 		}
 
 		public RectTransform rectTransform { get { return transform as RectTransform; } }

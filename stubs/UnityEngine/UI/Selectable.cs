@@ -4,7 +4,7 @@ namespace UnityEngine.UI
 	public class Selectable : MonoBehaviour
 	{
 		private bool m_Interactable = true;
-		private Graphic m_TargetGraphic;
+		private Image m_Image;
 
 		public bool interactable
 		{
@@ -13,23 +13,17 @@ namespace UnityEngine.UI
 		}
 
 		// As Unity sets it up: the object's own Image when none is given.
-		public Graphic targetGraphic
+		public Image image
 		{
 			get
 			{
-				if (m_TargetGraphic == null)
+				if (m_Image == null)
 				{
-					m_TargetGraphic = GetComponent<Image>();
+					m_Image = GetComponent<Image>();
 				}
-				return m_TargetGraphic;
+				return m_Image;
 			}
-			set { m_TargetGraphic = value; }
-		}
-
-		public Image image
-		{
-			get { return targetGraphic as Image; }
-			set { m_TargetGraphic = value; }
+			set { m_Image = value; }
 		}
 	}
 }

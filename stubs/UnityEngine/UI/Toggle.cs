@@ -1,25 +1,10 @@
-// Stand-in for Unity's UnityEngine.UI.Toggle: isOn raises onValueChanged when it changes; a group keeps one on (the engine can't be had here).
-using System;
-using UnityEngine.Events;
-
+// Stand-in for Unity's UnityEngine.UI.Toggle: a group keeps one on (the engine can't be had here).
 namespace UnityEngine.UI
 {
 	public class Toggle : Selectable
 	{
-		[Serializable]
-		public class ToggleEvent : UnityEvent<bool>
-		{
-		}
-
 		private bool m_IsOn;
 		private ToggleGroup m_Group;
-		private ToggleEvent m_OnValueChanged = new ToggleEvent();
-
-		public ToggleEvent onValueChanged
-		{
-			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
-		}
 
 		// As in Unity: in a group that may not be all off, the last one on stays on;
 		// turning one on turns the others of its group off.
@@ -41,7 +26,6 @@ namespace UnityEngine.UI
 						m_Group.NotifyToggleOn(this);
 					}
 				}
-				m_OnValueChanged.Invoke(m_IsOn);
 			}
 		}
 

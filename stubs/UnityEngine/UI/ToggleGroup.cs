@@ -28,7 +28,7 @@ namespace UnityEngine.UI
 			m_Toggles.Remove(toggle);
 		}
 
-		// Turns the others off (each raising its onValueChanged).
+		// Turns the others off.
 		public void NotifyToggleOn(Toggle toggle)
 		{
 			foreach (Toggle other in m_Toggles.ToArray())
@@ -43,22 +43,6 @@ namespace UnityEngine.UI
 		public bool AnyTogglesOn()
 		{
 			return m_Toggles.Any(t => t.isOn);
-		}
-
-		public IEnumerable<Toggle> ActiveToggles()
-		{
-			return m_Toggles.Where(t => t.isOn).ToList();
-		}
-
-		public void SetAllTogglesOff()
-		{
-			bool oldAllowSwitchOff = m_AllowSwitchOff;
-			m_AllowSwitchOff = true;
-			foreach (Toggle toggle in m_Toggles.ToArray())
-			{
-				toggle.isOn = false;
-			}
-			m_AllowSwitchOff = oldAllowSwitchOff;
 		}
 	}
 }

@@ -19,8 +19,6 @@ namespace UnityEngine
 			this.w = w;
 		}
 
-		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
 		// Unity's order: around z, then x, then y (degrees).
 		public static Quaternion Euler(float x, float y, float z)
 		{

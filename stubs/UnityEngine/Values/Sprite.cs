@@ -6,7 +6,6 @@ namespace UnityEngine
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
 		public Rect textureRect { get { return rect; } }
-		public Vector2 pivot { get; private set; }
 
 		// A blank placeholder on a blank texture.
 		public Sprite()
@@ -21,7 +20,6 @@ namespace UnityEngine
 			Sprite sprite = new Sprite();
 			sprite.texture = texture;
 			sprite.rect = rect;
-			sprite.pivot = pivot;
 			sprite.name = texture == null ? "" : texture.name;
 			return sprite;
 		}
