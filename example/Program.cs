@@ -132,6 +132,14 @@ public static class Program
 			case "signin":
 				SignIn(rest.Split(' '));
 				break;
+			case "fbrequest":
+				// The friends the user picks in Facebook's request dialog (their ids).
+				Facebook.Unity.FB.RequestRecipients = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				break;
+			case "fbshare":
+				// The user posts in Facebook's share dialog.
+				Facebook.Unity.FB.SharePosted = true;
+				break;
 			case "key":
 				EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest));
 				break;

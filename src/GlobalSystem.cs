@@ -351,8 +351,7 @@ public class GlobalSystem : MonoBehaviour
 	{
 		if (StaticData.localSettingData.isVibrationON)
 		{
-			// Handheld.Vibrate() on the device
-			Debug.Log("Vibrate");
+			Handheld.Vibrate();
 		}
 	}
 
@@ -567,13 +566,7 @@ public class GlobalSystem : MonoBehaviour
 
 	public void TrackEventsViaFacebook(string eventName, float? valueToSum, Dictionary<string, object> parameters)
 	{
-		List<string> values = new List<string>();
-		foreach (KeyValuePair<string, object> pair in parameters)
-		{
-			values.Add(pair.Key + "=" + pair.Value);
-		}
-
-		Debug.Log("Facebook app event " + eventName + " " + valueToSum + " " + string.Join(", ", values.ToArray()));
+		FB.LogAppEvent(eventName, valueToSum, parameters);
 	}
 
 	public void RegisterDeviceToGCM()

@@ -28,6 +28,12 @@ namespace Facebook.Unity
 		// Stand-in only: the account the next log-in answers with; null = the user cancels the dialog.
 		public static Account SignInAccount;
 
+		// Stand-in only: the friends the user picks in a request dialog (their ids); null = the user cancels it.
+		public static string[] RequestRecipients;
+
+		// Stand-in only: whether the user posts in a share dialog; false = the user cancels it.
+		public static bool SharePosted;
+
 		private static bool isInitialized;
 		private static Account loggedInAccount;
 		private static List<string> grantedPermissions = new List<string>();
@@ -100,18 +106,57 @@ namespace Facebook.Unity
 			FacebookCallbacks.Later(() => Answer(callback, GraphAnswer(query, account, permissions)));
 		}
 
-		// The stand-in has no one to send to: the dialog answers cancelled.
+		// The dialog answers with the friends the user picked (RequestRecipients), as the SDK does: the request's id and "to".
 		public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
 		{
 			string id = NextCallbackId();
-			FacebookCallbacks.Later(() => Answer(callback, CancelledResult(id)));
+			string[] recipients = RequestRecipients;
+			FacebookCallbacks.Later(() =>
+			{
+				if (recipients == null)
+				{
+					Answer(callback, CancelledResult(id));
+					return;
+				}
+				Dictionary<string, object> answer = new Dictionary<string, object>();
+				answer["request"] = "request-" + id;
+				answer["to"] = string.Join(",", recipients);
+				answer["callback_id"] = id;
+				Answer(callback, new FacebookResult(Json.Serialize(answer), null));
+			});
 		}
 
-		// The stand-in has nowhere to share to: the dialog answers cancelled.
+		// The dialog answers with the new post's id when the user posts (SharePosted), else cancelled.
 		public static void FeedShare(string toId = "", Uri link = null, string linkName = "", string linkCaption = "", string linkDescription = "", Uri picture = null, string mediaSource = "", FacebookDelegate<IShareResult> callback = null)
 		{
 			string id = NextCallbackId();
-			FacebookCallbacks.Later(() => Answer(callback, CancelledResult(id)));
+			bool posted = SharePosted;
+			FacebookCallbacks.Later(() =>
+			{
+				if (!posted)
+				{
+					Answer(callback, CancelledResult(id));
+					return;
+				}
+				Dictionary<string, object> answer = new Dictionary<string, object>();
+				answer["id"] = toId + "_post" + id;
+				answer["callback_id"] = id;
+				Answer(callback, new FacebookResult(Json.Serialize(answer), null));
+			});
+		}
+
+		// Analytics can't be had here: the event is printed.
+		public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
+		{
+			List<string> values = new List<string>();
+			if (parameters != null)
+			{
+				foreach (KeyValuePair<string, object> pair in parameters)
+				{
+					values.Add(pair.Key + "=" + pair.Value);
+				}
+			}
+			Debug.Log("Facebook app event " + logEvent + " " + valueToSum + " " + string.Join(", ", values));
 		}
 
 		private static string NextCallbackId()

@@ -1,4 +1,5 @@
 // Stand-in for the game's HTTP backend (the casino API server can't be had here): answers each request from <data folder>/<last part of the path>.json.
+// It listens on 127.0.0.1 and answers whatever host name a request names (a run may point partner hosts at this machine).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,6 +8,10 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Logging;
 
 namespace GameServerStandIn
 {
@@ -18,15 +23,18 @@ namespace GameServerStandIn
 
 	public class GameServer
 	{
-		private readonly HttpListener listener = new HttpListener();
+		private readonly WebApplication app;
 		private readonly List<ReceivedRequest> requests = new List<ReceivedRequest>();
-		private Task loop;
 
 		public GameServer(string dataFolder, int port = 80)
 		{
 			DataFolder = dataFolder;
 			Port = port;
-			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			WebApplicationBuilder builder = WebApplication.CreateSlimBuilder();
+			builder.Logging.ClearProviders();
+			builder.WebHost.ConfigureKestrel(options => options.Listen(IPAddress.Loopback, port));
+			app = builder.Build();
+			app.Run(Answer);
 		}
 
 		public int Port { get; private set; }
@@ -42,67 +50,47 @@ namespace GameServerStandIn
 
 		public void Start()
 		{
-			listener.Start();
-			loop = Task.Run(Serve);
+			app.StartAsync().Wait();
 		}
 
 		public void Stop()
 		{
-			listener.Close();
-			if (loop != null) loop.Wait();
+			app.StopAsync().Wait();
 		}
 
-		private async Task Serve()
+		private async Task Answer(HttpContext context)
 		{
-			while (true)
-			{
-				HttpListenerContext context;
-				try { context = await listener.GetContextAsync(); }
-				catch (Exception) { return; } // listener closed
-				try { Answer(context); }
-				catch (Exception e) { Console.WriteLine("GameServer: " + e.Message); }
-			}
-		}
-
-		private void Answer(HttpListenerContext context)
-		{
-			HttpListenerRequest request = context.Request;
-			string path = request.Url.AbsolutePath;
-			Dictionary<string, string> form = ReadForm(request);
+			HttpRequest request = context.Request;
+			string path = request.Path.Value ?? "/";
+			Dictionary<string, string> form = await ReadForm(request);
 			lock (requests) requests.Add(new ReceivedRequest { Path = path, Form = form });
 
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			string file = Path.Combine(DataFolder, name + ".json");
 			bool found = name.Length > 0 && File.Exists(file);
 
-			StringBuilder line = new StringBuilder("GameServer: " + request.HttpMethod + " " + path + " -> " + (found ? "200" : "404"));
+			StringBuilder line = new StringBuilder("GameServer: " + request.Method + " " + request.Host + path + " -> " + (found ? "200" : "404"));
 			foreach (KeyValuePair<string, string> field in form) line.Append("\n    " + field.Key + "=" + field.Value);
 			Console.WriteLine(line.ToString());
 
 			byte[] body = found ? File.ReadAllBytes(file) : Encoding.UTF8.GetBytes("no answer for " + name);
 			context.Response.StatusCode = found ? 200 : 404;
 			context.Response.ContentType = found ? "application/json; charset=utf-8" : "text/plain; charset=utf-8";
-			context.Response.ContentLength64 = body.Length;
-			context.Response.OutputStream.Write(body, 0, body.Length);
-			context.Response.Close();
+			await context.Response.Body.WriteAsync(body, 0, body.Length);
 		}
 
 		// The form as Unity's WWWForm posts it: urlencoded when it holds only fields, multipart/form-data otherwise.
-		private static Dictionary<string, string> ReadForm(HttpListenerRequest request)
+		// Field names are kept as sent (PHP tells "platformId" from "platformID"; a repeated one keeps its last value).
+		private static async Task<Dictionary<string, string>> ReadForm(HttpRequest request)
 		{
 			Dictionary<string, string> form = new Dictionary<string, string>();
-			if (!request.HasEntityBody) return form;
-			byte[] body;
-			using (MemoryStream buffer = new MemoryStream())
-			{
-				request.InputStream.CopyTo(buffer);
-				body = buffer.ToArray();
-			}
+			MemoryStream buffer = new MemoryStream();
+			await request.Body.CopyToAsync(buffer);
+			string text = Encoding.UTF8.GetString(buffer.ToArray());
 			string contentType = request.ContentType ?? string.Empty;
 			Match boundary = Regex.Match(contentType, "boundary=\"?([^\";]+)\"?");
 			if (contentType.StartsWith("multipart/form-data") && boundary.Success)
 			{
-				string text = Encoding.UTF8.GetString(body);
 				foreach (string part in text.Split("--" + boundary.Groups[1].Value))
 				{
 					int split = part.IndexOf("\r\n\r\n");
@@ -116,7 +104,7 @@ namespace GameServerStandIn
 			}
 			else
 			{
-				foreach (string pair in Encoding.UTF8.GetString(body).Split('&'))
+				foreach (string pair in text.Split('&'))
 				{
 					if (pair.Length == 0) continue;
 					string[] kv = pair.Split('=', 2);

@@ -105,8 +105,7 @@ public class FriendTests : GameTest
 		Assert.DoesNotContain(Requests, r => r.Path.EndsWith("telvifenInviteFbFriends.php"));
 
 		Answer("telvifenInviteFbFriends.php", "{\"status\":1,\"message\":\"\"}");
-		Find<LobbySystem>().InviteCallBack(new FacebookResult("{\"request\":\"7\",\"to\":\"11,12\"}", null));
-		Run("wait 3");
+		Run("fbrequest 11 12", "click LobbySystem.ShopPopupInvite", "wait 3");
 		Assert.Equal("11,12", Requests.Last().Form["friends"]);
 		Assert.Equal(Says("lobby_invite_succ"), Popup());
 	}

@@ -43,6 +43,8 @@ public abstract class GameTest : IDisposable
 		EngineHost.Reset();
 		ResetStatics();
 		FB.SignInAccount = null;
+		FB.RequestRecipients = null;
+		FB.SharePosted = false;
 		GooglePlayManager.SignInAccount = null;
 		SocketIOComponent.Emitted.Clear();
 		UM_InAppPurchaseManager.SetPaidAnswerForTest(false);

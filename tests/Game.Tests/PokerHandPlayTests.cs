@@ -177,6 +177,9 @@ public class PokerHandPlayTests : PokerTableTest
 		// A full house (game point 6.x) offers to share it.
 		Assert.True(GlobalSystem.instance.popupConfirm.gameObject.activeSelf);
 		Assert.Contains("poker_share_facebook", GlobalSystem.instance.popupConfirm.txtConfirm.text);
+		// The guest signs in to Facebook and posts it.
+		Run("signin facebook 778 Guest guest@mail.test", "fbshare", "click PokerGlobalConfirm.BtnYes", "wait 5");
+		Assert.Equal("1001", Requests.Single(r => r.Path.EndsWith("telvifenShareAchievement.php")).Form["playerId"]);
 	}
 
 	[Fact]
@@ -187,5 +190,24 @@ public class PokerHandPlayTests : PokerTableTest
 		Run(Winner(Rina, 7000, 1.1f), "wait 60");
 		Assert.Contains("Rina won with Pair of Tens, kickers Ace King Eight", History());
 		Assert.False(GlobalSystem.instance.popupConfirm.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AStraightIsNamedByItsHighestCard()
+	{
+		ToMyTurn();
+		// Rina's A♦ 5♣ on 6♥ 7♠ 8♣ 9♦ K♥: five to nine.
+		Run("recv update community card {\"communityCard\":[\"31\",\"45\",\"20\",\"8\",\"38\"],\"gamePot\":4100}", "wait 10");
+		Run(Winner(Rina, 7000, 5.1f), "wait 60");
+		Assert.Contains("Rina won with Straight Nine", History());
+	}
+
+	[Fact]
+	public void AHandWonBeforeTheFlopIsNamedWithoutKickers()
+	{
+		ToMyTurn();
+		Run(Winner(Me, 4100, 2.1f), "wait 60");
+		Assert.Equal("Guest wins!", Table.txtWinnerAnnouncement.text);
+		Assert.Contains("Guest won with Pair of Kings", History());
 	}
 }

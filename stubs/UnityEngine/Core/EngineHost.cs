@@ -65,6 +65,9 @@ namespace UnityEngine
 			Input.s_MousePosition = new Vector3(x, y, 0f);
 		}
 
+		// The address that every Ping reaches instead of the one the code names (a setting of the run: this machine).
+		public static string PingAddress = "127.0.0.1";
+
 		// Set by Application.Quit (after OnApplicationQuit and PlayerPrefs.Save).
 		public static bool QuitRequested { get { return PlayerLoop.s_QuitRequested; } }
 
