@@ -23,7 +23,7 @@ public static class Program
 		{ "Poker", new[] { "PokerSystem+PokerGamePlaySystem+PokerGameplaySocketManager", "PokerMultiLanguage" } },
 		{ "Poker Tutorial", new[] { "PokerTutorialSystem", "PokerTutoMultiLanguage", "PokerGamePlaySystem" } },
 		{ "Shop Big", new[] { "LobbyShop" } },
-		{ "Setting", new[] { "LobbyLanguageSelection" } },
+		{ "Setting", new[] { "LobbyLanguageSelection", "HUDSystem" } },
 		{ "Poker 7 Seat", new[] { "PokerSystem+PokerGamePlaySystem+PokerGameplaySocketManager" } },
 	};
 
@@ -39,6 +39,61 @@ public static class Program
 		{ "PokerTutorialSystem.listParentSeat", 4 }, { "PokerTutorialSystem.listCardTable", 5 }, { "PokerTutorialSystem.listCardTableCover", 5 },
 		{ "LobbyTableSelection.listBanner", 3 }, { "TableSitAndGo.listRankReward", 3 },
 		{ "LobbyGuide.guideDetailsButtonBG", 4 }, { "LobbyGuide.guideDetailsButtonBGOverlay", 4 },
+	};
+
+	// The components that the scenes' object behind an inspector field holds (a popup or panel, inactive until the code
+	// opens it; '+' joins the components of one object; '^' and behind a component-typed field: a popup that shows itself,
+	// beside the panels), and "=Component.field" where the scene points the field at the same object as that one.
+	static readonly Dictionary<string, string> fieldObjects = new Dictionary<string, string>
+	{
+		// Lobby
+		{ "LobbySystem.popupSelectGameType", "LobbyGameTypeSelection+GameTypeMultiLanguage" },
+		{ "LobbyGameTypeSelection.selectTablePanel", "LobbyTableSelection" },
+		{ "LobbySystem.popupConfirmNotEnoughChips", "PokerIngameConfirm" },
+		{ "LobbySystem.popupShop", "LobbyShop" },
+		{ "LobbySystem.popupProfile", "LobbyProfile" },
+		{ "LobbySystem.popupInbox", "LobbyInbox" },
+		{ "LobbySystem.popupReadMail", "LobbyReadMail" },
+		{ "LobbySystem.popupLeaderboard", "LobbyLeaderboard" },
+		{ "LobbySystem.popupInfo", "LobbyInfo" },
+		{ "LobbySystem.popupFriendList", "LobbyFriendList" },
+		{ "LobbySystem.popupFriendInfo", "LobbyFriendInfo" },
+		{ "LobbySystem.popupAchievement", "LobbyAchievement" },
+		{ "LobbySystem.popupAchievementDetail", "LobbyAchievementDetail" },
+		{ "LobbySystem.secondOverlay", "" },
+		{ "LobbySystem.popupJackpot", "LobbyJackpot" },
+		{ "LobbySystem.popupSwitchGame", "LobbySwitchGame" },
+		{ "LobbySystem.popupInvite", "LobbyInvite" },
+		{ "LobbySystem.popupEvent", "LobbyEvent" },
+		{ "LobbySystem.panelEvent", "GameEventSystem" },
+		{ "LobbySystem.popupDailySpin", "DailySpinSystem2" },
+		{ "LobbySystem.popupPromo", "LobbyExchange" },
+		{ "LobbySystem.popupPromoQR", "QRMultiLanguage" },
+		{ "LobbySystem.popupLanguage", "LobbyLanguageSelection" },
+		{ "LobbySystem.popupFaq", "LobbyFaq" },
+		{ "LobbySystem.popupLoginMG", "LobbyLoginMG" },
+		{ "LobbySystem.popupRedeemCodes", "LobbyLinkMobile" },
+		{ "LobbySystem.panelGuide", "LobbyGuide" },
+		{ "LobbyLeaderboard.popupInbox", "=LobbySystem.popupInbox" },
+		{ "LobbyInbox.popupReadMail", "=LobbySystem.popupReadMail" },
+		{ "LobbyLeaderboard.popupInfo", "=LobbySystem.popupInfo" },
+		{ "LobbyFriendList.popupInfo", "=LobbySystem.popupFriendInfo" },
+		{ "LobbyAchievement.popupDetail", "=LobbySystem.popupAchievementDetail" },
+		{ "LobbyInbox.secondPopupOverlay", "=LobbySystem.secondOverlay" },
+		{ "LobbyAchievement.overlayDetail", "=LobbySystem.secondOverlay" },
+		// Poker table
+		{ "PokerSystem.popUpShop", "PokerIngameShop" },
+		{ "PokerShopConvert.convertConfirm", "PokerShopConvertConfirm" },
+		{ "PokerIngameShop.success", "PokerShopSuccess" },
+		{ "PokerShopConvertConfirm.popFail", "^" },
+		{ "PokerIngameShop.frameConvert", "PokerShopConvert" },
+		{ "PokerSystem.popUpHands", "PokerIngameHands" },
+		{ "PokerSystem.popupInvite", "PokerInviteFriend" },
+		{ "PokerSystem.PopUpPromo", "PopupPromo" },
+		{ "PokerShopConvert.popShop", "=PokerSystem.popUpShop" },
+		{ "PokerShopConvertConfirm.popShop", "=PokerSystem.popUpShop" },
+		{ "PokerInviteFriend.popupInvite", "=PokerSystem.popupInvite" },
+		{ "PopupPromo.popupPromoDiscount", "=PokerSystem.PopUpPromo" },
 	};
 
 	static Assembly game = typeof(SceneUtility).Assembly;
@@ -66,6 +121,18 @@ public static class Program
 		{
 			EngineHost.RegisterScene(scene.Key, scene.Value.Select(root => root.Split('+').Select(game.GetType).Where(t => t != null).ToArray())
 				.Where(root => root.Length > 0).ToArray());
+		}
+		foreach (var field in fieldObjects)
+		{
+			string[] p = field.Key.Split('.');
+			if (field.Value.StartsWith("="))
+			{
+				string[] same = field.Value.Substring(1).Split('.');
+				EngineHost.RegisterSameObject(game.GetType(p[0]), p[1], game.GetType(same[0]), same[1]);
+			}
+			else
+				EngineHost.RegisterFieldObject(game.GetType(p[0]), p[1], field.Value.StartsWith("^"),
+					field.Value.TrimStart('^').Split('+', StringSplitOptions.RemoveEmptyEntries).Select(game.GetType).ToArray());
 		}
 		foreach (var slots in listSlots)
 		{
@@ -110,16 +177,24 @@ public static class Program
 			case "click":
 				Click(rest);
 				break;
+			case "open":
+				// A button whose OnClick sets that object active, as some of the scenes' buttons do.
+				((GameObject)Field(rest)).SetActive(true);
+				break;
 			case "type":
 				{
 					string[] a = rest.Split(' ', 2);
-					((InputField)Field(a[0])).text = a.Length > 1 ? a[1] : string.Empty;
+					InputField input = (InputField)Field(a[0]);
+					if (!input.interactable || !input.gameObject.activeInHierarchy) throw new Exception(a[0] + " can't be tapped");
+					input.text = a.Length > 1 ? a[1] : string.Empty;
 					break;
 				}
 			case "toggle":
 				{
 					string[] a = rest.Split(' ', 2);
-					((Toggle)Field(a[0])).isOn = a[1] == "on";
+					Toggle toggle = (Toggle)Field(a[0]);
+					if (!toggle.interactable || !toggle.gameObject.activeInHierarchy) throw new Exception(a[0] + " can't be tapped");
+					toggle.isOn = a[1] == "on";
 					break;
 				}
 			case "recv":
@@ -161,13 +236,14 @@ public static class Program
 		return true;
 	}
 
-	// The component of the scene with that type name; added on a new root object when the scene lacks it.
+	// The component of the scene with that type name whose object is open; a command reaches nothing else.
 	static Component Find(string typeName)
 	{
 		Type type = game.GetType(typeName) ?? typeof(GameObject).Assembly.GetType("UnityEngine.UI." + typeName);
 		if (type == null) throw new Exception("no component type " + typeName);
 		Component found = (Component)UnityEngine.Object.FindObjectOfType(type);
-		return found != null ? found : new GameObject(typeName).AddComponent(type);
+		if (found == null) throw new Exception("the scene holds no open " + typeName);
+		return found;
 	}
 
 	static object Field(string path)

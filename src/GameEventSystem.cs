@@ -8,6 +8,14 @@ class EventAPIResponse : APIResponse {
 
 public class GameEventSystem : MonoBehaviour
 {
+    public GameObject prefabEvent;
+    public Transform parentEvent;
+    private List<GameObject> listEventTile = new List<GameObject>();
+
+    void OnEnable() {
+        Load_Event();
+    }
+
     public void Load_Event() {
     
         StaticData.platformType = EnumData.PlatformType.android;
@@ -49,8 +57,27 @@ public class GameEventSystem : MonoBehaviour
             
             Debug.Log(castedResponse.listEvent);
             StaticData.listEventData = castedResponse.listEvent;
-            
+            CreateEventTiles();
         }
+    }
+
+    // One tile an event; a tile's tap opens the event's content.
+    void CreateEventTiles() {
+        foreach (GameObject tile in listEventTile) {
+            Destroy(tile);
+        }
+        listEventTile.Clear();
+
+        for (int i = 0; i < StaticData.listEventData.Count; i++) {
+            GameObject tile = Instantiate(prefabEvent);
+            tile.transform.SetParent(parentEvent);
+            tile.GetComponent<ButtonLobbyEvent>().Init(i, StaticData.listEventData[i], OpenEventContent);
+            listEventTile.Add(tile);
+        }
+    }
+
+    void OpenEventContent(int index) {
+        LobbySystem.instance.openEventContent();
     }
 
     public APIResponse EventResponseParser(string jsonText) {   

@@ -48,7 +48,7 @@ public class FriendTests : GameTest
 	public void AGuestIsAskedToBindFacebookAndGetsNoList()
 	{
 		ToLobby();
-		Run("click LobbySystem.ShowPopupFriendList", "click LobbyFriendList.CallFriendList", "wait 3");
+		Run("click LobbySystem.ShowPopupFriendList", "wait 3");
 		PokerGlobalConfirm confirm = GlobalSystem.instance.popupConfirm;
 		Assert.True(confirm.gameObject.activeSelf);
 		Assert.Equal(Says("lobby_friend_warning"), confirm.txtConfirm.text);
@@ -60,7 +60,7 @@ public class FriendTests : GameTest
 	{
 		Answer("telvifenGetFbFriendsData.php", "{\"status\":1,\"data\":[]}");
 		FacebookToLobby();
-		Run("click LobbyFriendList.CallFriendList");
+		Run("click LobbySystem.ShowPopupFriendList", "click LobbyFriendList.CallFriendList");
 		// The scene starts the empty text hidden (the inspector stand-in makes its objects active).
 		Text empty = Find<LobbyFriendList>().noFriendsOnlineText;
 		empty.gameObject.SetActive(false);
@@ -75,7 +75,7 @@ public class FriendTests : GameTest
 		Answer("telvifenGetFbFriendsData.php", TwoFriends);
 		Answer("telvifenSendChips.php", "{\"status\":1,\"message\":\"\"}");
 		FacebookToLobby();
-		Run("click LobbyFriendList.CallFriendList", "wait 5");
+		Run("click LobbySystem.ShowPopupFriendList", "click LobbyFriendList.CallFriendList", "wait 5");
 		Assert.True(Friends()[0].btnSendChips.interactable);
 		Assert.False(Friends()[1].btnSendChips.interactable);
 
@@ -91,7 +91,7 @@ public class FriendTests : GameTest
 		Answer("telvifenGetFbFriendsData.php", TwoFriends);
 		Answer("telvifenSendChips.php", "{\"status\":0,\"message\":\"Daily gift limit reached\"}");
 		FacebookToLobby();
-		Run("click LobbyFriendList.CallFriendList", "wait 5", "click ListFriend.BtnSendChips", "wait 3");
+		Run("click LobbySystem.ShowPopupFriendList", "click LobbyFriendList.CallFriendList", "wait 5", "click ListFriend.BtnSendChips", "wait 3");
 		Assert.Equal(Says("lobby_friend_chip_fail"), Popup());
 		Assert.True(Friends()[0].btnSendChips.interactable);
 	}
@@ -115,7 +115,7 @@ public class FriendTests : GameTest
 	{
 		Answer("telvifenGetReferralCode.php", "{\"status\":1,\"code\":\"RINA2002\"}");
 		ToLobby();
-		Run("click LobbyInvite.ChangeContent", "wait 3");
+		Run("open LobbySystem.popupInvite", "click LobbyInvite.ChangeContent", "wait 3");
 		Assert.Equal("RINA2002", Find<LobbyInvite>().referralCodePlayer.text);
 		Run("click LobbyInvite.CopyReferralText");
 		Assert.Equal("RINA2002", UniPasteBoard.GetClipBoardString());
@@ -128,7 +128,7 @@ public class FriendTests : GameTest
 		Answer("telvifenGetReferralCode.php", "{\"status\":1,\"code\":\"\"}");
 		ToLobby();
 		UniPasteBoard.SetClipBoardString(string.Empty);
-		Run("click LobbyInvite.ChangeContent", "wait 3", "click LobbyInvite.CopyReferralText");
+		Run("open LobbySystem.popupInvite", "click LobbyInvite.ChangeContent", "wait 3", "click LobbyInvite.CopyReferralText");
 		Assert.Equal("--------", Find<LobbyInvite>().referralCodePlayer.text);
 		Assert.Equal(string.Empty, UniPasteBoard.GetClipBoardString());
 		Assert.Null(Popup());

@@ -89,10 +89,16 @@ public abstract class GameTest : IDisposable
 		File.WriteAllText(Path.Combine(answers, api + ".json"), json);
 	}
 
-	// Runs commands as the example's user types them.
+	// Runs commands as the example's user types them; a command that reaches nothing fails the test.
 	protected void Run(params string[] lines)
 	{
-		foreach (string line in lines) Program.Run(line);
+		foreach (string line in lines)
+		{
+			int before = console.GetStringBuilder().Length;
+			Program.Run(line);
+			string printed = console.ToString().Substring(before);
+			Assert.False(printed.Contains("command failed:"), printed);
+		}
 	}
 
 	protected string Output { get { return console.ToString(); } }
@@ -102,6 +108,13 @@ public abstract class GameTest : IDisposable
 		Run("click LandingPageSystem.TapToStartButton", "click LandingPageSystem.GuestButton", "wait 2",
 			"click PokerGlobalConfirm.BtnNo", "wait 30");
 		Assert.Equal("Lobby", Application.loadedLevelName);
+	}
+
+	// Lobby -> Play -> Regular: the table selection opens on the tab of that toggle.
+	protected void OpenTab(string tab)
+	{
+		Run("click LobbySystem.ShowPopupSelectGameType", "click LobbyGameTypeSelection.SetGameType 1", "toggle LobbyTableSelection." + tab + " on",
+			"click LobbyTableSelection.InitToogleTableRegular", "wait 5");
 	}
 
 	// A Facebook player (the account the device's sign-in dialog gives) from the first screen to the lobby.

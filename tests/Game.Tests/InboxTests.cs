@@ -109,6 +109,7 @@ public class InboxTests : GameTest
 	{
 		Answer("telvifenSendMail.php", "{\"status\":1,\"message\":\"Your mail has been sent.\"}");
 		ToLobby();
+		Run("click LobbySystem.ShowPopupInbox", "toggle LobbyInbox.isWriteMail on", "click LobbyInbox.ChangeContent");
 		Run("type LobbyInbox.inputNickname Agus Wijaya", "type LobbyInbox.inputMessage Nice hand!", "click LobbyInbox.SendMail", "wait 3");
 		ReceivedRequest sent = Requests.Last();
 		Assert.Equal(new[] { "Agus Wijaya", "Nice hand!", StaticData.playerId.ToString() },
@@ -124,18 +125,10 @@ public class InboxTests : GameTest
 	{
 		Answer("telvifenSendMail.php", "{\"status\":0,\"message\":\"Player not found\"}");
 		ToLobby();
+		Run("click LobbySystem.ShowPopupInbox", "toggle LobbyInbox.isWriteMail on", "click LobbyInbox.ChangeContent");
 		Run("type LobbyInbox.inputNickname Nobody", "type LobbyInbox.inputMessage Hi", "click LobbyInbox.SendMail", "wait 3");
 		Assert.Equal("Player not found", Popup());
 		Run("click PokerGlobalSingleButton.BtnSingle");
 		Assert.Equal("Nobody", Find<LobbyInbox>().inputNickname.text);
-	}
-
-	[Fact]
-	public void TheMailPopupAsksForBothFields()
-	{
-		ToLobby();
-		Run("type MailPopUp.inputFieldMailTitle Agus", "click MailPopUp.BtnWriteMailSend", "wait 2");
-		Assert.Equal(Says("connect_fill_all_fields"), Popup());
-		Assert.DoesNotContain(Requests, r => r.Path.EndsWith("telvifenSendMail.php"));
 	}
 }

@@ -43,15 +43,20 @@ public class InfoTests : GameTest
 	}
 
 	[Fact]
-	public void TheEventsAreLoadedForThePlatform()
+	public void OpeningTheEventsPanelLoadsTheEventsAsTilesThatOpenTheirContent()
 	{
 		Answer("telvifenEvent.php", "{\"status\":1,\"eventId\":7,\"urlEvent\":\"http://127.0.0.1/casino/html/event7.html\",\"urlImage\":\"event7.png\",\"urlThumbnail\":\"event7_thumb.png\"}");
 		ToLobby();
-		Run("click GameEventSystem.Load_Event", "wait 3");
+		Run("click LobbySystem.ShowPopupEvent", "click LobbySystem.BtnPanelEvent", "wait 3");
 		Assert.Equal("android", Requests.Single(r => r.Path.EndsWith("telvifenEvent.php")).Form["platformID"]);
 		EventData loaded = Assert.Single(StaticData.listEventData);
 		Assert.Equal(7, loaded.eventID);
-		Assert.Equal("event7_thumb.png", loaded.urlThumbnail);
+		// Its tile shows the thumbnail, and a tap opens the event's content.
+		Assert.True(Asked("event7_thumb.png"));
+		ButtonLobbyEvent tile = Assert.Single(Object.FindObjectsOfType<ButtonLobbyEvent>(), t => t.name.EndsWith("(Clone)"));
+		Assert.True(tile.thumbnail.gameObject.activeSelf);
+		Run("click ButtonLobbyEvent.ExecuteClick");
+		Assert.True(Find<LobbySystem>().popupEventContent.activeSelf);
 	}
 
 	[Fact]

@@ -39,10 +39,10 @@ public class LeaderboardTests : GameTest
 			new[] { info.nickname.text, info.playerID.text, info.highestWin.text, info.totalGames.text, info.winRatio.text, info.bestCard.text });
 
 		rows[0].BtnMail();
-		LobbyInbox inbox = Find<LobbyLeaderboard>().popupInbox.GetComponent<LobbyInbox>();
+		LobbyInbox inbox = Find<LobbyInbox>();
 		Assert.Equal("Agus Wijaya", inbox.inputNickname.text);
 		Assert.True(inbox.isWriteMail.isOn);
-		Assert.True(Find<LobbySystem>().popupInbox.activeSelf);
+		Assert.Same(Find<LobbySystem>().popupInbox, inbox.gameObject);
 	}
 
 	[Fact]

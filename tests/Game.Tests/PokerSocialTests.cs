@@ -107,13 +107,14 @@ public class PokerSocialTests : PokerTableTest
 	[Fact]
 	public void AFailedConvertShowsTheFailPopupAndABuyAnswersUnpaid()
 	{
-		// The lobby's shop, visited before the table, has listed the store's chip packs.
-		Seated("click HUDSystem.btn_Silver", "toggle LobbyShop.isShop on", "wait 1");
+		// The table's shop lists the store's packs though the lobby's shop was never opened.
+		ShopTests.AnswerInitial(answers);
+		Seated();
 		Run("click PokerSystem.BtnShop", "type PokerShopConvert.txtChipOrigin 1000", "click PokerShopConvert.inputChipOrigin",
 			"click PokerShopConvert.converLeft", "click PokerShopConvertConfirm.BtnYes", "wait 5");
-		Assert.True(Table.shop.convert.convertConfirm.popFail.activeSelf);
+		Assert.True(Table.shop.convert.convertConfirm.popFail.activeInHierarchy);
 
-		Run("toggle PokerIngameShop.togBuy on", "click PokerIngameShop.toggleBuyChip", "click ButtonBuyChip.btn_PressShopScene", "wait 5");
+		Run("click PokerSystem.BtnShop", "toggle PokerIngameShop.togBuy on", "click PokerIngameShop.toggleBuyChip", "click ButtonBuyChip.btn_PressShopScene", "wait 5");
 		Assert.Equal("shop_purchase_fail", Popup());
 	}
 

@@ -46,8 +46,8 @@ public abstract class PokerTableTest : GameTest
 
 	protected void EnterFromLobby()
 	{
-		Run("click LobbySystem.ShowPopupSelectGameType", "click LobbyGameTypeSelection.SetGameType 1", "toggle LobbyTableSelection.togSilver on",
-			"click LobbyTableSelection.InitToogleTableRegular", "wait 5", "click ListRegular.btnSelf", "wait 90");
+		OpenTab("togSilver");
+		Run("click ListRegular.btnSelf", "wait 90");
 		Assert.Equal("Poker", Application.loadedLevelName);
 	}
 
@@ -439,7 +439,7 @@ public class PokerTableTests : PokerTableTest
 	{
 		Answer("telvifenJackpotDetail.php", "{\"status\":1,\"jackpot\":[{\"coin_type_id\":1,\"jackpot\":88000}],\"jackpotCard\":["
 			+ "{\"jackpot_card_id\":1,\"jackpot_card\":\"Royal Flush\",\"win_type\":1,\"ratio\":1,\"card\":[]},{\"jackpot_card_id\":2,\"jackpot_card\":\"Four of a Kind\",\"win_type\":1,\"ratio\":0.1,\"card\":[]}]}");
-		ToTable(2000, "click LobbyJackpot.CheckJackpot", "wait 5");
+		ToTable(2000, "click LobbySystem.ShowJackpotPop", "click LobbyJackpot.CheckJackpot", "wait 5");
 		Join();
 		Sit();
 		Deal();

@@ -18,7 +18,7 @@ public class PrivateRoomTests : GameTest
 		Answer("telvifenOpenGame.php", TableSelectionTests.Tables);
 		Answer("telvifenGetRoomList.php", Rooms);
 		ToLobby();
-		TableSelectionTests.OpenTab("togDiamond");
+		OpenTab("togDiamond");
 	}
 
 	static string[] RoomNumbers()
@@ -102,7 +102,7 @@ public class PrivateRoomTests : GameTest
 		Answer("telvifenOpenGame.php", TableSelectionTests.Tables.Replace("Diamond", "Gold").Replace("\"currencyTypeId\":3", "\"currencyTypeId\":2"));
 		Answer("telvifenGetRoomList.php", Rooms);
 		ToLobby();
-		TableSelectionTests.OpenTab("togDiamond");
+		OpenTab("togDiamond");
 
 		Run("click LobbySystem.OpenCreateRoom", "click LobbyTableSelection.CreateRoom");
 		Assert.Contains("lobby_private_ask_buyin", Find<PokerGlobalSingleButton>().txtConfirm.text);

@@ -142,7 +142,7 @@ public class ProfileTests : GameTest
 		Answer("telvifenLinkMobile.php", "{\"status\":1,\"message\":\"Code sent\"}");
 		Answer("telvifenLinkMobileVerify.php", "{\"status\":1,\"message\":\"\"}");
 		ToLobby();
-		Run("type LobbyLinkMobile.mobileNumber 081234567890", "click LobbyLinkMobile.SubmitPhoneNumber", "wait 3");
+		Run("click LobbySystem.OpenRedeemCodes", "type LobbyLinkMobile.mobileNumber 081234567890", "click LobbyLinkMobile.SubmitPhoneNumber", "wait 3");
 		Assert.Equal("081234567890", Sent("telvifenLinkMobile.php").Form["mobileNo"]);
 
 		UniPasteBoard.SetClipBoardString("482913");
@@ -157,7 +157,7 @@ public class ProfileTests : GameTest
 	{
 		Answer("telvifenLinkMobileVerify.php", "{\"status\":0,\"message\":\"Wrong verification code\"}");
 		ToLobby();
-		Run("click LobbyLinkMobile.SubmitPhoneNumber");
+		Run("click LobbySystem.OpenRedeemCodes", "click LobbyLinkMobile.SubmitPhoneNumber");
 		Assert.Contains("Fill in the goddamn box first", Popup());
 		Run("click PokerGlobalSingleButton.BtnSingle", "click LobbyLinkMobile.SubmitCodeVerify");
 		Assert.Contains("Fill in the goddamn box first again", Popup());

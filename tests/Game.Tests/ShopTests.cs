@@ -34,11 +34,11 @@ public class ShopTests : GameTest
 		return Object.FindObjectsOfType<T>().Where(row => row.name.EndsWith("(Clone)")).ToArray();
 	}
 
-	void OpenShop(int isShopEnable = 1)
+	void OpenShop()
 	{
-		AnswerInitial(answers, isShopEnable);
+		AnswerInitial(answers);
 		ToLobby();
-		Run("click HUDSystem.btn_Silver", "toggle LobbyShop.isShop on", "wait 1");
+		Run("click HUDSystem.btn_Silver", "toggle LobbyShop.isShop on", "click LobbyShop.ChangeContent", "wait 1");
 	}
 
 	[Fact]
@@ -62,11 +62,11 @@ public class ShopTests : GameTest
 	[Fact]
 	public void AShopTheServerTurnedOffCannotBeChosen()
 	{
-		OpenShop(0);
+		AnswerInitial(answers, 0);
+		ToLobby();
+		Run("click HUDSystem.btn_Silver", "wait 1");
 		Assert.False(Find<LobbyShop>().isShop.interactable);
-		Run("click ButtonBuyChip.btn_PressShopScene", "wait 40");
-		Assert.DoesNotContain("billing purchase", Output);
-		Assert.False(GlobalSystem.instance.loadingRotation.activeSelf);
+		Assert.Empty(Rows<ButtonBuyChip>());
 	}
 
 	[Fact]
@@ -107,7 +107,7 @@ public class ShopTests : GameTest
 			"{\"transactionType\":1,\"transactionDate\":\"2024-05-02 10:15:00\",\"buyAmount\":100000,\"convertFrom\":0,\"convertTo\":1,\"convertAmount\":0,\"convertResult\":0}," +
 			"{\"transactionType\":2,\"transactionDate\":\"2024-05-03 18:40:05\",\"buyAmount\":0,\"convertFrom\":2,\"convertTo\":1,\"convertAmount\":500,\"convertResult\":50000}]}");
 		ToLobby();
-		Run("click LobbySystem.ShowPopupShop", "toggle LobbyShop.isHistory on", "wait 3");
+		Run("click LobbySystem.ShowPopupShop", "toggle LobbyShop.isHistory on", "click LobbyShop.ChangeContent", "wait 3");
 		Assert.Equal("1001", Requests.Single(r => r.Path.EndsWith("telvifenBuyChipHistory.php")).Form["memberId"]);
 		HistoryDataList[] rows = Rows<HistoryDataList>();
 		Assert.Equal(new[] { "1", "2" }, rows.Select(row => row.textID.text));

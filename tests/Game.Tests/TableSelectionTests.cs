@@ -22,16 +22,6 @@ public class TableSelectionTests : GameTest
 		+ "{\"channel\":3,\"channel_status\":1,\"current_number\":4,\"threshold_number\":9,\"socket_url\":\"ws://127.0.0.1:9101/socket.io/\"},"
 		+ "{\"channel\":4,\"channel_status\":1,\"current_number\":8,\"threshold_number\":9,\"socket_url\":\"ws://127.0.0.1:9102/socket.io/\"}]}";
 
-	// Lobby -> Play -> Regular -> the panel opens on the tab of that toggle.
-	internal static void OpenTab(string tab)
-	{
-		Program.Run("click LobbySystem.ShowPopupSelectGameType");
-		Program.Run("click LobbyGameTypeSelection.SetGameType 1");
-		Program.Run("toggle LobbyTableSelection." + tab + " on");
-		Program.Run("click LobbyTableSelection.InitToogleTableRegular");
-		Program.Run("wait 5");
-	}
-
 	static string[] Rows()
 	{
 		return Object.FindObjectsOfType<ListRegular>().Select(r => r.tableName.text + " " + r.blindTable.text + " " + r.buyIn.text).ToArray();

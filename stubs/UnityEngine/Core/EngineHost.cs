@@ -28,6 +28,20 @@ namespace UnityEngine
 			Inspector.RegisterListSlots(componentType, fieldName, count);
 		}
 
+		// The components that the scene's object behind an inspector field holds (a popup or panel): the inspector gives
+		// the field a child holding them, inactive as the scene has it, so their OnEnable runs when the code opens it;
+		// beside: the object sits beside the panels under the component's root object, not under the component.
+		public static void RegisterFieldObject(Type componentType, string fieldName, bool beside, params Type[] components)
+		{
+			Inspector.RegisterFieldObject(componentType, fieldName, beside, components);
+		}
+
+		// A field that the scene points at the same object as another (registered) field.
+		public static void RegisterSameObject(Type componentType, string fieldName, Type sameComponentType, string sameFieldName)
+		{
+			Inspector.RegisterSameObject(componentType, fieldName, sameComponentType, sameFieldName);
+		}
+
 		// Loads at once when called between frames (Awake/OnEnable run now, Start on the next frame; a load that the
 		// game asked for earlier and that has not happened yet is dropped); from inside a frame it waits for the end
 		// of the frame, as Application.LoadLevel does.
@@ -80,7 +94,7 @@ namespace UnityEngine
 		// Live GameObjects, each root followed by its children (depth first).
 		public static IEnumerable<GameObject> AllGameObjects { get { return PlayerLoop.HierarchyOrder(); } }
 
-		// For tests: forgets every object (DontDestroyOnLoad ones too; no OnDestroy is called), the scenes and list slots,
+		// For tests: forgets every object (DontDestroyOnLoad ones too; no OnDestroy is called), the scenes, list slots and field objects,
 		// the loaded level, time and the quit flag.
 		public static void Reset()
 		{

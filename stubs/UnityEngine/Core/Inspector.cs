@@ -2,10 +2,13 @@
 // When a game component is added, each null public or [SerializeField] field (inherited ones too; not static,
 // readonly, [NonSerialized] or [HideInInspector]) gets:
 //   - a game component type: the existing instance of that type (FindObjectOfType, active or not, not the component
-//     itself), else a new child GameObject named after the field holding a new one (filled the same way);
+//     itself), else the one on the registered object that holds that type (made now, under the component that owns
+//     its field), else a new child GameObject named after the field holding a new one (filled the same way);
 //   - an engine component type (Text, Image, Transform, ...): always a new child named after the field holding one,
 //     since a scene never shares one Text between two fields;
-//   - GameObject: a new child named after the field;
+//   - GameObject: a new child named after the field; where the host named the components that the scene's object behind
+//     that field holds (EngineHost.RegisterFieldObject: a popup or panel), the child holds them and starts inactive, as
+//     the scene has it, and fields that the host named as the same object (RegisterSameObject) share it;
 //   - an asset type (Sprite, Texture2D, AudioClip, Font, Material, ...): a blank placeholder named after the field.
 // Arrays and List<T> of these get new children / placeholders in their null slots ("field[i]"); a null one gets
 // 5 slots of components or GameObjects (the only such arrays in the game are five-card hands and four glow objects,
@@ -28,14 +31,56 @@ namespace UnityEngine
 		private const int AssetSlots = 16;
 		private static readonly Dictionary<string, int> s_ListSlots = new Dictionary<string, int>();
 
+		// The scene's object behind an inspector field: the components it holds, and the one made for the loaded scene.
+		private sealed class FieldObject
+		{
+			public Type Owner;
+			public string Field;
+			public Type[] Components;
+			public bool Beside;
+			public GameObject Made;
+		}
+
+		private static readonly Dictionary<string, FieldObject> s_FieldObjects = new Dictionary<string, FieldObject>();
+
 		internal static void RegisterListSlots(Type componentType, string fieldName, int count)
 		{
 			s_ListSlots[componentType.FullName + "." + fieldName] = count;
 		}
 
+		internal static void RegisterFieldObject(Type componentType, string fieldName, bool beside, Type[] components)
+		{
+			s_FieldObjects[componentType.FullName + "." + fieldName] = new FieldObject { Owner = componentType, Field = fieldName, Components = components, Beside = beside };
+		}
+
+		internal static void RegisterSameObject(Type componentType, string fieldName, Type sameComponentType, string sameFieldName)
+		{
+			s_FieldObjects[componentType.FullName + "." + fieldName] = s_FieldObjects[sameComponentType.FullName + "." + sameFieldName];
+		}
+
 		internal static void ClearListSlots()
 		{
 			s_ListSlots.Clear();
+			s_FieldObjects.Clear();
+		}
+
+		// The registered object, made inactive with its components once for the loaded scene: under the component that
+		// owns its field (or the one being filled), or, where the host said so and behind a component-typed field (a
+		// popup that shows itself), beside the panels under that component's root object.
+		private static GameObject MakeFieldObject(FieldObject fo, MonoBehaviour filling)
+		{
+			if (fo.Made != null)
+				return fo.Made;
+			Component owner = fo.Owner.IsInstanceOfType(filling) ? filling : PlayerLoop.FindComponent(fo.Owner, null, true);
+			Transform parent = (owner ?? filling).transform;
+			FieldInfo field = fo.Owner.GetField(fo.Field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			GameObject go = new GameObject(fo.Field);
+			go.transform.SetParent(fo.Beside || (field != null && field.FieldType != typeof(GameObject)) ? parent.root : parent, false);
+			go.SetActive(false);
+			fo.Made = go;
+			foreach (Type type in fo.Components)
+				PlayerLoop.AddComponent(go, type);
+			return go;
 		}
 
 		internal static void Fill(MonoBehaviour mb)
@@ -118,7 +163,11 @@ namespace UnityEngine
 			}
 			else if (Fillable(type) && field.GetValue(owner) == null)
 			{
-				field.SetValue(owner, Make(type, field.Name, owner, true));
+				FieldObject fo;
+				if (type == typeof(GameObject) && s_FieldObjects.TryGetValue(field.DeclaringType.FullName + "." + field.Name, out fo))
+					field.SetValue(owner, MakeFieldObject(fo, owner));
+				else
+					field.SetValue(owner, Make(type, field.Name, owner, true));
 			}
 			else if (IsPlainData(type) && field.GetValue(owner) == null)
 			{
@@ -157,6 +206,10 @@ namespace UnityEngine
 				Component existing = PlayerLoop.FindComponent(type, owner, true);
 				if (existing != null)
 					return existing;
+				foreach (FieldObject fo in s_FieldObjects.Values)
+					if (Array.Exists(fo.Components, t => type.IsAssignableFrom(t))
+						&& (fo.Owner.IsInstanceOfType(owner) || PlayerLoop.FindComponent(fo.Owner, null, true) != null))
+						return MakeFieldObject(fo, owner).GetComponent(type);
 			}
 			GameObject child = new GameObject(name);
 			child.transform.SetParent(owner.transform, false);
