@@ -42,8 +42,9 @@ public static class Program
 	};
 
 	// The components that the scenes' object behind an inspector field holds (a popup or panel, inactive until the code
-	// opens it; '+' joins the components of one object; '^' and behind a component-typed field: a popup that shows itself,
-	// beside the panels), and "=Component.field" where the scene points the field at the same object as that one.
+	// opens it; '+' joins the components of one object; '^': a popup that shows itself, inactive beside the panels; behind
+	// a component-typed field, an active object), and "=Component.field" where the scene points the field at the same
+	// object as that one.
 	static readonly Dictionary<string, string> fieldObjects = new Dictionary<string, string>
 	{
 		// Lobby
@@ -67,6 +68,8 @@ public static class Program
 		{ "LobbySystem.popupEvent", "LobbyEvent" },
 		{ "LobbySystem.panelEvent", "GameEventSystem" },
 		{ "LobbySystem.popupDailySpin", "DailySpinSystem2" },
+		{ "DailySpinSystem2.circle", "DailySpinSector" },
+		{ "DailySpinSystem2.PopUpRewardDailySpin", "" },
 		{ "LobbySystem.popupPromo", "LobbyExchange" },
 		{ "LobbySystem.popupPromoQR", "QRMultiLanguage" },
 		{ "LobbySystem.popupLanguage", "LobbyLanguageSelection" },
@@ -83,8 +86,8 @@ public static class Program
 		{ "LobbyAchievement.overlayDetail", "=LobbySystem.secondOverlay" },
 		// Poker table
 		{ "PokerSystem.popUpShop", "PokerIngameShop" },
-		{ "PokerShopConvert.convertConfirm", "PokerShopConvertConfirm" },
-		{ "PokerIngameShop.success", "PokerShopSuccess" },
+		{ "PokerShopConvert.convertConfirm", "^PokerShopConvertConfirm" },
+		{ "PokerIngameShop.success", "^PokerShopSuccess" },
 		{ "PokerShopConvertConfirm.popFail", "^" },
 		{ "PokerIngameShop.frameConvert", "PokerShopConvert" },
 		{ "PokerSystem.popUpHands", "PokerIngameHands" },
@@ -94,6 +97,12 @@ public static class Program
 		{ "PokerShopConvertConfirm.popShop", "=PokerSystem.popUpShop" },
 		{ "PokerInviteFriend.popupInvite", "=PokerSystem.popupInvite" },
 		{ "PopupPromo.popupPromoDiscount", "=PokerSystem.PopUpPromo" },
+	};
+
+	// The numbers that the scenes give inspector fields: the daily spin wheel's prize sectors run 1 to 12.
+	static readonly Dictionary<string, int> fieldValues = new Dictionary<string, int>
+	{
+		{ "DailySpinSystem2.minPrizeIndex", 1 }, { "DailySpinSystem2.maxPrizeIndex", 12 },
 	};
 
 	static Assembly game = typeof(SceneUtility).Assembly;
@@ -133,6 +142,11 @@ public static class Program
 			else
 				EngineHost.RegisterFieldObject(game.GetType(p[0]), p[1], field.Value.StartsWith("^"),
 					field.Value.TrimStart('^').Split('+', StringSplitOptions.RemoveEmptyEntries).Select(game.GetType).ToArray());
+		}
+		foreach (var value in fieldValues)
+		{
+			string[] p = value.Key.Split('.');
+			EngineHost.RegisterFieldValue(game.GetType(p[0]), p[1], value.Value);
 		}
 		foreach (var slots in listSlots)
 		{
@@ -224,6 +238,12 @@ public static class Program
 					EngineHost.MoveMouse(float.Parse(a[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(a[1], System.Globalization.CultureInfo.InvariantCulture));
 					break;
 				}
+			case "press":
+				EngineHost.PressPointer(true);
+				break;
+			case "release":
+				EngineHost.PressPointer(false);
+				break;
 			case "show":
 				Show();
 				break;

@@ -110,18 +110,27 @@ public class LobbyEntryTests : GameTest
 		Assert.Equal(new[] { "1K", "50", "5" }, new[] { 1, 2, 3 }.Select(i => GameObject.Find("TextCoin" + i).GetComponent<Text>().text));
 		Assert.Equal("GoldCoinSprite[1]", GameObject.Find("ImageCoin2").GetComponent<Image>().sprite.name);
 
-		Run("click DailySpinSystem2.ButtonSpin", "wait 5", "click DailySpinSystem2.ButtonSpin", "wait 5");
+		// A swipe down on the handle spins the wheel and claims the prize once.
+		Answer("telvifenCheckSession.php", "{\"status\":1,\"playerId\":1001,\"chips\":[{\"currencyId\":1,\"chip\":130000},{\"currencyId\":2,\"chip\":3400},{\"currencyId\":3,\"chip\":56}]}");
+		Run("mouse 540 600", "press", "click DailySpinSystem2.DragHandle", "mouse 540 550", "wait 5", "release", "wait 5");
 		Assert.Single(Requests, r => r.Path.EndsWith("/telvifenClaimDailySpinner.php"));
 		DailySpinSystem2 wheel = Find<DailySpinSystem2>();
 		Assert.Equal("5K", wheel.TextRewardChip.text);
 		Assert.Equal("SilverRewardSprite[2]", wheel.ChipSprite.sprite.name);
 		Assert.False(wheel.ButtonClose.activeSelf);
 
-		// The wheel stops on the prize (the scene's needle); the reward shows with the balances the server has now.
-		Answer("telvifenCheckSession.php", "{\"status\":1,\"playerId\":1001,\"chips\":[{\"currencyId\":1,\"chip\":130000},{\"currencyId\":2,\"chip\":3400},{\"currencyId\":3,\"chip\":56}]}");
-		Run("click DailySpinSystem2.StopRotate", "wait 90");
+		// The wheel slows and stops on the server's prize; the reward shows with the balances the server has now.
+		for (int i = 0; i < 60 && !wheel.PopUpRewardDailySpin.activeSelf; i++)
+			Run("wait 30");
 		Assert.True(wheel.PopUpRewardDailySpin.activeSelf);
+		Assert.Equal(2, wheel.GetIndexPrize());
+		Assert.Equal(0, wheel.speed);
 		Assert.Contains("130K", Find<HUDSystem>().silver.text);
+
+		// A tap closes it, and the lobby offers no second spin today.
+		Run("wait 30", "press", "wait 30", "release");
+		Assert.False(LobbySystem.instance.popupDailySpin.activeSelf);
+		Assert.False(LobbySystem.instance.btnDailySpin.activeSelf);
 	}
 
 	[Fact]

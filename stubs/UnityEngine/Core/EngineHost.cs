@@ -36,6 +36,12 @@ namespace UnityEngine
 			Inspector.RegisterFieldObject(componentType, fieldName, beside, components);
 		}
 
+		// A value that the scene gives a component's inspector field (a number the code reads).
+		public static void RegisterFieldValue(Type componentType, string fieldName, object value)
+		{
+			Inspector.RegisterFieldValue(componentType, fieldName, value);
+		}
+
 		// A field that the scene points at the same object as another (registered) field.
 		public static void RegisterSameObject(Type componentType, string fieldName, Type sameComponentType, string sameFieldName)
 		{
@@ -79,6 +85,15 @@ namespace UnityEngine
 			Input.s_MousePosition = new Vector3(x, y, 0f);
 		}
 
+		// The finger touches the screen (Input.GetMouseButton reads it as held from the next frame) or leaves it
+		// (GetMouseButtonUp reads it as released during the next frame).
+		public static void PressPointer(bool down)
+		{
+			Input.s_PointerHeld = down;
+			if (!down)
+				Input.s_ReleasedFrame = Time.frameCount + 1;
+		}
+
 		// The address that every Ping reaches instead of the one the code names (a setting of the run: this machine).
 		public static string PingAddress = "127.0.0.1";
 
@@ -100,6 +115,8 @@ namespace UnityEngine
 		{
 			Input.s_PressedFrame = -1;
 			Input.s_MousePosition = Vector3.zero;
+			Input.s_PointerHeld = false;
+			Input.s_ReleasedFrame = -1;
 			PlayerLoop.Reset();
 		}
 	}

@@ -6,9 +6,11 @@
 //     its field), else a new child GameObject named after the field holding a new one (filled the same way);
 //   - an engine component type (Text, Image, Transform, ...): always a new child named after the field holding one,
 //     since a scene never shares one Text between two fields;
-//   - GameObject: a new child named after the field; where the host named the components that the scene's object behind
-//     that field holds (EngineHost.RegisterFieldObject: a popup or panel), the child holds them and starts inactive, as
-//     the scene has it, and fields that the host named as the same object (RegisterSameObject) share it;
+//   - GameObject: a new child named after the field;
+//   - where the host named the components that the scene's object behind a field holds (EngineHost.RegisterFieldObject:
+//     a popup or panel, the wheel of the daily spin), a child holding them (a panel starts inactive, as the scene has
+//     it), which the fields that the host named as the same object (RegisterSameObject) share;
+//   - a value that the host gave the field (EngineHost.RegisterFieldValue: a number the scene sets);
 //   - an asset type (Sprite, Texture2D, AudioClip, Font, Material, ...): a blank placeholder named after the field.
 // Arrays and List<T> of these get new children / placeholders in their null slots ("field[i]"); a null one gets
 // 5 slots of components or GameObjects (the only such arrays in the game are five-card hands and four glow objects,
@@ -42,6 +44,7 @@ namespace UnityEngine
 		}
 
 		private static readonly Dictionary<string, FieldObject> s_FieldObjects = new Dictionary<string, FieldObject>();
+		private static readonly Dictionary<string, object> s_FieldValues = new Dictionary<string, object>();
 
 		internal static void RegisterListSlots(Type componentType, string fieldName, int count)
 		{
@@ -58,15 +61,21 @@ namespace UnityEngine
 			s_FieldObjects[componentType.FullName + "." + fieldName] = s_FieldObjects[sameComponentType.FullName + "." + sameFieldName];
 		}
 
+		internal static void RegisterFieldValue(Type componentType, string fieldName, object value)
+		{
+			s_FieldValues[componentType.FullName + "." + fieldName] = value;
+		}
+
 		internal static void ClearListSlots()
 		{
 			s_ListSlots.Clear();
 			s_FieldObjects.Clear();
+			s_FieldValues.Clear();
 		}
 
-		// The registered object, made inactive with its components once for the loaded scene: under the component that
-		// owns its field (or the one being filled), or, where the host said so and behind a component-typed field (a
-		// popup that shows itself), beside the panels under that component's root object.
+		// The registered object, made with its components once for the loaded scene: under the component that owns its
+		// field (or the one being filled), or, where the host said so (a popup that shows itself), beside the panels under
+		// that component's root object. A panel (a GameObject field) or a popup beside starts inactive.
 		private static GameObject MakeFieldObject(FieldObject fo, MonoBehaviour filling)
 		{
 			if (fo.Made != null)
@@ -75,8 +84,9 @@ namespace UnityEngine
 			Transform parent = (owner ?? filling).transform;
 			FieldInfo field = fo.Owner.GetField(fo.Field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			GameObject go = new GameObject(fo.Field);
-			go.transform.SetParent(fo.Beside || (field != null && field.FieldType != typeof(GameObject)) ? parent.root : parent, false);
-			go.SetActive(false);
+			go.transform.SetParent(fo.Beside ? parent.root : parent, false);
+			if (fo.Beside || field == null || field.FieldType == typeof(GameObject))
+				go.SetActive(false);
 			fo.Made = go;
 			foreach (Type type in fo.Components)
 				PlayerLoop.AddComponent(go, type);
@@ -96,6 +106,9 @@ namespace UnityEngine
 						continue;
 					try
 					{
+						object value;
+						if (s_FieldValues.TryGetValue(field.DeclaringType.FullName + "." + field.Name, out value))
+							field.SetValue(mb, Convert.ChangeType(value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
 						FillField(mb, field);
 					}
 					catch (Exception e)
@@ -164,8 +177,11 @@ namespace UnityEngine
 			else if (Fillable(type) && field.GetValue(owner) == null)
 			{
 				FieldObject fo;
-				if (type == typeof(GameObject) && s_FieldObjects.TryGetValue(field.DeclaringType.FullName + "." + field.Name, out fo))
-					field.SetValue(owner, MakeFieldObject(fo, owner));
+				if (s_FieldObjects.TryGetValue(field.DeclaringType.FullName + "." + field.Name, out fo))
+				{
+					GameObject go = MakeFieldObject(fo, owner);
+					field.SetValue(owner, type == typeof(GameObject) ? go : (object)go.GetComponent(type));
+				}
 				else
 					field.SetValue(owner, Make(type, field.Name, owner, true));
 			}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Input: no keyboard, mouse or touch reaches the game here but a key that the host presses and where it puts the pointer (the engine can't be had here).
+// Stand-in for Unity's UnityEngine.Input: no keyboard, mouse or touch reaches the game here but a key that the host presses, where it puts the pointer and whether the finger is down (the engine can't be had here).
 namespace UnityEngine
 {
 	public static class Input
@@ -11,8 +11,12 @@ namespace UnityEngine
 		internal static KeyCode s_PressedKey;
 		internal static int s_PressedFrame = -1;
 
+		// The finger on the screen (EngineHost.PressPointer): held until released, released during the frame after.
+		internal static bool s_PointerHeld;
+		internal static int s_ReleasedFrame = -1;
+
 		public static bool GetKeyDown(KeyCode key) { return key == s_PressedKey && Time.frameCount == s_PressedFrame; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		public static bool GetMouseButton(int button) { return button == 0 && s_PointerHeld; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == s_ReleasedFrame; }
 	}
 }
