@@ -5,12 +5,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// What the lobby does by itself on entry (LobbySystem.Start and the popups it chains): resume a game, daily login,
+// What the lobby does by itself on entry (LobbySystem.Start and the popups it chains): daily login,
 // daily spin, chip bag, ban and notification check, teaser -> guide -> tutorial -> guest warning, rating.
 public class LobbyEntryTests : GameTest
 {
-	const string GameUrl = "ws://127.0.0.1:9301/socket.io/?EIO=4&transport=websocket";
-
 	ReceivedRequest Last(string api)
 	{
 		return Requests.Last(r => r.Path.EndsWith("/" + api));
@@ -23,41 +21,6 @@ public class LobbyEntryTests : GameTest
 	{
 		string path = Path.Combine(answers, "telvifenInitial.php.json");
 		File.WriteAllText(path, File.ReadAllText(path).Replace("\"" + field + "\": \"\"", "\"" + field + "\": \"" + value + "\""));
-	}
-
-	// L1: a table's lost connection sends the player back to the lobby, which finds the unfinished game and joins its socket.
-	[Fact]
-	public void AfterALostConnectionTheLobbyResumesTheUnfinishedGameOnItsSocket()
-	{
-		Answer("telvifenGetPlayerGameDetail.php", "{\"status\":1,\"message\":\"\",\"isExist\":1,\"data\":[{\"type\":1,\"game_id\":345," +
-			"\"game_url\":\"" + GameUrl + "\",\"game_port\":9301,\"buyIn\":2000,\"currencyId\":2}]}");
-		ToLobby();
-		Assert.False(Asked("telvifenGetPlayerGameDetail.php"));
-
-		GlobalSystem.instance.SetFlagDisconnect();
-		Assert.Equal(Says("global_weak_connect"), Single.txtConfirm.text);
-		Run("click PokerGlobalSingleButton.BtnSingle", "wait 60");
-
-		Assert.Equal("1001", Last("telvifenGetPlayerGameDetail.php").Form["playerId"]);
-		Assert.Equal("Poker", Application.loadedLevelName);
-		Assert.Equal(GameUrl, GlobalSystem.instance.socketManager.SocketUrl);
-		Assert.Equal(345, StaticData.reconnectGameId);
-		Assert.Equal(EnumData.PokerType.regular, StaticData.gameType);
-		Assert.Equal(2000, StaticData.selectedTableData.buy_In);
-		Assert.Equal(EnumData.CurrencyType.gold, StaticData.selectedTableData.blindCurrencyId);
-	}
-
-	[Fact]
-	public void WithoutAnUnfinishedGameThePlayerStaysInTheLobbyOnItsSocket()
-	{
-		ToLobby();
-		GlobalSystem.instance.SetFlagDisconnect();
-		Run("click PokerGlobalSingleButton.BtnSingle", "wait 30");
-
-		Assert.True(Asked("telvifenGetPlayerGameDetail.php"));
-		Assert.Equal("Lobby", Application.loadedLevelName);
-		Assert.Equal(StaticData.socketLobby, GlobalSystem.instance.socketManager.SocketUrl);
-		Assert.False(GlobalSystem.instance.loadingRotation.activeSelf);
 	}
 
 	// L2

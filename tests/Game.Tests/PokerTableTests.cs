@@ -339,6 +339,17 @@ public class PokerTableTests : PokerTableTest
 	}
 
 	[Fact]
+	public void AfterALostPingWithoutARunningGameThePlayerStaysInTheLobbyOnItsSocket()
+	{
+		ToMyTurn();
+		Run("recv ping {\"socketId\":\"s1\"}", "wait 132", "click PokerGlobalSingleButton.BtnSingle", "wait 90");
+		Assert.True(Asked("telvifenGetPlayerGameDetail.php"));
+		Assert.Equal("Lobby", Application.loadedLevelName);
+		Assert.Equal(StaticData.socketLobby, GlobalSystem.instance.socketManager.SocketUrl);
+		Assert.False(GlobalSystem.instance.loadingRotation.activeSelf);
+	}
+
+	[Fact]
 	public void AnExpiredGameAServerSendOffAKickOrSilenceSendsThePlayerToTheLobby()
 	{
 		ToTable();
