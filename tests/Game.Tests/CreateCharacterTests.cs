@@ -10,10 +10,8 @@ public class CreateCharacterTests : GameTest
 	{
 		Answer("telvifenLoginFacebook.php", "{\"status\":1,\"sessionId\":\"fb-s\",\"playerId\":2002,\"playerName\":\"Budi\",\"playerAvatar\":\"\",\"titleData\":[]," +
 			"\"playerCoin\":[],\"userLinkData\":[{\"memberId\":2002,\"memberEmail\":\"\",\"memberMobile\":\"\",\"facebookId\":\"fb-2002\",\"googleId\":\"\"}],\"isNewPlayer\":1}");
-		Facebook.Unity.FB.LogOut();
-		PlayerPrefs.SetString("isFirstTimeInstall", "Test from Editor");
-		GlobalSystem.instance.Logout();
-		Run("wait 2", "signin facebook fb-2002 Budi Santoso budi@mail.test", "click LoginSystem.Btn_Facebook", "wait 5");
+		ToLogin();
+		Run("signin facebook fb-2002 Budi Santoso budi@mail.test", "click LoginSystem.Btn_Facebook", "wait 5");
 		Assert.Equal("Create Character", Application.loadedLevelName);
 	}
 
@@ -60,9 +58,8 @@ public class CreateCharacterTests : GameTest
 	[Fact]
 	public void AGuestHasNoReferralField()
 	{
-		PlayerPrefs.SetString("isFirstTimeInstall", "Test from Editor");
-		GlobalSystem.instance.Logout();
-		Run("wait 2", "click LoginSystem.Btn_Guest", "click PokerGlobalConfirm.BtnYes", "wait 3");
+		ToLogin();
+		Run("click LoginSystem.Btn_Guest", "click PokerGlobalConfirm.BtnYes", "wait 3");
 		Assert.Equal("Create Character", Application.loadedLevelName);
 		Assert.False(Find<CreateCharacterSystem>().fieldReferralCode.gameObject.activeSelf);
 	}

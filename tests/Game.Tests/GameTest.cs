@@ -19,7 +19,7 @@ public abstract class GameTest : IDisposable
 	static readonly Assembly game = typeof(SceneUtility).Assembly;
 	protected readonly string answers;
 	protected readonly string dataPath;
-	readonly int requestsBefore;
+	int requestsBefore;
 	readonly StringWriter console = new StringWriter();
 	readonly TextWriter realConsole = Console.Out;
 
@@ -97,7 +97,7 @@ public abstract class GameTest : IDisposable
 			int before = console.GetStringBuilder().Length;
 			Program.Run(line);
 			string printed = console.ToString().Substring(before);
-			Assert.False(printed.Contains("command failed:"), printed);
+			Assert.False(printed.Contains("command failed:") || printed.Contains("Exception: "), printed);
 		}
 	}
 
@@ -115,6 +115,18 @@ public abstract class GameTest : IDisposable
 	{
 		Run("click LobbySystem.ShowPopupSelectGameType", "click LobbyGameTypeSelection.SetGameType 1", "toggle LobbyTableSelection." + tab + " on",
 			"click LobbyTableSelection.InitToogleTableRegular", "wait 5");
+	}
+
+	// The server sends the player to the Login scene: in the lobby, the socket says the session is banned. What the
+	// backend received before it is forgotten.
+	protected void ToLogin()
+	{
+		PlayerPrefs.SetString("isFirstTimeInstall", "Test from Editor");
+		ToLobby();
+		Run("recv banned {\"reason\":\"Signed in elsewhere\"}", "wait 3", "click PokerGlobalSingleButton.BtnSingle");
+		Assert.Equal("Login", Application.loadedLevelName);
+		requestsBefore = server.Requests.Count;
+		SocketIOComponent.Emitted.Clear();
 	}
 
 	// A Facebook player (the account the device's sign-in dialog gives) from the first screen to the lobby.

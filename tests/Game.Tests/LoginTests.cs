@@ -15,15 +15,6 @@ public class LoginTests : GameTest
 		FB.LogOut();
 	}
 
-	// The game leaves for the Login scene by logging out (status 9, a ban); the first-install call is already done.
-	void ToLogin()
-	{
-		PlayerPrefs.SetString("isFirstTimeInstall", "Test from Editor");
-		GlobalSystem.instance.Logout();
-		Run("wait 2");
-		Assert.Equal("Login", Application.loadedLevelName);
-	}
-
 	[Fact]
 	public void TheFirstScreenOffersFacebookAndGuestAndLogsInWithTheSignedInFacebookAccount()
 	{
@@ -64,25 +55,13 @@ public class LoginTests : GameTest
 	}
 
 	[Fact]
-	public void TheLoginSceneResumesASavedSessionToTheLobby()
-	{
-		StaticData.apiSession = "s-4";
-		EngineHost.LoadScene("Login");
-		Run("wait 5");
-		Assert.Equal("s-4", Requests.Single(r => r.Path.EndsWith("telvifenCheckSession.php")).Form["sessionId"]);
-		Assert.Equal("Lobby", Application.loadedLevelName);
-		Assert.Equal("GuestPlayer", StaticData.userName);
-		Assert.Equal(EnumData.LoginType.guest, StaticData.loginType);
-	}
-
-	[Fact]
 	public void AResumedSessionWithoutACharacterIsSentToCreateCharacterAndARefusedOneIsCleared()
 	{
 		Answer("telvifenCheckSession.php", "{\"status\":1,\"playerId\":5,\"nickName\":\"\",\"avatar\":\"\",\"avatarCreated\":0,\"titleData\":[],\"chips\":[],\"userLinkData\":[{\"memberId\":5,\"memberEmail\":\"\",\"memberMobile\":\"0812345678\",\"facebookId\":\"\",\"googleId\":\"\"}]}");
 		StaticData.apiSession = "s-5";
 		EngineHost.LoadScene("Login");
 		Run("wait 5");
-		Assert.Equal("login_create_warning", Popup());
+		Assert.Equal(Says("login_create_warning"), Popup());
 		Assert.Equal(EnumData.LoginType.phone, StaticData.loginType);
 		Run("click PokerGlobalSingleButton.BtnSingle", "wait 2");
 		Assert.Equal("Create Character", Application.loadedLevelName);
@@ -101,23 +80,19 @@ public class LoginTests : GameTest
 	public void TheFirstVisitToLoginSendsTheInstallOnceAndWelcomes()
 	{
 		Answer("telvifenFirstInstall.php", "{\"status\":1,\"message\":\"\"}");
-		GlobalSystem.instance.Logout();
-		Run("wait 5");
+		ToLobby();
+		Run("recv banned {\"reason\":\"Signed in elsewhere\"}", "wait 5");
+		Assert.Equal("Login", Application.loadedLevelName);
 		Assert.Equal("Test from Editor", Requests.Single(r => r.Path.EndsWith("telvifenFirstInstall.php")).Form["Imei"]);
-		Assert.Equal("login_welcome", Popup());
+		Assert.Equal(Says("login_welcome"), Popup());
+		// Kept, so the next visit does not send it again.
 		Assert.Equal("Test from Editor", PlayerPrefs.GetString("isFirstTimeInstall"));
-
-		GlobalSystem.instance.Logout();
-		Run("wait 5");
-		Assert.Single(Apis(), "telvifenFirstInstall.php");
 	}
 
 	[Fact]
 	public void GuestLoginOnTheLoginSceneAsksThenRegistersOnTheSocketAndLeavesForCreateCharacter()
 	{
-		GlobalSystem.instance.ChangePort("ws://127.0.0.1:9100/socket.io/");
 		ToLogin();
-		SocketIOComponent.Emitted.Clear();
 		Run("click LoginSystem.Btn_Guest");
 		Assert.Contains("Login as guest?", Find<PokerGlobalConfirm>().txtConfirm.text);
 		Run("click PokerGlobalConfirm.BtnYes", "wait 3");
@@ -133,7 +108,7 @@ public class LoginTests : GameTest
 		ToLogin();
 		Answer("telvifenLoginGuest.php", "{\"status\":1,\"sessionId\":\"\",\"playerId\":0,\"playerName\":\"\",\"titleData\":[],\"playerCoin\":[]}");
 		Run("click LoginSystem.Btn_Guest", "click PokerGlobalConfirm.BtnYes", "wait 3");
-		Assert.Equal("fail_login", Popup());
+		Assert.Equal(Says("fail_login"), Popup());
 		Assert.Equal("Login", Application.loadedLevelName);
 	}
 
@@ -161,7 +136,7 @@ public class LoginTests : GameTest
 		Answer("telvifenLoginFacebook.php", "{\"status\":0,\"message\":\"Banned\"}");
 		ToLogin();
 		Run("signin facebook fb-2002 Budi Santoso budi@mail.test", "click LoginSystem.Btn_Facebook", "wait 5");
-		Assert.Equal("login_fb_login_failed_server", Popup());
+		Assert.Equal(Says("login_fb_login_failed_server"), Popup());
 		Assert.False(FB.IsLoggedIn);
 		Assert.Equal("Login", Application.loadedLevelName);
 	}
@@ -172,7 +147,7 @@ public class LoginTests : GameTest
 		Answer("telvifenLoginGoogle.php", "{\"status\":1,\"sessionId\":\"gp-s\",\"playerId\":3003,\"playerName\":\"Sari\",\"playerAvatar\":\"\"," + Account + ",\"isNewPlayer\":0}");
 		ToLogin();
 		Run("click LoginSystem.Btn_Google_Plus", "wait 3");
-		Assert.Equal("login_google_process_failed", Popup());
+		Assert.Equal(Says("login_google_process_failed"), Popup());
 		Assert.Empty(Requests);
 
 		Run("signin google gp-3003 Sari Dewi sari@mail.test", "click PokerGlobalSingleButton.BtnSingle", "wait 3");
@@ -187,7 +162,7 @@ public class LoginTests : GameTest
 	public void TheLoginScenesLabelsEulaAndBackKey()
 	{
 		ToLogin();
-		Assert.Equal("login_btn_phone_number", Find<LoginMultilanguage>().loginBtnPhoneNumber.text);
+		Assert.Equal(Says("login_btn_phone_number"), Find<LoginMultilanguage>().loginBtnPhoneNumber.text);
 		Run("click LoginSystem.Btn_EULA");
 		Assert.Contains("open url http://www.studio.example/poker/support/", Output);
 

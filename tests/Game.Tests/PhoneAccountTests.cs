@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // The Login scene's phone account: SMS sign-up (A9), phone + password login (A10), forgot (A11) and change password
-// (A12), and the email popups' checks (A13-A15). The popups show the message keys: no translation is loaded here.
+// (A12), and the email popups' checks (A13-A15).
 public class PhoneAccountTests : GameTest
 {
 	const string Player = "\"sessionId\":\"ph-s\",\"playerId\":4004,\"playerName\":\"Andi\",\"playerAvatar\":\"\",\"titleData\":[]," +
@@ -12,10 +12,7 @@ public class PhoneAccountTests : GameTest
 
 	public PhoneAccountTests()
 	{
-		PlayerPrefs.SetString("isFirstTimeInstall", "Test from Editor");
-		GlobalSystem.instance.Logout();
-		Run("wait 2");
-		Assert.Equal("Login", Application.loadedLevelName);
+		ToLogin();
 	}
 
 	ReceivedRequest Sent(string api)
@@ -29,18 +26,18 @@ public class PhoneAccountTests : GameTest
 		Answer("telvifenRegisterSMS.php", "{\"status\":1,\"message\":\"\",\"sessionId\":\"sms-s\"}");
 		Answer("telvifenCodeVerify.php", "{\"status\":1,\"message\":\"\"," + Player + "}");
 		Run("click LoginSystem.Btn_OKPhone");
-		Assert.Equal("login_fill_phone_number", TakePopup());
+		Assert.Equal(Says("login_fill_phone_number"), TakePopup());
 		Run("type LoginSystem.phoneNumber 08123", "click LoginSystem.Btn_OKPhone");
-		Assert.Equal("login_fail_phone", TakePopup());
+		Assert.Equal(Says("login_fail_phone"), TakePopup());
 		Assert.Empty(Requests);
 
 		Run("type LoginSystem.phoneNumber 081234567890", "click LoginSystem.Btn_OKPhone", "wait 2");
 		Assert.Equal("081234567890", Sent("telvifenRegisterSMS.php").Form["mobileNo"]);
-		Assert.Equal("login_regis_phone", TakePopup());
+		Assert.Equal(Says("login_regis_phone"), TakePopup());
 		Assert.True(Find<LoginSystem>().popupVerification.activeSelf);
 
 		Run("type LoginSystem.verificationCode 123", "click LoginSystem.PopVerifBtnOK");
-		Assert.Equal("login_verif_btn_ok", TakePopup());
+		Assert.Equal(Says("login_verif_btn_ok"), TakePopup());
 		Run("type LoginSystem.verificationCode 4321", "click LoginSystem.PopVerifBtnOK", "wait 3");
 		var verify = Sent("telvifenCodeVerify.php").Form;
 		Assert.Equal(new[] { "4321", "081234567890", "sms-s" }, new[] { verify["codeVerify"], verify["mobileNo"], verify["sessionId"] });
@@ -73,11 +70,11 @@ public class PhoneAccountTests : GameTest
 	{
 		Answer("telvifenLoginPhoneNumber.php", "{\"status\":1,\"message\":\"\"," + Player + ",\"isNewPlayer\":0}");
 		Run("click LoginSystem.Btn_LoginPhoneNumber", "click IxmezoLoginPhone.Btn_Login");
-		Assert.Equal("connect_fill_all_fields", TakePopup());
+		Assert.Equal(Says("connect_fill_all_fields"), TakePopup());
 		Run("type IxmezoLoginPhone.loginPhone 08123456", "type IxmezoLoginPhone.loginPassword secret", "click IxmezoLoginPhone.Btn_Login");
-		Assert.Equal("connect_phone_pwd_fail", TakePopup());
+		Assert.Equal(Says("connect_phone_pwd_fail"), TakePopup());
 		Run("type IxmezoLoginPhone.loginPhone 081234567", "type IxmezoLoginPhone.loginPassword abc", "click IxmezoLoginPhone.Btn_Login");
-		Assert.Equal("connect_phone_pwd_fail", TakePopup());
+		Assert.Equal(Says("connect_phone_pwd_fail"), TakePopup());
 		Assert.Empty(Requests);
 
 		Run("type IxmezoLoginPhone.loginPassword secret", "click IxmezoLoginPhone.Btn_Login", "wait 5");
@@ -93,7 +90,7 @@ public class PhoneAccountTests : GameTest
 		Answer("telvifenLoginPhoneNumber.php", "{\"status\":2,\"message\":\"Wrong password\"," + Player + ",\"isNewPlayer\":0}");
 		Run("click LoginSystem.Btn_LoginPhoneNumber", "type IxmezoLoginPhone.loginPhone 081234567890", "type IxmezoLoginPhone.loginPassword secret",
 			"click IxmezoLoginPhone.Btn_Login", "wait 3");
-		Assert.Equal("login_phone_pwd_fail", TakePopup());
+		Assert.Equal(Says("login_phone_pwd_fail"), TakePopup());
 		Assert.Null(Find<IxmezoLoginPhone>());
 
 		Answer("telvifenLoginPhoneNumber.php", "{\"status\":1,\"message\":\"\"," + Player + ",\"isNewPlayer\":1}");
@@ -109,9 +106,9 @@ public class PhoneAccountTests : GameTest
 		Run("click LoginSystem.Btn_LoginPhoneNumber", "click IxmezoLoginPhone.Btn_ForgotPass", "wait 1");
 		Assert.Null(Find<IxmezoLoginPhone>());
 		Run("click IxmezoPhoneForgot.Btn_ForgotPass");
-		Assert.Equal("login_fill_phone_number", TakePopup());
+		Assert.Equal(Says("login_fill_phone_number"), TakePopup());
 		Run("type IxmezoPhoneForgot.inputPhoneNum 08123456", "click IxmezoPhoneForgot.Btn_ForgotPass");
-		Assert.Equal("login_fail_phone", TakePopup());
+		Assert.Equal(Says("login_fail_phone"), TakePopup());
 		Assert.Empty(Requests);
 
 		Run("type IxmezoPhoneForgot.inputPhoneNum 081234567890", "click IxmezoPhoneForgot.Btn_ForgotPass", "wait 3");
@@ -125,11 +122,11 @@ public class PhoneAccountTests : GameTest
 	{
 		Run("click LoginSystem.Btn_LoginPhoneNumber", "click IxmezoLoginPhone.Btn_ChangePass", "wait 1",
 			"type IxmezoPhoneChange.inputPhoneNum 081234567890", "type IxmezoPhoneChange.passwordOld secret", "click IxmezoPhoneChange.Btn_ChangePass");
-		Assert.Equal("connect_fill_all_fields", TakePopup());
+		Assert.Equal(Says("connect_fill_all_fields"), TakePopup());
 		Run("type IxmezoPhoneChange.passwordNew new", "type IxmezoPhoneChange.passwordNewConfirm new", "click IxmezoPhoneChange.Btn_ChangePass");
-		Assert.Equal("connect_btn_chng_pwd", TakePopup());
+		Assert.Equal(Says("connect_btn_chng_pwd"), TakePopup());
 		Run("type IxmezoPhoneChange.passwordNew newpass", "type IxmezoPhoneChange.passwordNewConfirm newpasz", "click IxmezoPhoneChange.Btn_ChangePass");
-		Assert.Equal("connect_new_pwd_fail", TakePopup());
+		Assert.Equal(Says("connect_new_pwd_fail"), TakePopup());
 		Assert.Empty(Requests);
 
 		Answer("telvifenChangePassword.php", "{\"status\":2,\"message\":\"Wrong old password\"}");
@@ -139,7 +136,7 @@ public class PhoneAccountTests : GameTest
 		Run("click IxmezoPhoneChange.Btn_ChangePass", "wait 3");
 		var change = Requests.Last().Form;
 		Assert.Equal(new[] { "081234567890", "secret", "newpass" }, new[] { change["mobileNo"], change["userPass"], change["userNewPass"] });
-		Assert.Equal("createchar_validate_phone_pwd", TakePopup());
+		Assert.Equal(Says("createchar_validate_phone_pwd"), TakePopup());
 		Assert.Null(Find<IxmezoPhoneChange>());
 	}
 
@@ -153,11 +150,11 @@ public class PhoneAccountTests : GameTest
 		register.registerPassword.text = "secret";
 		register.registerConfirmPassword.text = "secret";
 		register.Btn_Register();
-		Assert.Equal("login_btn_regis", TakePopup());
+		Assert.Equal(Says("login_btn_regis"), TakePopup());
 		register.registerEmail.text = "rina@mail.com";
 		register.registerConfirmPassword.text = "secreT";
 		register.Btn_Register();
-		Assert.Equal("connect_pwd_confirm_not_match", TakePopup());
+		Assert.Equal(Says("connect_pwd_confirm_not_match"), TakePopup());
 		register.registerConfirmPassword.text = "secret";
 		register.Btn_Register();
 		Assert.True(handedOn);
@@ -166,7 +163,7 @@ public class PhoneAccountTests : GameTest
 		IxmezoLogin login = new GameObject("login").AddComponent<IxmezoLogin>();
 		login.Init(null, () => handedOn = false, null);
 		login.Btn_Login();
-		Assert.Equal("connect_fill_all_fields", TakePopup());
+		Assert.Equal(Says("connect_fill_all_fields"), TakePopup());
 		login.loginEmail.text = "budi@mail.co.id";
 		login.loginPassword.text = "pw";
 		login.Btn_Login();
@@ -177,7 +174,7 @@ public class PhoneAccountTests : GameTest
 		IxmezoEmailLink link = new GameObject("link").AddComponent<IxmezoEmailLink>();
 		link.Init(null, () => handedOn = true);
 		link.Btn_Link();
-		Assert.Equal("connect_fill_all_fields", TakePopup());
+		Assert.Equal(Says("connect_fill_all_fields"), TakePopup());
 		link.userEmail.text = "sari@mail.com";
 		link.linkPassword.text = "abcd";
 		link.linkConfirmPassword.text = "abcd";

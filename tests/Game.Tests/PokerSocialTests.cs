@@ -124,6 +124,10 @@ public class PokerSocialTests : PokerTableTest
 		Answer("telvifenGetInviteListData.php", "{\"status\":1,\"data\":[{\"playerId\":3003,\"playerName\":\"Budi\",\"playerAvatar\":\"\",\"isOnline\":1},"
 			+ "{\"playerId\":3004,\"playerName\":\"Sari\",\"playerAvatar\":\"\",\"isOnline\":0}]}");
 		FacebookToLobby("5550001", 1001, "Guest", 125000, 3400, 56);
+		// The friend list tells the game who the player's friends are.
+		Answer("telvifenGetFbFriendsData.php", "{\"status\":1,\"data\":[{\"playerId\":3003,\"playerName\":\"Budi\",\"playerAvatar\":\"\",\"okSend\":1,"
+			+ "\"profileStatus\":0,\"playerCoin\":[]},{\"playerId\":3004,\"playerName\":\"Sari\",\"playerAvatar\":\"\",\"okSend\":1,\"profileStatus\":0,\"playerCoin\":[]}]}");
+		Run("click LobbySystem.ShowPopupFriendList", "click LobbyFriendList.CallFriendList", "wait 5");
 
 		// Accepting a friend's invitation enters the private room.
 		Run("recv receive invitation success {\"playerName\":\"Rina\",\"roomId\":77,\"socketUrl\":\"ws://127.0.0.1:9201/\",\"zoneId\":31,\"currencyId\":3,\"tipValue\":1,\"buyIn\":40}",
@@ -135,7 +139,7 @@ public class PokerSocialTests : PokerTableTest
 		SocketIOComponent.Emitted.Clear();
 		Run("click PokerSystem.BtnInvite", "wait 70");
 		Assert.True(Table.popupInvite.activeSelf);
-		Assert.Equal("{\"playerId\":\"\"}", Emits("check online players").Single());
+		Assert.Equal("{\"playerId\":\"3003,3004\"}", Emits("check online players").Single());
 		Run("recv check online players success {\"data\":[3003,3004]}", "wait 5");
 		Assert.Equal("{\"data\":[3003,3004]}", Requests.Last(r => r.Path.EndsWith("telvifenGetInviteListData.php")).Form["data"]);
 		Assert.Equal(new[] { "Budi" }, Object.FindObjectsOfType<ListFriend>().Select(f => f.nicknameText.text));

@@ -449,7 +449,8 @@ public class PokerTableTests : PokerTableTest
 	public void TheTablesHistoryHandsSoundAndPeekingAtTheHoleCards()
 	{
 		Answer("telvifenJackpotDetail.php", "{\"status\":1,\"jackpot\":[{\"coin_type_id\":1,\"jackpot\":88000}],\"jackpotCard\":["
-			+ "{\"jackpot_card_id\":1,\"jackpot_card\":\"Royal Flush\",\"win_type\":1,\"ratio\":1,\"card\":[]},{\"jackpot_card_id\":2,\"jackpot_card\":\"Four of a Kind\",\"win_type\":1,\"ratio\":0.1,\"card\":[]}]}");
+			+ "{\"jackpot_card_id\":1,\"jackpot_card\":\"Royal Flush\",\"win_type\":1,\"ratio\":1,\"card\":[{\"card_id\":0},{\"card_id\":12},{\"card_id\":11},{\"card_id\":10},{\"card_id\":9}]},"
+			+ "{\"jackpot_card_id\":2,\"jackpot_card\":\"Four of a Kind\",\"win_type\":1,\"ratio\":0.1,\"card\":[{\"card_id\":0},{\"card_id\":13},{\"card_id\":26},{\"card_id\":39},{\"card_id\":1}]}]}");
 		ToTable(2000, "click LobbySystem.ShowJackpotPop", "click LobbyJackpot.CheckJackpot", "wait 5");
 		Join();
 		Sit();

@@ -116,6 +116,16 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void AHistoryTheServerRefusesListsNothing()
+	{
+		Answer("telvifenBuyChipHistory.php", "{\"status\":0,\"message\":\"No history yet\"}");
+		ToLobby();
+		Run("click LobbySystem.ShowPopupShop", "toggle LobbyShop.isHistory on", "click LobbyShop.ChangeContent", "wait 3");
+		Assert.Empty(Rows<HistoryDataList>());
+		Assert.Contains("No history yet", Output);
+	}
+
+	[Fact]
 	public void TheHudButtonsOpenTheShopAndTheSettingsAndGoBack()
 	{
 		ToLobby();
