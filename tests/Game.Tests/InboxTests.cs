@@ -75,6 +75,12 @@ public class InboxTests : GameTest
 
 		Rows()[2].BtnRead();
 		Assert.False(ReadMail().btnClaim.activeSelf);
+
+		// Reply opens the write tab addressed to the member who sent it.
+		Rows()[1].BtnRead();
+		Run("wait 3", "click LobbyReadMail.BtnReply");
+		Assert.True(Find<LobbyInbox>().isWriteMail.isOn);
+		Assert.Equal("Agus Wijaya", Find<LobbyInbox>().inputNickname.text);
 	}
 
 	[Fact]

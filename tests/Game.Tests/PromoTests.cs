@@ -33,7 +33,7 @@ public class PromoTests : GameTest
 	public void TheQrPanelShowsItsTranslatedLabels()
 	{
 		ToLobby();
-		Run("click LobbySystem.OpenPromoQR", "click QRMultiLanguage.OnEnable");
+		Run("click LobbySystem.OpenPromoQR");
 		Assert.True(Find<LobbySystem>().popupPromoQR.activeSelf);
 		QRMultiLanguage qr = Find<QRMultiLanguage>();
 		Assert.Equal("qrscene_instruct", qr.qrsceneInstruct.text);
