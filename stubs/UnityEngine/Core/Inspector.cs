@@ -66,7 +66,7 @@ namespace UnityEngine
 			s_FieldValues[componentType.FullName + "." + fieldName] = value;
 		}
 
-		internal static void ClearListSlots()
+		internal static void ClearRegistrations()
 		{
 			s_ListSlots.Clear();
 			s_FieldObjects.Clear();

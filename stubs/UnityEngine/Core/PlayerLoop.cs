@@ -802,7 +802,7 @@ namespace UnityEngine
 			s_PendingDestroys.Clear();
 			s_Deferred.Clear();
 			s_Scenes.Clear();
-			Inspector.ClearListSlots();
+			Inspector.ClearRegistrations();
 			s_DeferDepth = 0;
 			s_InFrame = false;
 			s_PendingLoad = null;
