@@ -198,17 +198,13 @@ public static class Program
 			case "type":
 				{
 					string[] a = rest.Split(' ', 2);
-					InputField input = (InputField)Field(a[0]);
-					if (!input.interactable || !input.gameObject.activeInHierarchy) throw new Exception(a[0] + " can't be tapped");
-					input.text = a.Length > 1 ? a[1] : string.Empty;
+					((InputField)Tappable(a[0])).text = a.Length > 1 ? a[1] : string.Empty;
 					break;
 				}
 			case "toggle":
 				{
 					string[] a = rest.Split(' ', 2);
-					Toggle toggle = (Toggle)Field(a[0]);
-					if (!toggle.interactable || !toggle.gameObject.activeInHierarchy) throw new Exception(a[0] + " can't be tapped");
-					toggle.isOn = a[1] == "on";
+					((Toggle)Tappable(a[0])).isOn = a[1] == "on";
 					break;
 				}
 			case "recv":
@@ -280,6 +276,14 @@ public static class Program
 			target = f.GetValue(target);
 		}
 		return target;
+	}
+
+	// The field's input (an InputField, a Toggle) where the user can tap it: open and interactable.
+	static Selectable Tappable(string path)
+	{
+		Selectable input = (Selectable)Field(path);
+		if (!input.interactable || !input.gameObject.activeInHierarchy) throw new Exception(path + " can't be tapped");
+		return input;
 	}
 
 	static void Click(string rest)
