@@ -6,11 +6,11 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
 namespace GameServerStandIn
@@ -127,10 +127,8 @@ namespace GameServerStandIn
 			GameServer server = new GameServer(Path.GetFullPath(folder), port);
 			server.Start();
 			Console.WriteLine("GameServer: listening on http://127.0.0.1:" + port + "/, answers from " + server.DataFolder);
-			ManualResetEvent stop = new ManualResetEvent(false);
-			Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
-			stop.WaitOne();
-			server.Stop();
+			// The web host's console lifetime stops it on Ctrl+C, SIGINT or SIGTERM.
+			server.app.WaitForShutdown();
 		}
 	}
 }
