@@ -43,7 +43,7 @@ public static class Program
 
 	// The components that the scenes' object behind an inspector field holds (a popup or panel, inactive until the code
 	// opens it; '+' joins the components of one object; '^': a popup that shows itself, inactive beside the panels; behind
-	// a component-typed field, an active object), and "=Component.field" where the scene points the field at the same
+	// a component-typed field, an active object, or an inactive one after '-'), and "=Component.field" where the scene points the field at the same
 	// object as that one.
 	static readonly Dictionary<string, string> fieldObjects = new Dictionary<string, string>
 	{
@@ -77,6 +77,8 @@ public static class Program
 		{ "LobbySystem.popupLoginMG", "LobbyLoginMG" },
 		{ "LobbySystem.popupRedeemCodes", "LobbyLinkMobile" },
 		{ "LobbySystem.panelGuide", "LobbyGuide" },
+		{ "LobbySystem.comingSoonTeaser", "LobbyTeaser" },
+		{ "LobbyInfo.hiddenNotification", "-" },
 		{ "LobbyLeaderboard.popupInbox", "=LobbySystem.popupInbox" },
 		{ "LobbyInbox.popupReadMail", "=LobbySystem.popupReadMail" },
 		{ "LobbyLeaderboard.popupInfo", "=LobbySystem.popupInfo" },
@@ -140,8 +142,8 @@ public static class Program
 				EngineHost.RegisterSameObject(game.GetType(p[0]), p[1], game.GetType(same[0]), same[1]);
 			}
 			else
-				EngineHost.RegisterFieldObject(game.GetType(p[0]), p[1], field.Value.StartsWith("^"),
-					field.Value.TrimStart('^').Split('+', StringSplitOptions.RemoveEmptyEntries).Select(game.GetType).ToArray());
+				EngineHost.RegisterFieldObject(game.GetType(p[0]), p[1], field.Value.StartsWith("^"), field.Value.StartsWith("-"),
+					field.Value.TrimStart('^', '-').Split('+', StringSplitOptions.RemoveEmptyEntries).Select(game.GetType).ToArray());
 		}
 		foreach (var value in fieldValues)
 		{

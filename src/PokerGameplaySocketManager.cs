@@ -3219,6 +3219,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 				}
                     seatPosition = playerData.seatPosition;
                     pokerGameplay.isSit = true;
+                    UpdateJackpot();
 
                     long playerChip = buyIn;
 

@@ -94,4 +94,12 @@ public class InfoTests : GameTest
 		Run("click LobbySystem.CloseAllSecondLayerPopupCondition");
 		Assert.False(lobby.popupContactUs.activeSelf || lobby.secondOverlay.activeSelf);
 	}
+
+	[Fact]
+	public void TheComingSoonTeaserShowsItsPicture()
+	{
+		ToLobby();
+		Run("open LobbySystem.comingSoonTeaser", "wait 2");
+		Assert.Equal("comingSoonSprite[0]", Find<LobbyTeaser>().comingSoon.sprite.name);
+	}
 }

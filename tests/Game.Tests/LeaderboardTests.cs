@@ -65,6 +65,7 @@ public class LeaderboardTests : GameTest
 		LobbyInfo info = Find<LobbyLeaderboard>().popupInfo.GetComponent<LobbyInfo>();
 		Assert.False(info.statistics.activeSelf);
 		Assert.True(info.hiddenNotification.gameObject.activeSelf);
+		Assert.Equal(Says("popup_hide_player_detail"), info.hiddenNotification.text);
 	}
 
 	[Fact]

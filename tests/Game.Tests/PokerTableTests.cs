@@ -448,12 +448,15 @@ public class PokerTableTests : PokerTableTest
 	[Fact]
 	public void TheTablesHistoryHandsSoundAndPeekingAtTheHoleCards()
 	{
-		Answer("telvifenJackpotDetail.php", "{\"status\":1,\"jackpot\":[{\"coin_type_id\":1,\"jackpot\":88000}],\"jackpotCard\":["
+		Answer("telvifenJackpot.php", "{\"status\":1,\"jackpot\":[{\"coin_type_id\":1,\"jackpot\":88000}],\"jackpotCard\":["
 			+ "{\"jackpot_card_id\":1,\"jackpot_card\":\"Royal Flush\",\"win_type\":1,\"ratio\":1,\"card\":[{\"card_id\":0},{\"card_id\":12},{\"card_id\":11},{\"card_id\":10},{\"card_id\":9}]},"
 			+ "{\"jackpot_card_id\":2,\"jackpot_card\":\"Four of a Kind\",\"win_type\":1,\"ratio\":0.1,\"card\":[{\"card_id\":0},{\"card_id\":13},{\"card_id\":26},{\"card_id\":39},{\"card_id\":1}]}]}");
-		ToTable(2000, "click LobbySystem.ShowJackpotPop", "click LobbyJackpot.CheckJackpot", "wait 5");
+		ToTable();
 		Join();
 		Sit();
+		// Seated, the table asks for its zone's jackpot once.
+		Assert.Equal("11", Requests.Single(r => r.Path.EndsWith("telvifenJackpot.php")).Form["zoneId"]);
+		Assert.Equal("88K", Table.txtJackpotInfoChip.text);
 		Deal();
 
 		// The history keeps the last 30 lines.

@@ -30,10 +30,11 @@ namespace UnityEngine
 
 		// The components that the scene's object behind an inspector field holds (a popup or panel): the inspector gives
 		// the field a child holding them, inactive as the scene has it, so their OnEnable runs when the code opens it;
-		// beside: the object sits beside the panels under the component's root object, not under the component.
-		public static void RegisterFieldObject(Type componentType, string fieldName, bool beside, params Type[] components)
+		// beside: the object sits beside the panels under the component's root object, not under the component; closed:
+		// an object behind a component-typed field that the scene keeps inactive too.
+		public static void RegisterFieldObject(Type componentType, string fieldName, bool beside, bool closed, params Type[] components)
 		{
-			Inspector.RegisterFieldObject(componentType, fieldName, beside, components);
+			Inspector.RegisterFieldObject(componentType, fieldName, beside, closed, components);
 		}
 
 		// A value that the scene gives a component's inspector field (a number the code reads).

@@ -8,8 +8,9 @@
 //     since a scene never shares one Text between two fields;
 //   - GameObject: a new child named after the field;
 //   - where the host named the components that the scene's object behind a field holds (EngineHost.RegisterFieldObject:
-//     a popup or panel, the wheel of the daily spin), a child holding them (a panel starts inactive, as the scene has
-//     it), which the fields that the host named as the same object (RegisterSameObject) share;
+//     a popup or panel, the wheel of the daily spin), a child holding them (a panel, or one the host named closed,
+//     starts inactive, as the scene has it), which the fields that the host named as the same object
+//     (RegisterSameObject) share;
 //   - a value that the host gave the field (EngineHost.RegisterFieldValue: a number the scene sets);
 //   - an asset type (Sprite, Texture2D, AudioClip, Font, Material, ...): a blank placeholder named after the field.
 // Arrays and List<T> of these get new children / placeholders in their null slots ("field[i]"); a null one gets
@@ -40,6 +41,7 @@ namespace UnityEngine
 			public string Field;
 			public Type[] Components;
 			public bool Beside;
+			public bool Closed;
 			public GameObject Made;
 		}
 
@@ -51,9 +53,9 @@ namespace UnityEngine
 			s_ListSlots[componentType.FullName + "." + fieldName] = count;
 		}
 
-		internal static void RegisterFieldObject(Type componentType, string fieldName, bool beside, Type[] components)
+		internal static void RegisterFieldObject(Type componentType, string fieldName, bool beside, bool closed, Type[] components)
 		{
-			s_FieldObjects[componentType.FullName + "." + fieldName] = new FieldObject { Owner = componentType, Field = fieldName, Components = components, Beside = beside };
+			s_FieldObjects[componentType.FullName + "." + fieldName] = new FieldObject { Owner = componentType, Field = fieldName, Components = components, Beside = beside, Closed = closed };
 		}
 
 		internal static void RegisterSameObject(Type componentType, string fieldName, Type sameComponentType, string sameFieldName)
@@ -75,7 +77,7 @@ namespace UnityEngine
 
 		// The registered object, made with its components once for the loaded scene: under the component that owns its
 		// field (or the one being filled), or, where the host said so (a popup that shows itself), beside the panels under
-		// that component's root object. A panel (a GameObject field) or a popup beside starts inactive.
+		// that component's root object. A panel (a GameObject field), a popup beside or a closed object starts inactive.
 		private static GameObject MakeFieldObject(FieldObject fo, MonoBehaviour filling)
 		{
 			if (fo.Made != null)
@@ -85,7 +87,7 @@ namespace UnityEngine
 			FieldInfo field = fo.Owner.GetField(fo.Field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			GameObject go = new GameObject(fo.Field);
 			go.transform.SetParent(fo.Beside ? parent.root : parent, false);
-			if (fo.Beside || field == null || field.FieldType == typeof(GameObject))
+			if (fo.Beside || fo.Closed || field == null || field.FieldType == typeof(GameObject))
 				go.SetActive(false);
 			fo.Made = go;
 			foreach (Type type in fo.Components)
