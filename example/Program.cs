@@ -43,8 +43,8 @@ public static class Program
 
 	// The components that the scenes' object behind an inspector field holds (a popup or panel, inactive until the code
 	// opens it; '+' joins the components of one object; '^': a popup that shows itself, inactive beside the panels; behind
-	// a component-typed field, an active object, or an inactive one after '-'), and "=Component.field" where the scene points the field at the same
-	// object as that one.
+	// a component-typed field, an active object, or an inactive one after '-'), and "=Component.field" where the scene
+	// points the field at the same object as that one.
 	static readonly Dictionary<string, string> fieldObjects = new Dictionary<string, string>
 	{
 		// Lobby
