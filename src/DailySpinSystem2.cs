@@ -143,6 +143,7 @@ public class DailySpinSystem2 : MonoBehaviour {
     public void DailySpinnerCallback(APIResponse response){
         
         if (response.isError){
+            GlobalSystem.instance.ShowLoadingRotation(false);
             GlobalSystem.instance.SetPopupSingleBtnMultiLanguage("global_title_whoops","mail_something_wrong","btn_ok",null);
             Debug.Log(response.errorMessage);
 
@@ -208,7 +209,7 @@ public class DailySpinSystem2 : MonoBehaviour {
         
         if (response.isError){
             Debug.Log(response.errorMessage);
-            GlobalSystem.instance.SetPopupSingleBtnMultiLanguage("global_title_whoops","mail_something_wrong","btn_ok",null);
+            GlobalSystem.instance.SetPopupSingleBtnMultiLanguage("global_title_whoops","mail_something_wrong","btn_ok",closePopUpDailySpin);
        
         }else{
             ClaimDailySpinAPIResponse castedResponse = (ClaimDailySpinAPIResponse)response;
@@ -273,6 +274,7 @@ public class DailySpinSystem2 : MonoBehaviour {
     public void CheckDailySpinnerCallback(APIResponse response){
         if (response.isError){
             Debug.Log(response.errorMessage);
+            GlobalSystem.instance.ShowLoadingRotation(false);
             GlobalSystem.instance.SetPopupSingleBtnMultiLanguage("global_title_whoops","mail_something_wrong","btn_ok",null);
         }
         else{
@@ -555,6 +557,7 @@ public class DailySpinSystem2 : MonoBehaviour {
 
     public void ButtonSpin()
     {
+        if (!isRotate) speedType = "Medium";
         Spin("CounterClockwise");
     }
 
@@ -613,6 +616,7 @@ public class DailySpinSystem2 : MonoBehaviour {
                 speed = 0.5f;
             
                 Invoke("StopRotate", 0.1f);
+                isSlowForStop = false;
             
             }
         }
@@ -684,6 +688,7 @@ public class DailySpinSystem2 : MonoBehaviour {
                 }
                 if(isClosePopUpRewardDailySpin  == true){
                     Invoke("closePopUpDailySpin",0.8f);
+                    isClosePopUpRewardDailySpin = false;
                 }
             }           
             if (Input.GetMouseButtonUp(0))

@@ -436,6 +436,7 @@ public class LobbySystem : MonoBehaviour {
 		GlobalUtility.DebugLog ("ADDRESS: " + NetworkConfig.backendIPAddress);
 		if (response.isError) {
 			GlobalUtility.DebugLog("ERROR: " + response.errorMessage);
+			GlobalSystem.instance.ShowLoadingRotation(false);
 			return;
 		}
 
@@ -638,7 +639,7 @@ public class LobbySystem : MonoBehaviour {
 
 		if (sec2 >= (sec1 * 2)) 
 		{
-			if (sec2 == (sec1 * 2) - 2) {
+			if (sec2 == (sec1 * 2)) {
 				chipBagAlpha.SetActive (false);
 				chipBagGlow.SetActive (true);
 			}
@@ -828,7 +829,7 @@ public class LobbySystem : MonoBehaviour {
 		CloseAllPopupCondition ();
 		int currenttime = (int)System.DateTime.UtcNow.Subtract (new System.DateTime (1970, 1, 1)).TotalSeconds;
 		string md5val = StaticData.apiSession + currenttime.ToString() + StaticData.MD5KeySecret;
-		Application.OpenURL ("http://api.promo-portal.example/html/weblogin.php?" +
+		Application.OpenURL ("https://api.promo-portal.example/html/weblogin.php?" +
 		"&sessUser=" + StaticData.apiSession + "&time=" + currenttime.ToString() + "&sign=" + NetworkUtility.Md5Sum (md5val));
 		if (Application.isMobilePlatform) 
 		{
@@ -1117,6 +1118,7 @@ public class LobbySystem : MonoBehaviour {
 		popupCreateRoom.SetActive(false);
 		popupValidatePassword.SetActive(false);
 		popupGuideDetails.SetActive(false);
+		popupPromoQR.SetActive(false);
 	}
 
 	public void OpenConfirmNotEnoughChips()
@@ -1453,7 +1455,7 @@ public class LobbySystem : MonoBehaviour {
 		// Update for currrent duration
 		durationToTime = durationToTime % 60;
 		if (weekBanTime > 0 && dayBanTime > 0) {
-			DurationString = weekBanTime.ToString () + " week(s) and " + dayBanTime.ToString () + " day(s)";
+			DurationString = weekBanTime.ToString () + " week(s) and " + (dayBanTime % 7).ToString () + " day(s)";
 		} else if (dayBanTime > 0) {
 			DurationString = dayBanTime.ToString () + " day(s)";
 		} else if (hourBanTime > 0) {
@@ -1541,6 +1543,7 @@ public class LobbySystem : MonoBehaviour {
 		} 
 
 		remaining = responseData.chipBagTimeRemaining;
+		maxRemaining = remaining;
 		// Show The Chip Bag
 		if (chipTimerIsActive) {
 			InvokeRepeating ("TimerDown", 1f, 1f);

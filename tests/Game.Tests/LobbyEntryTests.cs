@@ -109,6 +109,39 @@ public class LobbyEntryTests : GameTest
 		Assert.False(LobbySystem.instance.popupDailySpin.activeSelf);
 	}
 
+	[Fact]
+	public void TheSpinButtonSpinsTheWheelToThePrize()
+	{
+		Answer("telvifenClaimDailySpinner.php", "{\"status\":1,\"message\":\"\",\"stackId\":1,\"reward\":{\"id\":5,\"value\":1000,\"coin_type_id\":1}}");
+		ToLobby();
+		Run("click LobbySystem.ShowDailySpin", "click DailySpinSystem2.OpenPopUpDailySpin", "wait 5", "click DailySpinSystem2.ButtonSpin");
+		DailySpinSystem2 wheel = Find<DailySpinSystem2>();
+		for (int i = 0; i < 60 && !wheel.PopUpRewardDailySpin.activeSelf; i++)
+			Run("wait 30");
+		Assert.True(wheel.PopUpRewardDailySpin.activeSelf);
+		Assert.Equal(5, wheel.GetIndexPrize());
+	}
+
+	[Fact]
+	public void FailedSpinRequestsHideTheLoadingAndAFailedClaimClosesTheWheel()
+	{
+		Answer("telvifenDailySpinner.php", "{\"status\":0,\"message\":\"Server busy\"}");
+		Answer("telvifenCheckDailySpinner.php", "{\"status\":0,\"message\":\"Server busy\"}");
+		Answer("telvifenClaimDailySpinner.php", "{\"status\":0,\"message\":\"Server busy\"}");
+		ToLobby();
+		Run("click LobbySystem.ShowDailySpin", "click DailySpinSystem2.OpenPopUpDailySpin", "wait 5");
+		Assert.False(GlobalSystem.instance.loadingRotation.activeSelf);
+		Assert.Equal(Says("mail_something_wrong"), TakePopup());
+
+		Run("click DailySpinSystem2.CheckDailySpinner", "wait 3");
+		Assert.False(GlobalSystem.instance.loadingRotation.activeSelf);
+		Assert.Equal(Says("mail_something_wrong"), TakePopup());
+
+		Run("click DailySpinSystem2.ButtonSpin", "wait 5");
+		Assert.Equal(Says("mail_something_wrong"), TakePopup());
+		Assert.False(LobbySystem.instance.popupDailySpin.activeSelf);
+	}
+
 	// L4
 	[Fact]
 	public void ClaimingTheChipBagAddsTheChipsAndSaysSo()
@@ -139,6 +172,28 @@ public class LobbyEntryTests : GameTest
 		Run("click LobbySystem.GetChipBagTimeRemaining", "wait 3", "click LobbySystem.ChipBag", "wait 5");
 		Assert.Equal(Says("lobby_claim_pouch_fail"), Single.txtConfirm.text);
 		Assert.Equal(125000, StaticData.listStaticCurrency[0].value);
+	}
+
+	[Fact]
+	public void TheChipBagFillsInStagesAsItsCountdownRuns()
+	{
+		Answer("telvifenCheckBanNew.php", "{\"status\":1,\"message\":\"\",\"time\":\"\",\"statusInbox\":0,\"statusAchievement\":0,\"chipBagTime\":4}");
+		ToLobby();
+		Run("click LobbySystem.CheckBan", "wait 75");
+		Assert.Equal("spritesChipBags[1]", LobbySystem.instance.imageChipbag.sprite.name);
+		Run("wait 60");
+		Assert.Equal("spritesChipBags[2]", LobbySystem.instance.imageChipbag.sprite.name);
+	}
+
+	// L1: a failed check for an unfinished game leaves the lobby usable.
+	[Fact]
+	public void AFailedReconnectCheckHidesTheLoading()
+	{
+		Answer("telvifenGetPlayerGameDetail.php", "{\"status\":0,\"message\":\"Server busy\"}");
+		ToLobby();
+		Run("click LobbySystem.checkReconnect", "wait 3");
+		Assert.True(Asked("telvifenGetPlayerGameDetail.php"));
+		Assert.False(GlobalSystem.instance.loadingRotation.activeSelf);
 	}
 
 	// L5

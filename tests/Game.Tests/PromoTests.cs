@@ -12,7 +12,7 @@ public class PromoTests : GameTest
 		ToLobby();
 		Run("click LobbySystem.OpenPromo", "click LobbySystem.BtnPopPromoWeb");
 		Assert.False(Find<LobbySystem>().popupPromo.activeSelf);
-		Match url = Regex.Match(Output, @"open url http://api\.promo-portal\.example/html/weblogin\.php\?&sessUser=(.*)&time=(\d+)&sign=([0-9a-f]{32})");
+		Match url = Regex.Match(Output, @"open url https://api\.promo-portal\.example/html/weblogin\.php\?&sessUser=(.*)&time=(\d+)&sign=([0-9a-f]{32})");
 		Assert.True(url.Success);
 		Assert.Equal(StaticData.apiSession, url.Groups[1].Value);
 		Assert.Equal(NetworkUtility.Md5Sum(StaticData.apiSession + url.Groups[2].Value + StaticData.MD5KeySecret), url.Groups[3].Value);
