@@ -348,6 +348,7 @@ public class LobbyAchievement : MonoBehaviour {
 	void GetAllAchievementCallback(APIResponse response){
 		if(response.isError){
             Debug.Log(response.errorMessage);
+            GlobalSystem.instance.ShowLoadingRotation( false);
 		} else{
 
 			AchievementAPIResponse achievementResponse = (AchievementAPIResponse) response;
@@ -499,6 +500,7 @@ public class LobbyAchievement : MonoBehaviour {
         if (response.isError)
         {
             Debug.Log(response.errorMessage);
+            GlobalSystem.instance.ShowLoadingRotation( false);
         }
         else
         {

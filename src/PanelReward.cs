@@ -48,11 +48,11 @@ public class PanelReward : MonoBehaviour {
                     act (sp);
                 }
                 if (targetImage != null) {
-                    targetImage.sprite = sp;
+                    targetImage.sprite = sp != null ? sp : defaultSprite;
                     Debug.Log("Image loaded");
                     GlobalSystem.instance.ShowLoadingRotation (false);
                 }
-                if (!isLocalized) {
+                if (!isLocalized && string.IsNullOrEmpty (www.error)) {
                     ImageUtility.SaveImageToLocal (imageName, www.bytes);
                 }
             } catch (System.Exception e) {

@@ -62,6 +62,19 @@ public class AchievementTests : GameTest
 	}
 
 	[Fact]
+	public void AFailedListOrClaimHidesTheLoading()
+	{
+		OpenTitles("{\"status\":0,\"message\":\"Server busy\"}");
+		Assert.False(GlobalSystem.instance.loadingRotation.activeSelf);
+
+		Answer("telvifenGameAchievementList.php", List);
+		Answer("telvifenClaimAchievement.php", "{\"status\":0,\"message\":\"Server busy\"}");
+		Run("click LobbyAchievement.GetAllAchievement", "wait 3", "click ListAchievementTitle.InitPopUp", "click LobbyAchievementDetail.BtnClaim", "wait 3");
+		Assert.True(Asked("telvifenClaimAchievement.php"));
+		Assert.False(GlobalSystem.instance.loadingRotation.activeSelf);
+	}
+
+	[Fact]
 	public void AnAchievementNotYetClearedShowsItsProgressAndIsNotClaimed()
 	{
 		OpenTitles(List);
