@@ -41,7 +41,7 @@ public class LobbyLinkMobile : MonoBehaviour {
         else
         {
             GlobalSystem.instance.SetPopupSingleBtnMultiLanguage("",
-                "Fill in the goddamn box first, ye twat!", "btn_ok", null
+                "login_fill_phone_number", "btn_ok", null
                 );
         }
     }
@@ -65,7 +65,7 @@ public class LobbyLinkMobile : MonoBehaviour {
         else
         {
             GlobalSystem.instance.SetPopupSingleBtnMultiLanguage("",
-                "Fill in the goddamn box first again, ye twat!", "btn_ok", null
+                "connect_fill_all_fields", "btn_ok", null
                 );
         }
     }

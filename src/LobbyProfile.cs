@@ -461,6 +461,10 @@ public class LobbyProfile : MonoBehaviour {
 	}
 
 	void OnImageLoad(UM_ImagePickResult result) {
+		if (result.image == null) {
+			loadingEdit.SetActive (false);
+			return;
+		}
 		Texture2D rgb24Texture = GlobalUtility.ChangeTextureFormat(result.image, TextureFormat.RGB24);
 
 		Texture2D rescaledTexture;
@@ -724,6 +728,9 @@ public class LobbyProfile : MonoBehaviour {
 	private void HideStatusAPICallback(APIResponse response){
 		if(response.isError) {
 			Debug.Log(response.errorMessage);
+			StaticData.isHideStatus = !StaticData.isHideStatus;
+			textHide.enabled = !textHide.enabled;
+			textUnhide.enabled = !textUnhide.enabled;
 		} else {
 			if (StaticData.isHideStatus == true) {
 				GlobalSystem.instance.SetPopupSingleBtnMultiLanguage ("global_title_notice","lobby_hide_status", "btn_ok");

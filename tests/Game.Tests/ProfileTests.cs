@@ -61,6 +61,15 @@ public class ProfileTests : GameTest
 	}
 
 	[Fact]
+	public void APictureChoiceThatGivesNoImageKeepsThePicture()
+	{
+		LobbyProfile profile = OpenProfile();
+		Run("click LobbyProfile.EditProfile 2", "click LobbyProfile.BtnChangePopup", "wait 3");
+		Assert.Equal("profileSprite[2]", profile.editImage.sprite.name);
+		Assert.False(profile.loadingEdit.activeSelf);
+	}
+
+	[Fact]
 	public void AFailedUploadShowsTheErrorOrTheServersMessage()
 	{
 		Answer("telvifenUpdateAvatar.php", "{\"status\":0,\"message\":\"Server busy\"}");
@@ -158,9 +167,9 @@ public class ProfileTests : GameTest
 		Answer("telvifenLinkMobileVerify.php", "{\"status\":0,\"message\":\"Wrong verification code\"}");
 		ToLobby();
 		Run("click LobbySystem.OpenRedeemCodes", "click LobbyLinkMobile.SubmitPhoneNumber");
-		Assert.Contains("Fill in the goddamn box first", Popup());
+		Assert.Equal(Says("login_fill_phone_number"), Popup());
 		Run("click PokerGlobalSingleButton.BtnSingle", "click LobbyLinkMobile.SubmitCodeVerify");
-		Assert.Contains("Fill in the goddamn box first again", Popup());
+		Assert.Equal(Says("connect_fill_all_fields"), Popup());
 		Assert.DoesNotContain(Requests, r => r.Path.Contains("LinkMobile"));
 
 		Run("click PokerGlobalSingleButton.BtnSingle", "type LobbyLinkMobile.mobileNumber 081234567890", "type LobbyLinkMobile.codeVerify 000000",
