@@ -322,11 +322,11 @@ public class CoreAPI
 				if(act!=null)
 					act(sp);
 				
-				if(targetImage != null)
+				if(targetImage != null && sp != null)
 					targetImage.sprite = sp;	
 
 				// Save the local
-				if(!isLocalized)
+				if(!isLocalized && sp != null)
 				{
 					ImageUtility.SaveImageToLocal(imageName, www.bytes);
 				}

@@ -59,4 +59,12 @@ public class CoreApiTests : GameTest
 		Send("probe.php", null);
 		Assert.Equal("s-2", Requests[Requests.Count - 1].Form["sessionId"]);
 	}
+
+	[Fact]
+	public void AnImageTheServerCannotGiveIsNotKeptAsTheCachedImage()
+	{
+		Find<GlobalSystem>().StartCoroutine(CoreAPI.instance.LoadImage("http://127.0.0.1/casino/image/avatar/absent.png"));
+		EngineHost.RunFrames(2);
+		Assert.Equal(string.Empty, ImageUtility.GetStoredImagePath("absent.png"));
+	}
 }
