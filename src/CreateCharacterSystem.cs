@@ -125,6 +125,12 @@ public class CreateCharacterSystem : MonoBehaviour {
 		string filePath = "file://" + path;
 		WWW www = new WWW(filePath);
 		yield return www;
+		if (!string.IsNullOrEmpty(www.error))
+		{
+			loadingIcon.SetActive(false);
+			profilePicture.gameObject.SetActive(true);
+			yield break;
+		}
 		Texture2D originalTexture = www.texture;
 		Texture2D rgb24Texture = GlobalUtility.ChangeTextureFormat(originalTexture, TextureFormat.RGB24);
 		if (rgb24Texture.width > StaticData.maxWidthResolution || rgb24Texture.height > StaticData.maxHeightResolution)
@@ -351,7 +357,7 @@ public class CreateCharacterSystem : MonoBehaviour {
         if (response.isError)
         {
             Debug.Log("Error: " + response.errorMessage);
-            UpdatePCU();
+            GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, response.errorMessage, "btn_ok", UpdatePCU);
         }
         else
         {

@@ -155,7 +155,8 @@ public class GlobalUtility
     public static Texture2D ChangeTextureFormat(Texture2D source, TextureFormat format)
     {
         Texture2D result = new Texture2D(source.width, source.height, format, true);
-        result = source;
+        result.SetPixels(source.GetPixels());
+        result.Apply();
         return result;
     }
 
@@ -249,15 +250,15 @@ public class GlobalUtility
     {
         string convertedRank = string.Empty;
 
-        if (rank == 1)
+        if (rank % 10 == 1 && rank % 100 != 11)
         {
             convertedRank = string.Empty + rank + "st";
         }
-        else if (rank == 2)
+        else if (rank % 10 == 2 && rank % 100 != 12)
         {
             convertedRank = string.Empty + rank + "nd";
         }
-        else if (rank == 3)
+        else if (rank % 10 == 3 && rank % 100 != 13)
         {
             convertedRank = string.Empty + rank + "rd";
         }

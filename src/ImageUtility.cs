@@ -103,7 +103,8 @@ public class ImageUtility
     public static Texture2D ChangeTextureFormat(Texture2D source, TextureFormat format)
     {
         Texture2D result = new Texture2D(source.width, source.height, format, true);
-        result = source;
+        result.SetPixels(source.GetPixels());
+        result.Apply();
         return result;
     }
 

@@ -63,4 +63,28 @@ public class CreateCharacterTests : GameTest
 		Assert.Equal("Create Character", Application.loadedLevelName);
 		Assert.False(Find<CreateCharacterSystem>().fieldReferralCode.gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void AFailedPcuUpdateWaitsForTheUserBeforeAskingAgain()
+	{
+		Answer("telvifenUpdateAvatar.php", "{\"status\":1,\"message\":\"\",\"nickName\":\"Budi88\",\"avatar\":\"\",\"rewards\":0}");
+		ToCreateCharacter();
+		Run("type CreateCharacterSystem.fieldNickname Budi88", "click CreateCharacterSystem.Btn_OK", "wait 10");
+		Assert.Single(Apis(), a => a == "telvifenUpdatePCU.php");
+		Assert.NotNull(Popup());
+
+		Answer("telvifenUpdatePCU.php", "{\"status\":1,\"message\":\"\"}");
+		Run("click PokerGlobalSingleButton.BtnSingle", "wait 5");
+		Assert.Equal("Lobby", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void APictureFromTheGalleryBecomesTheAvatarInRgb24()
+	{
+		ToCreateCharacter();
+		string picture = System.IO.Path.Combine(dataPath, "picked.png");
+		System.IO.File.WriteAllBytes(picture, new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' });
+		Run("click CreateCharacterSystem.LoadImageChar " + picture, "wait 2");
+		Assert.Equal(TextureFormat.RGB24, Find<CreateCharacterSystem>().profilePicture.sprite.texture.format);
+	}
 }
