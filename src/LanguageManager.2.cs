@@ -126,6 +126,7 @@ public class LanguageManager : MonoBehaviour
 		}
 		GlobalUtility.DebugLog ("set player pref language version");
 		PlayerPrefs.SetInt ("languageDataVer", version);
+		response.languageVersion = version;
 
 		List<object> languages = dictionary ["language"] as List<object>;
 		int count = languages.Count;
@@ -150,10 +151,14 @@ public class LanguageManager : MonoBehaviour
 	}
 	void GetLangJsonCallback(APIResponse response)
 	{
-		//if got error
+		//if got error, use the saved pack if there is one
 		if (response.isError == true)
 		{
 			GlobalUtility.DebugLog (response.errorMessage);
+			if (File.Exists (jsonPath))
+				GetLocalJson ();
+			else
+				callback ();
 		}
 		else
 		{

@@ -39,12 +39,14 @@ public class LoadingSystem : MonoBehaviour
         if (Application.isMobilePlatform)
         {
             AppsFlyer.setImeiData(SystemInfo.deviceUniqueIdentifier);
+#if UNITY_ANDROID
             AndroidJavaClass actUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject mActivity = actUnity.GetStatic<AndroidJavaObject>("currentActivity");
             AndroidJavaObject objResolver = mActivity.Call<AndroidJavaObject>("getContentResolver");
             AndroidJavaClass secure = new AndroidJavaClass("android.provider.Settings$Secure");
             string sID = secure.CallStatic<string>("getString", objResolver, "android_id");
             AppsFlyer.setAndroidIdData(sID);
+#endif
         }
         InvokeRepeating("CheckFacebookAvailability", 0.1f, 0.5f);
     }
@@ -125,7 +127,12 @@ public class LoadingSystem : MonoBehaviour
     public void PopupYes()
     {
         ClosePopupVersion();
-        InvokeRepeating("UpdateProgress", 1f, 0.05f);
+        InvokeRepeating("AdvanceProgress", 1f, 0.05f);
+    }
+
+    private void AdvanceProgress()
+    {
+        UpdateProgress(1);
     }
 
     #endregion

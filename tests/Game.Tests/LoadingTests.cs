@@ -73,4 +73,23 @@ public class LoadingTests : GameTest
 		LanguageManager.instance.SafeTranslateText(text, "no_such_key");
 		Assert.Equal("no_such_key", text.text);
 	}
+
+	[Fact]
+	public void ConfirmingTheVersionPopupRunsTheProgressBar()
+	{
+		AnswerInitial("versionId", "7");
+		ToLoading();
+		Run("click LoadingSystem.PopupYes", "wait 300");
+		Assert.Equal("100/100", Find<LoadingSystem>().txtProgress.text);
+	}
+
+	[Fact]
+	public void WithoutAnAnswerForThePackTheSavedPackIsUsedAndTheLobbyOpens()
+	{
+		Directory.CreateDirectory(Path.Combine(dataPath, "lang_data"));
+		File.Move(Path.Combine(answers, "telvifenMultiLanguage.php.json"), Path.Combine(dataPath, "lang_data", "lang_data.json"));
+		Run("click LandingPageSystem.TapToStartButton", "click LandingPageSystem.GuestButton", "wait 2", "click PokerGlobalConfirm.BtnNo", "wait 30");
+		Assert.Equal("Lobby", Application.loadedLevelName);
+		Assert.Equal("Don't show again today", Find<LobbyMultiLanguage>().popupBannerNotif.text);
+	}
 }
