@@ -48,6 +48,7 @@ public class SocketManager  {
         RegisterEvent("banned", BanSuccess);
         RegisterEvent("chat banned", BanChatSuccess);
         RegisterEvent("chat unbanned", UnBanChatSuccess);
+        RegisterEvent("game reconnect success", ReconnectSuccess);
   	}
 
   	private void OnSocketConnected(SocketIOEvent e){
@@ -62,7 +63,7 @@ public class SocketManager  {
 
     private void OnSocketClosed(SocketIOEvent e)
     {
-        
+        isRegistered = false;
     }
 
     private void OnSocketForceClose(SocketIOEvent e)

@@ -185,4 +185,26 @@ public class LoginTests : GameTest
 		Assert.Contains("Cheating", Popup());
 		Assert.Contains("Whoops!", GlobalSystem.instance.popupSingle.txtNotice.text);
 	}
+
+	[Fact]
+	public void WhenTheSocketClosesAndOpensAgainTheSessionIsRegisteredAgain()
+	{
+		ToLobby();
+		SocketIOComponent.Emitted.Clear();
+		Run("recv close {}", "recv open {}", "wait 2");
+		Assert.Contains(SocketIOComponent.Emitted, e => e.Event == "register" && e.Json == "{\"sessionId\":\"guest-session-1001\",\"playerId\":\"1001\"}");
+	}
+
+	[Fact]
+	public void TheServersGameReconnectAnswerTakesThePlayerBackToTheTable()
+	{
+		ToLobby();
+		Run("recv game reconnect success {\"status\":1,\"token\":\"tok9\",\"result\":{\"game_id\":5001,\"current_player\":0,\"dealer_id\":2002,\"jackpot_pot\":88000,"
+			+ "\"action\":[{\"member_name\":\"Guest\",\"member_id\":1001,\"game_coin\":1900,\"avatar_picture\":\"\",\"game_action\":1,\"original_action\":1,\"game_raise\":100,"
+			+ "\"seat_position\":1,\"action_number\":1,\"hand_cards\":[\"12\",\"25\"]}],\"com_card\":[\"38\",\"9\",\"22\"],\"pot\":[{\"total_game_pot\":300}],"
+			+ "\"zone\":[{\"coin_type_id\":1,\"small_blind\":50,\"big_blind\":100,\"tip_value\":10}],\"waiting_player\":[]}}", "wait 30");
+		Assert.Equal("Poker", Application.loadedLevelName);
+		Assert.Equal("5001", PokerSystem.pokerInstance.txtGameID.text);
+		Assert.True(PokerGamePlaySystem.instance.isSit);
+	}
 }
