@@ -38,6 +38,7 @@ public class NetworkConfig
             string backendAddress = string.Empty;
             string backendRoot = string.Empty;
             string pingDestination = string.Empty;
+            string backendScheme = "https";
 
 
             switch (runEnvironment)
@@ -81,6 +82,7 @@ public class NetworkConfig
                     backendRoot = "/casino/api/";
                     pingDestination = "8.8.8.8";
                     isUsingEncryption = false;
+                    backendScheme = "http";
                     break;
             }
 
@@ -89,6 +91,7 @@ public class NetworkConfig
             environemntConfig["backendAddress"]         = backendAddress;
             environemntConfig["backendRoot"]            = backendRoot;
             environemntConfig["pingDestination"]        = pingDestination;
+            environemntConfig["backendScheme"]          = backendScheme;
 
 			Debug.Log("Game Connected to " + runEnvironment + " Server");
 			isInitialize = true;
@@ -131,8 +134,17 @@ public class NetworkConfig
         }
         set
         {
-            environemntConfig["backendRoot"] = value;
             InitConfig();
+            environemntConfig["backendRoot"] = value;
+        }
+    }
+
+    public static string backendScheme
+    {
+        get
+        {
+            InitConfig();
+            return environemntConfig["backendScheme"];
         }
     }
 
@@ -146,6 +158,10 @@ public class NetworkConfig
     }
     public static bool IsUsingEncryption
     {
-        get { return isUsingEncryption; }
+        get
+        {
+            InitConfig();
+            return isUsingEncryption;
+        }
     } 
 }

@@ -9,7 +9,7 @@ public class NetworkUtility
     /// <param name="apiName">API file name, e.g. telvifenInitial.php</param>
     public static string ConstructBackendURL(string apiName)
     {
-        return "http://" + NetworkConfig.backendIPAddress + NetworkConfig.backendRoot + apiName;
+        return NetworkConfig.backendScheme + "://" + NetworkConfig.backendIPAddress + NetworkConfig.backendRoot + apiName;
     }
 
     /// <summary>
