@@ -175,6 +175,7 @@ public class AccountManager : MonoBehaviour
 
 	public void GuestLogin()
 	{
+		isBinding = false;
 		StaticData.loginType = EnumData.LoginType.guest;
 
 		GlobalSystem.instance.ShowLoadingRotation(true);

@@ -51,6 +51,7 @@ public class IxmezoEmailLink : MonoBehaviour {
         // check email, registration requires email to be set. Otherwise don't connect
         if (!string.IsNullOrEmpty(userEmail.text) && !string.IsNullOrEmpty(linkPassword.text) && !string.IsNullOrEmpty(linkConfirmPassword.text))
         {
+            checkEmailString = false;
             for (int i = 0; i < userEmail.text.Length; i++)
             {
                 if (userEmail.text.Contains("@"))

@@ -1318,6 +1318,7 @@ public partial class LoginSystem : MonoBehaviour
         {
             if (FB.IsLoggedIn)
             {
+                dataFBCount = 0;
                 FB.API("/me?fields=name,email,gender,age_range", HttpMethod.GET, ParseInfoCallBack);
                 FB.API("/me/picture?redirect=0", HttpMethod.GET, GetProfilePicCallBack);
 
