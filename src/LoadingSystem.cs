@@ -442,7 +442,7 @@ public class LoadingSystem : MonoBehaviour
     {
         if (isError)
         {
-            GetEmoticonData();
+            GlobalSystem.instance.SetPopupSingleBtn(languageData["global_title_notice"].translation, languageData["global_weak_connect"].translation, GetEmoticonData);
         }
         else
         {
