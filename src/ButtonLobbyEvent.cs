@@ -71,8 +71,12 @@ public class ButtonLobbyEvent : MonoBehaviour {
 		string urlThumbnail = string.Format("http://{0}/casino/image/event/{1}", NetworkConfig.backendIPAddress, StaticData.listEventData[index].urlThumbnail);
 		WWW www = new WWW(urlThumbnail);
 		yield return www;
-		Sprite sp = Sprite.Create(www.texture, new Rect(0,0,www.texture.width,www.texture.height), new Vector2(0.5f, 0.5f));
-		StaticData.listEventData[index].spriteThumbnail = sp;
+		if (string.IsNullOrEmpty(www.error)) {
+			Texture2D texture = www.texture;
+			Sprite sp = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(0.5f, 0.5f));
+			StaticData.listEventData[index].spriteThumbnail = sp;
+		}
+		www.Dispose();
 
 		thumbnail.gameObject.SetActive(true);
 		loading.SetActive(false);

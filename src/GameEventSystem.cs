@@ -78,6 +78,7 @@ public class GameEventSystem : MonoBehaviour
 
     void OpenEventContent(int index) {
         LobbySystem.instance.openEventContent();
+        Application.OpenURL(StaticData.listEventData[index].urlEvent);
     }
 
     public APIResponse EventResponseParser(string jsonText) {   
@@ -85,17 +86,18 @@ public class GameEventSystem : MonoBehaviour
         
         Dictionary<string, object> jsonDict = CasinoMiniJSON.Json.Deserialize(jsonText) as Dictionary<string, object>;
         
-       
-       
+        List<object> listEvent = jsonDict["data"] as List<object>;
+        for (int i = 0; i < listEvent.Count; i++) {
+            Dictionary<string, object> eventDict = listEvent[i] as Dictionary<string, object>;
             EventData eventData = new EventData();
 
-            eventData.eventID = APIUtility.GetInt(jsonDict, "eventId");
-            eventData.urlEvent = APIUtility.GetString(jsonDict, "urlEvent");
-            eventData.urlImage = APIUtility.GetString(jsonDict, "urlImage");
-            eventData.urlThumbnail = APIUtility.GetString(jsonDict, "urlThumbnail");
+            eventData.eventID = APIUtility.GetInt(eventDict, "eventId");
+            eventData.urlEvent = APIUtility.GetString(eventDict, "urlEvent");
+            eventData.urlImage = APIUtility.GetString(eventDict, "urlImage");
+            eventData.urlThumbnail = APIUtility.GetString(eventDict, "urlThumbnail");
             
             response.listEvent.Add(eventData);   
-    
+        }
         return response ;
         
     }

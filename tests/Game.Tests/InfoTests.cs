@@ -45,18 +45,22 @@ public class InfoTests : GameTest
 	[Fact]
 	public void OpeningTheEventsPanelLoadsTheEventsAsTilesThatOpenTheirContent()
 	{
-		Answer("telvifenEvent.php", "{\"status\":1,\"eventId\":7,\"urlEvent\":\"http://127.0.0.1/casino/html/event7.html\",\"urlImage\":\"event7.png\",\"urlThumbnail\":\"event7_thumb.png\"}");
+		Answer("telvifenEvent.php", "{\"status\":1,\"data\":[{\"eventId\":7,\"urlEvent\":\"http://127.0.0.1/casino/html/event7.html\",\"urlImage\":\"event7.png\",\"urlThumbnail\":\"event7_thumb.png\"}," +
+			"{\"eventId\":8,\"urlEvent\":\"http://127.0.0.1/casino/html/event8.html\",\"urlImage\":\"event8.png\",\"urlThumbnail\":\"event8_thumb.png\"}]}");
 		ToLobby();
 		Run("click LobbySystem.ShowPopupEvent", "click LobbySystem.BtnPanelEvent", "wait 3");
 		Assert.Equal("android", Requests.Single(r => r.Path.EndsWith("telvifenEvent.php")).Form["platformID"]);
-		EventData loaded = Assert.Single(StaticData.listEventData);
-		Assert.Equal(7, loaded.eventID);
-		// Its tile shows the thumbnail, and a tap opens the event's content.
-		Assert.True(Asked("event7_thumb.png"));
-		ButtonLobbyEvent tile = Assert.Single(Object.FindObjectsOfType<ButtonLobbyEvent>(), t => t.name.EndsWith("(Clone)"));
-		Assert.True(tile.thumbnail.gameObject.activeSelf);
-		Run("click ButtonLobbyEvent.ExecuteClick");
+		Assert.Equal(new[] { 7, 8 }, StaticData.listEventData.Select(e => e.eventID));
+		// Each tile shows its thumbnail, and a tap opens that event's content.
+		Assert.True(Asked("event7_thumb.png") && Asked("event8_thumb.png"));
+		ButtonLobbyEvent[] tiles = ShopTests.Rows<ButtonLobbyEvent>();
+		Assert.Equal(2, tiles.Length);
+		Assert.True(tiles[1].thumbnail.gameObject.activeSelf);
+		foreach (ButtonLobbyEvent tile in tiles)
+			tile.ExecuteClick();
 		Assert.True(Find<LobbySystem>().popupEventContent.activeSelf);
+		Assert.Contains("open url http://127.0.0.1/casino/html/event7.html", Output);
+		Assert.Contains("open url http://127.0.0.1/casino/html/event8.html", Output);
 	}
 
 	[Fact]
