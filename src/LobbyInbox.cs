@@ -309,6 +309,7 @@ public class LobbyInbox : MonoBehaviour
 		{
 				if (response.isError == true) {
 						Debug.Log (response.errorMessage);
+						GlobalSystem.instance.ShowLoadingRotation (false);
 						return;
 				} else {
 						MailAPIResponse resultData = (MailAPIResponse)response;

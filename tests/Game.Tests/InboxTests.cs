@@ -60,6 +60,16 @@ public class InboxTests : GameTest
 	}
 
 	[Fact]
+	public void AMailListTheServerRefusesHidesTheLoading()
+	{
+		Answer("telvifenMail.php", "{\"status\":0,\"message\":\"Mail is down\"}");
+		ToLobby();
+		Run("click LobbySystem.ShowPopupInbox", "click LobbyInbox.GetListMail", "wait 5");
+		Assert.True(Asked("telvifenMail.php"));
+		Assert.False(GlobalSystem.instance.loadingRotation.activeSelf);
+	}
+
+	[Fact]
 	public void AMemberMailOffersReplyAndARewardMailOffersClaim()
 	{
 		OpenInbox();
