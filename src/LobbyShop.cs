@@ -48,7 +48,7 @@ public class LobbyShop : MonoBehaviour
     public Sprite gold;
     public Sprite diamond;
     
-    float originValue;
+    double originValue;
 
     float leftRatio;
     float rightRatio;
@@ -427,10 +427,10 @@ public class LobbyShop : MonoBehaviour
     {
         if(!string.IsNullOrEmpty(inputChips.text))
         {
-            originValue = float.Parse(inputChips.text);
+            double.TryParse(inputChips.text, out originValue);
 
-            long leftResult = (long)Mathf.Floor(originValue * leftRatio);
-            long rightResult = (long)Mathf.Floor(originValue * rightRatio);
+            long leftResult = (long)Mathf.Floor((float)originValue * leftRatio);
+            long rightResult = (long)Mathf.Floor((float)originValue * rightRatio);
 
             Debug.Log(leftResult + " : " + rightResult);
 
@@ -461,7 +461,7 @@ public class LobbyShop : MonoBehaviour
     {
         Debug.Log("isLeftButton : " + isLeftButtonChoosen);
 
-        long intConvertedValue = (long)Mathf.FloorToInt(originValue);
+        long intConvertedValue = (long)Math.Floor(originValue);
         
         if (isSilver.isOn && StaticData.listStaticCurrency[0].value < intConvertedValue)
         {
@@ -490,7 +490,7 @@ public class LobbyShop : MonoBehaviour
 
         Debug.Log("Send API Convert To Server");
 
-        long intConvertedValue = (long)Mathf.FloorToInt(originValue);
+        long intConvertedValue = (long)Math.Floor(originValue);
 
         int convertTo = 0;
 

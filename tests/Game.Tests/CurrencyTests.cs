@@ -5,11 +5,11 @@ using Xunit;
 // preview, the balance check, the convert call and the new balances.
 public class CurrencyTests : GameTest
 {
-	// In the lobby with 125K silver, 3.4K gold and 56 diamonds, on the Convert tab with the given origin chosen.
-	LobbyShop OpenConvert(string origin)
+	// In the lobby with 125K silver (or the given silver), 3.4K gold and 56 diamonds, on the Convert tab with the given origin chosen.
+	LobbyShop OpenConvert(string origin, long silver = 125000)
 	{
 		ShopTests.AnswerInitial(answers);
-		Answer("telvifenClaimDailyLogin.php", "{\"status\":1,\"reward\":1000,\"coin_type_id\":1,\"playerCoin\":[{\"currencyID\":1,\"chip\":125000},{\"currencyID\":2,\"chip\":3400},{\"currencyID\":3,\"chip\":56}],\"isRating\":0}");
+		Answer("telvifenClaimDailyLogin.php", "{\"status\":1,\"reward\":1000,\"coin_type_id\":1,\"playerCoin\":[{\"currencyID\":1,\"chip\":" + silver + "},{\"currencyID\":2,\"chip\":3400},{\"currencyID\":3,\"chip\":56}],\"isRating\":0}");
 		ToLobby();
 		Run("click LobbySystem.ShowPopupShop", "toggle LobbyShop.isConvert on", "wait 1",
 			"toggle LobbyShop.isSilver off", "toggle LobbyShop." + origin + " on", "click LobbyShop.SwitchConvertContent");
@@ -35,6 +35,14 @@ public class CurrencyTests : GameTest
 		Assert.Contains("175K", hud.silver.text);
 		Assert.Contains("2.9K", hud.gold.text);
 		Assert.Equal(string.Empty, shop.inputChips.text);
+	}
+
+	[Fact]
+	public void ALargeAmountIsSentAsTyped()
+	{
+		OpenConvert("isSilver", 20000000);
+		Run("type LobbyShop.inputChips 16777217", "click LobbyShop.inputChipOrigin", "click LobbyShop.ConvertChips true", "click PokerGlobalConfirm.BtnYes", "wait 3");
+		Assert.Equal("16777217", Requests.Single(r => r.Path.EndsWith("telvifenConvertChips.php")).Form["value"]);
 	}
 
 	[Fact]
