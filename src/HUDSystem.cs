@@ -173,10 +173,13 @@ public class HUDSystem : MonoBehaviour {
 
     public void UpdateSignal(int signalLevel) {
         StaticData.signalStatus = signalLevel;
+        imageSignal.sprite = spritesSignal[signalLevel];
     }
 
     public void RestartPingCoroutine()
     {
+        StopCoroutine(pingCoroutine);
+        pingCoroutine = CoreAPI.instance.PingConnection(PingConnectionCallback);
         StartCoroutine(pingCoroutine);
     }
 
