@@ -128,7 +128,7 @@ public class LobbyExchange : MonoBehaviour
             itemData.itemStatus = APIUtility.GetInt(dicItem, "itemStatus");
 
             List<object> imageItems = dicItem["itemImages"] as List<object>;
-            Dictionary<string, object> imgObj = imageItems[0] as Dictionary<string, object>;
+            Dictionary<string, object> imgObj = imageItems != null && imageItems.Count > 0 ? imageItems[0] as Dictionary<string, object> : null;
             itemData.itemImages = APIUtility.GetString(imgObj, "imagePath");
 
             string redirectUrl = APIUtility.GetString(dicItem, "itemUrl");
@@ -303,6 +303,7 @@ public class LobbyExchange : MonoBehaviour
 
     public void NewestButton()
     {
+        SwitchActiveSpriteButton(false);
         GetNewestItems();
     }
 
@@ -326,8 +327,8 @@ public class LobbyExchange : MonoBehaviour
         LanguageManager.instance.SafeTranslateText(buyButton, "lobby_promo_buy_mg");
         LanguageManager.instance.SafeTranslateText(backButtonText, "lobby_promo_close");
         LanguageManager.instance.SafeTranslateText(backButtonDetailText, "lobby_promo_back");
-        LanguageManager.instance.SafeTranslateText(yourCurrentTicketsText, "lobby_promo_curr_ticket ");
-        LanguageManager.instance.SafeTranslateText(neededText, "lobby_promo_needed ");
+        LanguageManager.instance.SafeTranslateText(yourCurrentTicketsText, "lobby_promo_curr_ticket");
+        LanguageManager.instance.SafeTranslateText(neededText, "lobby_promo_needed");
 
     }
 }
