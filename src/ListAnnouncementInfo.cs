@@ -31,7 +31,7 @@ public class ListAnnouncementInfo:MonoBehaviour
 	public void Init(AnnouncementData data){
 		announInfo = data.announcementText;
 		announUrl = data.announcementUrl;
-		if(string.IsNullOrEmpty(announInfo)) this.gameObject.SetActive(false);
+		if(string.IsNullOrEmpty(announInfo)) { this.gameObject.SetActive(false); RemoveListAnnouncement(); return; }
 		else if(data.typeAnnouncement == 0) this.AnnoucementTextPlace.text = GlobalUtility.ColorTextConverter(EnumData.ColorTextType.white, this.announInfo);
 		else this.AnnoucementTextPlace.text = GlobalUtility.ColorTextConverter(EnumData.ColorTextType.gold, this.announInfo);
 		StartInit ();

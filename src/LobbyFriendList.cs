@@ -90,7 +90,7 @@ public class LobbyFriendList : MonoBehaviour
         }
 
         container.verticalNormalizedPosition = 1f;
-        if (count == 0)
+        if (listObj.Count == 0)
         {
             if (!noFriendsOnlineText.gameObject.activeInHierarchy)
             {

@@ -58,7 +58,9 @@ public class LobbyGuide : MonoBehaviour
 	{
 		WWW www = new WWW(guideMainImageUrl);
 		yield return www;
-		Sprite sp = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
+		Texture2D texture = www.texture;
+		www.Dispose();
+		Sprite sp = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 		this.mainImage.sprite = sp;
 		loadingMainImage.SetActive(false);
 	}
@@ -67,7 +69,9 @@ public class LobbyGuide : MonoBehaviour
 	{
 		WWW www = new WWW(guideImageUrl[x]);
 		yield return www;
-		Sprite sp = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
+		Texture2D texture = www.texture;
+		www.Dispose();
+		Sprite sp = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 		this.guideDetailsButtonBG[x].image.sprite = sp;
 		this.guideDetailsButtonBGOverlay[x].SetActive(false);
 		if ((x != 0) && (string.IsNullOrEmpty(redirectUrl[x])))

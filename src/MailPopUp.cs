@@ -333,6 +333,8 @@ public class MailPopUp : MonoBehaviour
 
     private void ClaimRewardSuccessHideAndRefresh()
     {
+        mailData.isClaimed = true;
+
         // animate the chip
         UpdateFinalChip();
 
