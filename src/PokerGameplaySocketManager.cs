@@ -4376,6 +4376,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
     private void LoginCallback(APIResponse response)
 	{
+		isLogginIn = false;
 		if (response.isError)
 		{
 			return;

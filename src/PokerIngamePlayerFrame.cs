@@ -195,7 +195,7 @@ public class PokerIngamePlayerFrame : MonoBehaviour
 	void Timer ()
     {
 		float temp = timeForeground.fillAmount;
-        if (temp >= 0f)
+        if (temp > 0f)
         {
 			temp -= 0.033333335f / interval;
 			timeForeground.fillAmount = temp;

@@ -460,8 +460,8 @@ public class PokerPlayer : MonoBehaviour
 		{
 		float currTime = timeForeground.fillAmount;
 
-		//fix the animation if we're still in between time (currTime) is more or equal to 0.
-		if(currTime >= 0)
+		//fix the animation if we're still in between time (currTime) is more than 0.
+		if(currTime > 0)
 			{
 			currTime -= 0.033333335f / interval;
 			remainingTime += 0.033333335f / interval;

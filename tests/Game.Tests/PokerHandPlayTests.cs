@@ -50,6 +50,16 @@ public class PokerHandPlayTests : PokerTableTest
 	}
 
 	[Fact]
+	public void ATurnLeftToRunOutStopsItsTimer()
+	{
+		ToMyTurn();
+		Assert.True(Table.playerFrame.timeBackground.activeSelf);
+		// The 15 s run down, the timer stops and hides.
+		Run("wait 480");
+		Assert.False(Table.playerFrame.timeBackground.activeSelf);
+	}
+
+	[Fact]
 	public void AllInCheckAndFoldEachSendTheirTypeAndTheServersValue()
 	{
 		ToMyTurn();

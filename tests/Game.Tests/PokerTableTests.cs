@@ -162,6 +162,17 @@ public class PokerTableTests : PokerTableTest
 	}
 
 	[Fact]
+	public void WithoutASessionTheTableLogsInAsAGuestAndThenJoins()
+	{
+		PrepareTable();
+		ToLobby();
+		StaticData.apiSession = string.Empty;
+		EnterFromLobby();
+		Assert.Equal("{\"zoneId\":\"11\",\"channel\":\"3\",\"roomId\":\"0\",\"gameId\":\"0\",\"sessionId\":\"guest-session-1001\",\"playerId\":\"1001\"}",
+			Emits("join poker game").Single());
+	}
+
+	[Fact]
 	public void AFailedJoinShowsItsPopupAndLeavesTheTable()
 	{
 		ToTable();
