@@ -1426,7 +1426,7 @@ public class PokerGamePlaySystem: MonoBehaviour
 			actionTemp.additionValue = temp.currentBet - highestBet;
 
             if(actionTemp.currentAction == EnumData.PokerPlayerActionType.empty){
-                return;
+                continue;
             }
 
             if(actionTemp.currentAction!=EnumData.PokerPlayerActionType.check

@@ -1540,6 +1540,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
 		if(playingPlayers.Count >= 2)
 		{
+			playerCards.Clear();
 			for (int i=0; i < playingPlayers.Count; i++)
 			{
 				PokerPlayerCard playerCard = new PokerPlayerCard();
@@ -1817,6 +1818,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
 		if(playingPlayers.Count >= 2)
 		{
+			playerCards.Clear();
 			for (int i=0; i < playingPlayers.Count; i++)
 			{
 				PokerPlayerCard playerCard = new PokerPlayerCard();
@@ -2229,7 +2231,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
     private void SocketConnected(SocketIO.SocketIOEvent e)
     {
-        if (!isGameJoined)
+        if (!isGameJoined && StaticData.gameType == EnumData.PokerType.regular)
         {
             JoinAGame();
         }
@@ -2267,7 +2269,12 @@ public class PokerGameplaySocketManager : MonoBehaviour
         if (socketManager.IsConnected == true && !isLogginIn)
         {
             CancelInvoke("CheckSocketConnection");
-            JoinAGame();
+            if (StaticData.gameType == EnumData.PokerType.sit_n_go)
+                JoinGameSitNGo();
+            else if (StaticData.gameType == EnumData.PokerType.tournament)
+                JoinGameTournament();
+            else
+                JoinAGame();
         }
     }
 
@@ -2971,6 +2978,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
             socketManager.Connect();
 
             InvokeRepeating("CheckSocketConnection", 0.5f, 0.5f);
+            return;
         }
 
         StartCoroutine(JoinGameTimeOut());
@@ -2998,6 +3006,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         {
             socketManager.Connect();
             InvokeRepeating("CheckSocketConnection", 0.5f, 0.5f);
+            return;
         }
 
         StartCoroutine(JoinGameTimeOut());

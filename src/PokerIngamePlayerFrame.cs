@@ -74,6 +74,7 @@ public class PokerIngamePlayerFrame : MonoBehaviour
         AssignChipSprite();
 
         playerChipTransform = playerChip.transform.position;
+        playerSideChipTransform = playerSideChip.transform.position;
     }
 
     //set player image profile

@@ -154,6 +154,7 @@ public class PokerInviteFriend : MonoBehaviour
         int count;
 
         ClearList(listFriendObj);
+        haveFriendsOnline = false;
 
         count = listData.Count;
         for (int a = 0; a < count; a++)

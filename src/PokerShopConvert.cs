@@ -134,10 +134,10 @@ public class PokerShopConvert : MonoBehaviour {
     {
         if (!string.IsNullOrEmpty(txtChipOrigin.text))
         {
-            originValue = float.Parse(txtChipOrigin.text);
+            float.TryParse(txtChipOrigin.text, out originValue);
 
-            long valueResult1 = Mathf.FloorToInt(originValue * ratio1);
-            long valueResult2 = Mathf.FloorToInt(originValue * ratio2);
+            long valueResult1 = (long)Mathf.Floor(originValue * ratio1);
+            long valueResult2 = (long)Mathf.Floor(originValue * ratio2);
 
             Debug.Log(valueResult1 + " : " + valueResult2);
 
@@ -190,7 +190,7 @@ public class PokerShopConvert : MonoBehaviour {
         }
         else
         {
-            txtChipOrigin.text = string.Empty;
+            ClearInputField();
             Debug.Log("null " +originID + " -> " + convertID1);
         }
     }

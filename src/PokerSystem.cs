@@ -682,7 +682,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[3].SetTrigger("Tier 2");
                     StartCoroutine(PileChipsDelay(2, 1));
                 }
-                else if (AnimationIsPlaying(1, "Tier 1"))
+                else if (AnimationIsPlaying(3, "Tier 1"))
                 {
                     StartCoroutine(PileChipsDelay(2, 1));
                 }
@@ -694,7 +694,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[3].SetTrigger("Tier 3");
                     StartCoroutine(PileChipsDelay(3, 1));
                 }
-                else if (AnimationIsPlaying(1, "Tier 2"))
+                else if (AnimationIsPlaying(3, "Tier 2"))
                 {
                     StartCoroutine(PileChipsDelay(3, 1));
                 }
@@ -706,7 +706,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[3].SetTrigger("Tier 4");
                     StartCoroutine(PileChipsDelay(4, 1));
                 }
-                else if (AnimationIsPlaying(1, "Tier 3"))
+                else if (AnimationIsPlaying(3, "Tier 3"))
                 {
                     StartCoroutine(PileChipsDelay(4, 1));
                 }
@@ -730,7 +730,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[0].SetTrigger("Tier 2");
                     StartCoroutine(PileChipsDelay(2, 1));
                 }
-                else if(AnimationIsPlaying(1, "Tier 1"))
+                else if(AnimationIsPlaying(0, "Tier 1"))
                 {
                     StartCoroutine(PileChipsDelay(2, 1));
                 }
@@ -742,7 +742,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[0].SetTrigger("Tier 3");
                     StartCoroutine(PileChipsDelay(3, 1));
                 }
-                else if (AnimationIsPlaying(1, "Tier 2"))
+                else if (AnimationIsPlaying(0, "Tier 2"))
                 {
                     StartCoroutine(PileChipsDelay(3, 1));
                 }
@@ -754,7 +754,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[0].SetTrigger("Tier 4");
                     StartCoroutine(PileChipsDelay(4, 1));
                 }
-                else if (AnimationIsPlaying(1, "Tier 3"))
+                else if (AnimationIsPlaying(0, "Tier 3"))
                 {
                     StartCoroutine(PileChipsDelay(4, 1));
                 }
@@ -781,7 +781,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[4].SetTrigger("Tier 2");
                     StartCoroutine(PileChipsDelay(2, 2));
                 }
-                else if (AnimationIsPlaying(1, "Tier 1"))
+                else if (AnimationIsPlaying(4, "Tier 1"))
                 {
                     StartCoroutine(PileChipsDelay(2, 2));
                 }
@@ -793,7 +793,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[4].SetTrigger("Tier 3");
                     StartCoroutine(PileChipsDelay(3, 2));
                 }
-                else if (AnimationIsPlaying(1, "Tier 2"))
+                else if (AnimationIsPlaying(4, "Tier 2"))
                 {
                     StartCoroutine(PileChipsDelay(3, 2));
                 }
@@ -805,7 +805,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[4].SetTrigger("Tier 4");
                     StartCoroutine(PileChipsDelay(4, 2));
                 }
-                else if (AnimationIsPlaying(1, "Tier 3"))
+                else if (AnimationIsPlaying(4, "Tier 3"))
                 {
                     StartCoroutine(PileChipsDelay(4, 2));
                 }
@@ -880,7 +880,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[5].SetTrigger("Tier 2");
                     StartCoroutine(PileChipsDelay(2, 3));
                 }
-                else if (AnimationIsPlaying(1, "Tier 1"))
+                else if (AnimationIsPlaying(5, "Tier 1"))
                 {
                     StartCoroutine(PileChipsDelay(2, 3));
                 }
@@ -892,7 +892,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[5].SetTrigger("Tier 3");
                     StartCoroutine(PileChipsDelay(3, 3));
                 }
-                else if (AnimationIsPlaying(1, "Tier 2"))
+                else if (AnimationIsPlaying(5, "Tier 2"))
                 {
                     StartCoroutine(PileChipsDelay(3, 3));
                 }
@@ -904,7 +904,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[5].SetTrigger("Tier 4");
                     StartCoroutine(PileChipsDelay(4, 3));
                 }
-                else if (AnimationIsPlaying(1, "Tier 3"))
+                else if (AnimationIsPlaying(5, "Tier 3"))
                 {
                     StartCoroutine(PileChipsDelay(4, 3));
                 }
@@ -928,7 +928,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[2].SetTrigger("Tier 2");
                     StartCoroutine(PileChipsDelay(2, 3));
                 }
-                else if (AnimationIsPlaying(1, "Tier 1"))
+                else if (AnimationIsPlaying(2, "Tier 1"))
                 {
                     StartCoroutine(PileChipsDelay(2, 3));
                 }
@@ -940,7 +940,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[2].SetTrigger("Tier 3");
                     StartCoroutine(PileChipsDelay(3, 3));
                 }
-                else if (AnimationIsPlaying(1, "Tier 2"))
+                else if (AnimationIsPlaying(2, "Tier 2"))
                 {
                     StartCoroutine(PileChipsDelay(3, 3));
                 }
@@ -952,7 +952,7 @@ public class PokerSystem : MonoBehaviour {
                     animatorPileChips[2].SetTrigger("Tier 4");
                     StartCoroutine(PileChipsDelay(4, 3));
                 }
-                else if (AnimationIsPlaying(1, "Tier 3"))
+                else if (AnimationIsPlaying(2, "Tier 3"))
                 {
                     StartCoroutine(PileChipsDelay(4, 3));
                 }
@@ -1790,6 +1790,9 @@ public class PokerSystem : MonoBehaviour {
 
         if(isPopUpActive)
         {
+            Color color = popUp.GetComponent<Image>().color;
+            color.a = 1f;
+            popUp.GetComponent<Image>().color = color;
             StaticData.popupState = EnumData.PopupState.on;
         }
         else
