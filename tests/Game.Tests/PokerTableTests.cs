@@ -166,6 +166,7 @@ public class PokerTableTests : PokerTableTest
 	{
 		PrepareTable();
 		ToLobby();
+		// No session kept: the table logs in as a guest before it joins.
 		StaticData.apiSession = string.Empty;
 		EnterFromLobby();
 		Assert.Equal("{\"zoneId\":\"11\",\"channel\":\"3\",\"roomId\":\"0\",\"gameId\":\"0\",\"sessionId\":\"guest-session-1001\",\"playerId\":\"1001\"}",
