@@ -385,7 +385,7 @@ public class LobbyTableSelection : MonoBehaviour
         SceneUtility.ChangeScene("Poker");
     }
 
-    private IEnumerator changeTableDelay()
+    private IEnumerator changeTableDelay(int waited = 0)
     {
         GlobalSystem.instance.ShowLoadingRotation();
         yield return new WaitForSeconds(1);
@@ -393,9 +393,14 @@ public class LobbyTableSelection : MonoBehaviour
         {
             Invoke("goToPoker", 1f);
         }
+        else if (waited < 10)
+        {
+            StartCoroutine(changeTableDelay(waited + 1));
+        }
         else
         {
-            StartCoroutine(changeTableDelay());
+            GlobalSystem.instance.ShowLoadingRotation(false);
+            GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, "global_weak_connect", string.Empty, GlobalSystem.instance.backToLobby);
         }
     }
     #endregion
@@ -493,8 +498,11 @@ public class LobbyTableSelection : MonoBehaviour
     #region TABLE LIST
     public void CreateListTable()
     {
-        // clear the list first
-        ClearList();
+        // clear the list first (not on the diamond tab, whose room list this does not rebuild)
+        if (blindType != EnumData.CurrencyType.diamond)
+        {
+            ClearList();
+        }
         int listCount = listTableShow.Count;
         ShowCount();
         if (blindType != EnumData.CurrencyType.diamond)
@@ -531,7 +539,7 @@ public class LobbyTableSelection : MonoBehaviour
         }
     }
 
-    private IEnumerator ExecuteTableDelay()
+    private IEnumerator ExecuteTableDelay(int waited = 0)
     {
         GlobalSystem.instance.ShowLoadingRotation();
         yield return new WaitForSeconds(1);
@@ -539,9 +547,14 @@ public class LobbyTableSelection : MonoBehaviour
         {
             SceneUtility.ChangeScene("Poker");
         }
+        else if (waited < 10)
+        {
+            StartCoroutine(ExecuteTableDelay(waited + 1));
+        }
         else
         {
-            StartCoroutine(ExecuteTableDelay());
+            GlobalSystem.instance.ShowLoadingRotation(false);
+            GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, "global_weak_connect", string.Empty, GlobalSystem.instance.backToLobby);
         }
     }
 

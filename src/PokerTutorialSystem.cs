@@ -1251,14 +1251,17 @@ public class PokerTutorialSystem : MonoBehaviour {
         StartCoroutine(ExecuteTableDelay());
     }
 
-    IEnumerator ExecuteTableDelay() {
+    IEnumerator ExecuteTableDelay(int waited = 0) {
         GlobalSystem.instance.ShowLoadingRotation(true);
         yield return new WaitForSeconds(1f);
         if (SocketManager.instance.IsConnected)
         {
             SceneUtility.ChangeScene("Poker");
+        }  else if (waited < 10) {
+            StartCoroutine(ExecuteTableDelay(waited + 1));
         }  else {
-            StartCoroutine(ExecuteTableDelay());
+            GlobalSystem.instance.ShowLoadingRotation(false);
+            GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, "global_weak_connect", string.Empty, GlobalSystem.instance.backToLobby);
         }
     }
     #endregion

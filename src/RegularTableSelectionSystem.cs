@@ -149,7 +149,7 @@ public class RegularTableSelectionSystem : MonoBehaviour
 		}
 	}
 
-    IEnumerator ExecuteTableDelay()
+    IEnumerator ExecuteTableDelay(int waited = 0)
     {
         GlobalSystem.instance.ShowLoadingRotation(true);
         yield return new WaitForSeconds(1f);
@@ -158,9 +158,14 @@ public class RegularTableSelectionSystem : MonoBehaviour
             GlobalSystem.instance.ShowLoadingRotation(false);
             SceneUtility.ChangeScene("Poker");
         }
+        else if (waited < 10)
+        {
+            StartCoroutine(ExecuteTableDelay(waited + 1));
+        }
         else
         {
-            StartCoroutine(ExecuteTableDelay());
+            GlobalSystem.instance.ShowLoadingRotation(false);
+            GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, "global_weak_connect", string.Empty, GlobalSystem.instance.backToLobby);
         }
     }
 

@@ -259,7 +259,7 @@ public class SitAndGoTableSelectionSystem : MonoBehaviour {
 		SceneUtility.ChangeScene("Poker");
 	}
 
-	IEnumerator changeTableDelay()
+	IEnumerator changeTableDelay(int waited = 0)
 	{
 		GlobalSystem.instance.ShowLoadingRotation(true);
 		yield return new WaitForSeconds(1f);
@@ -267,9 +267,14 @@ public class SitAndGoTableSelectionSystem : MonoBehaviour {
 		{
 			Invoke("goToPoker", 1);
 		}
-		else 
+		else if (waited < 10)
 		{
-			StartCoroutine(changeTableDelay());
+			StartCoroutine(changeTableDelay(waited + 1));
+		}
+		else
+		{
+			GlobalSystem.instance.ShowLoadingRotation(false);
+			GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, "global_weak_connect", string.Empty, GlobalSystem.instance.backToLobby);
 		}
 	}
 	#endregion confirm

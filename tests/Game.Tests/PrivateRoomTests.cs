@@ -40,6 +40,16 @@ public class PrivateRoomTests : GameTest
 	}
 
 	[Fact]
+	public void ATableListAnsweringAfterTheRoomListKeepsTheRooms()
+	{
+		ToDiamondTab();
+
+		Run("click LobbyTableSelection.GetGameTableList", "wait 2");
+		Assert.Equal(new[] { "1207", "1033", "2120" }, RoomNumbers());
+		Assert.Equal(new[] { "1 / 2", "5 / 10" }, Object.FindObjectsOfType<ListBuyinOptions>().Select(o => o.blindsText.text));
+	}
+
+	[Fact]
 	public void EachSortKeyOrdersTheRoomsAndASecondTapReversesThem()
 	{
 		ToDiamondTab();

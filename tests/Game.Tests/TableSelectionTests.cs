@@ -64,6 +64,28 @@ public class TableSelectionTests : GameTest
 	}
 
 	[Fact]
+	public void ATableWhoseSocketNeverConnectsTellsOfAWeakConnectionAndTheSpinnerStops()
+	{
+		Answer("telvifenOpenGame.php", Tables);
+		Answer("telvifenOpenChannel.php", Channels);
+		ToLobby();
+		OpenTab("togSilver");
+
+		Run("click ListRegular.btnSelf", "wait 2");
+		SocketManager.instance.Close();
+		Run("wait 150");
+		Assert.Null(Popup());
+		Assert.True(GlobalSystem.instance.isLoading);
+
+		Run("wait 300");
+		Assert.False(GlobalSystem.instance.isLoading);
+		Assert.Equal(Says("global_weak_connect"), TakePopup());
+		Run("wait 30");
+		Assert.Equal("Lobby", Application.loadedLevelName);
+		Assert.False(GlobalSystem.instance.isLoading);
+	}
+
+	[Fact]
 	public void ATableWithNoFreeChannelSaysTheTablesAreFull()
 	{
 		Answer("telvifenOpenGame.php", Tables);

@@ -75,6 +75,23 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
+	public void ATableWhoseSocketNeverConnectsAfterTheTutorialTellsOfAWeakConnection()
+	{
+		Answer("telvifenOpenGame.php", TableSelectionTests.Tables);
+		Answer("telvifenOpenChannel.php", "{\"status\":1,\"message\":\"\",\"channel_data\":[{\"channel\":3,\"channel_status\":1,"
+			+ "\"current_number\":4,\"threshold_number\":9,\"socket_url\":\"ws://127.0.0.1:9101/socket.io/\"}]}");
+		ToTutorial();
+
+		Run("click PokerTutorialSystem.LoadLobby", "wait 2");
+		SocketManager.instance.Close();
+		Run("wait 450");
+		Assert.False(GlobalSystem.instance.isLoading);
+		Assert.Equal(Says("global_weak_connect"), TakePopup());
+		Run("wait 2");
+		Assert.Equal("Lobby", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void APrizeAlreadyTakenGoesBackToTheLobby()
 	{
 		Answer("telvifenFinishTutorial.php", Prize.Replace("\"statusTutorial\":0", "\"statusTutorial\":1"));
