@@ -32,6 +32,8 @@ public class ListBuyinOptions:MonoBehaviour
 		string buyInAmount = GlobalUtility.CurrencyFormater(data.buy_In);
 		int currencyIndex = (int)data.blindCurrencyId - 1;
 		Sprite chipSprite = GlobalSystem.instance.chipSprite [currencyIndex];
+		coinBlindsImage.sprite = chipSprite;
+		coinBuyinImage.sprite = chipSprite;
 		blindsText.text = blindsAmount;
 		buyinText.text = buyInAmount;
 	}

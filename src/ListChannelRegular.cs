@@ -27,7 +27,7 @@ public class ListChannelRegular:MonoBehaviour
 		textChannelName.text = data.channelName;
 		float quota = (float)dataChannel.currentNumber / (float)dataChannel.thresholdNumber;
 
-		if(quota == 1){
+		if(quota >= 1){
 			textChannelQuota.text = "Full";
 			textChannelQuota.color = Color.red;
 			overlay.SetActive(true);

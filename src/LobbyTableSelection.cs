@@ -783,6 +783,8 @@ public class LobbyTableSelection : MonoBehaviour
     {
         blindsText.text = blinds;
         buyinText.text = buyin;
+        coinBlindsImage.sprite = chipImage;
+        coinBuyinImage.sprite = chipImage;
     }
 
     public void ToggleBlindsOption()

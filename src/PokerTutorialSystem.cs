@@ -1064,6 +1064,7 @@ public class PokerTutorialSystem : MonoBehaviour {
 		GlobalSystem.instance.ShowLoadingRotation(false);
 		if(response.isError){
 			Debug.Log(response.errorMessage);
+			GlobalSystem.instance.SetPopupSingleBtnMultiLanguage("global_title_whoops", response.errorMessage, "btn_ok");
 		} else {
 			TutorialRewardAPIResponse res = (TutorialRewardAPIResponse)response;
 			if(res.statusTutorial == 0){
@@ -1194,7 +1195,7 @@ public class PokerTutorialSystem : MonoBehaviour {
 
     public void ListTableCallback(RegularTableSelectionAPIResponse listData)
     {
-        if (listData == null)
+        if (listData == null || listData.listTable.Count == 0)
         {
             Debug.Log("Error getting data");
             SceneUtility.ChangeScene("Lobby");

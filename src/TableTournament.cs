@@ -33,10 +33,11 @@ public class TableTournament : MonoBehaviour
 		totalPerson.text = GlobalUtility.ColorTextConverter(EnumData.ColorTextType.gold, tempValue);
 
 		int tempCount = tourData.listRewards.Count;
+		reward.text = string.Empty;
 		for(int i = 0; i < tempCount; i++)
 			{
 			tempValue = string.Empty + tourData.listRewards[i];
-			reward.text = GlobalUtility.ColorTextConverter(EnumData.ColorTextType.lightGold, tempValue);
+			reward.text += (i > 0 ? "\n" : string.Empty) + GlobalUtility.ColorTextConverter(EnumData.ColorTextType.lightGold, tempValue);
 			}
 
 		tempValue = string.Empty + tourData.timeRegistration;
