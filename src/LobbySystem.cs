@@ -1476,7 +1476,7 @@ public class LobbySystem : MonoBehaviour {
 		if(response.isError)
 		{
 			GlobalUtility.DebugLog(response.errorMessage);
-			CheckBan();
+			GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, response.errorMessage, "btn_ok", CheckBan);
 			return;
 		}
 		

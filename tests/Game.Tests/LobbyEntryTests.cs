@@ -185,6 +185,18 @@ public class LobbyEntryTests : GameTest
 		Assert.Equal("spritesChipBags[2]", LobbySystem.instance.imageChipbag.sprite.name);
 	}
 
+	[Fact]
+	public void AFailedBanCheckWaitsForTheUserBeforeAskingAgain()
+	{
+		Answer("telvifenCheckBanNew.php", "{\"status\":0,\"message\":\"Server busy\"}");
+		ToLobby();
+		Run("click LobbySystem.CheckBan", "wait 10");
+		Assert.Single(Apis(), a => a == "telvifenCheckBanNew.php");
+		Assert.Contains("Server busy", TakePopup());
+		Run("wait 3");
+		Assert.Equal(2, Apis().Count(a => a == "telvifenCheckBanNew.php"));
+	}
+
 	// L1: a failed check for an unfinished game leaves the lobby usable.
 	[Fact]
 	public void AFailedReconnectCheckHidesTheLoading()
