@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Achievements (L27): the title and chips tabs read from the backend, and claiming a cleared one.
+// Achievements: the title and chips tabs read from the backend, and claiming a cleared one.
 public class AchievementTests : GameTest
 {
 	// Two title achievements (the first cleared) and three chip ones (in progress by time, cleared, claimed).

@@ -3,7 +3,7 @@ using SocketIO;
 using UnityEngine;
 using Xunit;
 
-// The lobby chat (L12): the list read from the backend and polled, the message sent on the lobby socket, the chat ban.
+// The lobby chat: the list read from the backend and polled, the message sent on the lobby socket, the chat ban.
 public class ChatTests : GameTest
 {
 	const string TwoMessages = "{\"status\":1,\"counter\":12,\"chat\":[{\"memberName\":\"Rina\",\"chatMessage\":\"Anyone for a table?\"}," +

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Create Character (A16): the nickname and referral checks, then the avatar and PCU updates and the Lobby.
+// Create Character: the nickname and referral checks, then the avatar and PCU updates and the Lobby.
 public class CreateCharacterTests : GameTest
 {
 	// A new Facebook player is sent here from the Login scene.

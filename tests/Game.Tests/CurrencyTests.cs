@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Converting between silver, gold and diamond in the shop's Convert tab (L22): the ratios of the initial data, the
+// Converting between silver, gold and diamond in the shop's Convert tab: the ratios of the initial data, the
 // preview, the balance check, the convert call and the new balances.
 public class CurrencyTests : GameTest
 {

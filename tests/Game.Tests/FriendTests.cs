@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Facebook friends (L13), gifts of chips to them (L14), invites and the referral code (L15).
+// Facebook friends, gifts of chips to them, invites and the referral code.
 public class FriendTests : GameTest
 {
 	const string TwoFriends = "{\"status\":1,\"data\":[" +

@@ -3,7 +3,7 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
-// The inbox: read and delete mail (L17), claim a mail's reward (L18), write mail (L19).
+// The inbox: read and delete mail, claim a mail's reward, write mail.
 public class InboxTests : GameTest
 {
 	const string ThreeMails = "{\"status\":1,\"mail\":[" +

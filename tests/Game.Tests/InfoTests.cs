@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The lobby's information: jackpot (L25), guide banners (L37), events (L38), announcements (L39) and the static panels (L40).
+// The lobby's information: jackpot, guide banners, events, announcements and the static panels.
 public class InfoTests : GameTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Switching the language from the lobby's language popup (A17).
+// Switching the language from the lobby's language popup.
 public class LanguageTests : GameTest
 {
 	[Fact]

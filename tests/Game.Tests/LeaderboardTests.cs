@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The leaderboard (L16): the richest players, a player's info and a mail to a ranked player.
+// The leaderboard: the richest players, a player's info and a mail to a ranked player.
 public class LeaderboardTests : GameTest
 {
 	const string FourRichest = "{\"status\":1,\"richest\":[" +

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The Loading scene (A1: initial data, maintenance, version gate) and the translation pack it downloads (A2).
+// The Loading scene (initial data, maintenance, version gate) and the translation pack it downloads.
 public class LoadingTests : GameTest
 {
 	void ToLoading()

@@ -23,7 +23,6 @@ public class LobbyEntryTests : GameTest
 		File.WriteAllText(path, File.ReadAllText(path).Replace("\"" + field + "\": \"\"", "\"" + field + "\": \"" + value + "\""));
 	}
 
-	// L2
 	[Fact]
 	public void TheDailyLoginRewardShowsInTheEventPopupAndSetsTheBalances()
 	{
@@ -56,7 +55,6 @@ public class LobbyEntryTests : GameTest
 		Assert.Equal("125K", Find<HUDSystem>().silver.text.Replace("<color=#FFFFFF>", "").Replace("</color>", ""));
 	}
 
-	// L3
 	[Fact]
 	public void TheDailySpinListsThePrizesAndASpinClaimsTheReward()
 	{
@@ -142,7 +140,6 @@ public class LobbyEntryTests : GameTest
 		Assert.False(LobbySystem.instance.popupDailySpin.activeSelf);
 	}
 
-	// L4
 	[Fact]
 	public void ClaimingTheChipBagAddsTheChipsAndSaysSo()
 	{
@@ -197,7 +194,7 @@ public class LobbyEntryTests : GameTest
 		Assert.Equal(2, Apis().Count(a => a == "telvifenCheckBanNew.php"));
 	}
 
-	// L1: a failed check for an unfinished game leaves the lobby usable.
+	// A failed check for an unfinished game leaves the lobby usable.
 	[Fact]
 	public void AFailedReconnectCheckHidesTheLoading()
 	{
@@ -208,7 +205,6 @@ public class LobbyEntryTests : GameTest
 		Assert.False(GlobalSystem.instance.loadingRotation.activeSelf);
 	}
 
-	// L5
 	[Fact]
 	public void ABannedPlayerIsLoggedOutToTheLoginSceneWithTheBanPopup()
 	{
@@ -243,7 +239,7 @@ public class LobbyEntryTests : GameTest
 		Assert.Equal(Says("global_ban_account_permanent"), Single.txtConfirm.text);
 	}
 
-	// L6: after the daily login popup, the banner, then the guide, then the tutorial offer, then the guest warning.
+	// After the daily login popup, the banner, then the guide, then the tutorial offer, then the guest warning.
 	[Fact]
 	public void TheEntryPopupsComeInTheirOrderUpToTheGuestWarning()
 	{
@@ -290,7 +286,6 @@ public class LobbyEntryTests : GameTest
 		Assert.Equal("Poker Tutorial", Application.loadedLevelName);
 	}
 
-	// L7
 	[Fact]
 	public void RatingNowSendsTheRatingAndOpensTheStorePage()
 	{

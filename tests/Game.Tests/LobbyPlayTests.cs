@@ -18,7 +18,6 @@ public class LobbyPlayTests : GameTest
 			"click PokerGlobalConfirm.BtnNo", "wait 60");
 	}
 
-	// L8
 	[Fact]
 	public void QuickPlaySeatsAPlayerAtTheFirstChannelOfTheFirstRegularTable()
 	{
@@ -52,7 +51,6 @@ public class LobbyPlayTests : GameTest
 		Assert.False(GlobalSystem.instance.loadingRotation.activeSelf);
 	}
 
-	// L9
 	[Fact]
 	public void PlayOpensTheGameTypesAndChoosingOneOpensItsTables()
 	{
@@ -67,7 +65,6 @@ public class LobbyPlayTests : GameTest
 		Assert.True(types.selectTablePanel.activeSelf);
 	}
 
-	// L11
 	const string Invitation = "recv receive invitation success {\"playerName\":\"Budi\",\"roomId\":77,\"socketUrl\":\"ws://127.0.0.1:9201/socket.io/?EIO=4&transport=websocket\"," +
 		"\"zoneId\":11,\"currencyId\":2,\"tipValue\":10,\"buyIn\":2000}";
 

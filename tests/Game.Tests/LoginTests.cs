@@ -4,8 +4,8 @@ using SocketIO;
 using UnityEngine;
 using Xunit;
 
-// The first screen (A3) and the Login scene: saved session (A4), first install (A5), guest, Facebook and Google
-// login (A6-A8), its smaller actions (A18) and the socket session (A19).
+// The first screen and the Login scene: saved session, first install, guest, Facebook and Google
+// login, its smaller actions and the socket session.
 public class LoginTests : GameTest
 {
 	const string Account = "\"titleData\":[],\"playerCoin\":[{\"currencyId\":1,\"chip\":50000}],\"userLinkData\":[{\"memberId\":2002,\"memberEmail\":\"\",\"memberMobile\":\"\",\"facebookId\":\"fb-2002\",\"googleId\":\"\"}]";

@@ -3,8 +3,8 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
-// The Login scene's phone account: SMS sign-up (A9), phone + password login (A10), forgot (A11) and change password
-// (A12), and the email popups' checks (A13-A15).
+// The Login scene's phone account: SMS sign-up, phone + password login, forgot and change password, and the email
+// popups' checks.
 public class PhoneAccountTests : GameTest
 {
 	const string Player = "\"sessionId\":\"ph-s\",\"playerId\":4004,\"playerName\":\"Andi\",\"playerAvatar\":\"\",\"titleData\":[]," +

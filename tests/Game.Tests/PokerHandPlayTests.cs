@@ -3,7 +3,7 @@ using SocketIO;
 using UnityEngine;
 using Xunit;
 
-// P12 a hand's buttons, P13 the auto-action toggles, P14 the streets and the next hand, P15 the showdown.
+// A hand's buttons, the auto-action toggles, the streets and the next hand, the showdown.
 public class PokerHandPlayTests : PokerTableTest
 {
 	const string Basic = ",\"gameId\":\"5001\",\"sessionId\":\"guest-session-1001\"}";

@@ -6,7 +6,7 @@ using SocketIO;
 using UnityEngine;
 using Xunit;
 
-// P16 tipping the dealer, P17 emoticons, gifts and a player's profile, P18 the table's shop, P19 inviting friends.
+// Tipping the dealer; emoticons, gifts and a player's profile; the table's shop; inviting friends.
 public class PokerSocialTests : PokerTableTest
 {
 	// A gift (a rose for 300 gold), an emoticon for 10 gold and the conversion ratios both ways.

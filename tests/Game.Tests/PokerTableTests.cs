@@ -127,8 +127,8 @@ public abstract class PokerTableTest : GameTest
 	}
 }
 
-// P10 join or watch a table, P11 sit, P20 stand up / leave, P21 reconnect, P22 Sit & Go, P23 the table's utilities,
-// P25 the socket events that every scene hears.
+// Join or watch a table, sit, stand up / leave, reconnect, Sit & Go, the table's utilities, the socket events that
+// every scene hears.
 public class PokerTableTests : PokerTableTest
 {
 	[Fact]

@@ -4,7 +4,7 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
-// The own profile (L28-L32): stats and titles, editing, hiding the stats, binding Facebook or Google, linking a mobile.
+// The own profile: stats and titles, editing, hiding the stats, binding Facebook or Google, linking a mobile.
 public class ProfileTests : GameTest
 {
 	const string Profile = "{\"status\":1,\"statistic\":{\"playerInfo\":{\"playerid\":1001,\"avatar\":\"\",\"title\":\"Rookie\",\"achivement_id\":1," +

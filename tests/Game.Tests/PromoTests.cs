@@ -1,8 +1,8 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Promotions and partners: the signed promo portal (L33), binding the partner account (L35) and the QR panel (L36).
-// The prize shop (L24), the promo code (L34) and a bind with both fields filled call partners' fixed URLs, which a
+// Promotions and partners: the signed promo portal, binding the partner account and the QR panel.
+// The prize shop, the promo code and a bind with both fields filled call partners' fixed URLs, which a
 // test can't point at this machine, so they are run as a user runs them (with a hosts setting), not here.
 public class PromoTests : GameTest
 {

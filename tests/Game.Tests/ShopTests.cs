@@ -4,7 +4,7 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
-// The shop (L20 buy chips, L21 promo packs, L23 history) and the HUD (L26).
+// The shop (buy chips, promo packs, history) and the HUD.
 public class ShopTests : GameTest
 {
 	// Two shop SKUs and one promo pack of each kind; every ratio between the three currencies.
