@@ -120,7 +120,7 @@ public abstract class PokerTableTest : GameTest
 		return SocketIOComponent.Emitted.Where(e => e.Event == ev).Select(e => e.Json).ToList();
 	}
 
-	// The global one-button popup's message, when it is open.
+	// The table's history lines, joined.
 	protected static string History()
 	{
 		return string.Join("|", Table.listHistory.Select(h => h.GetComponent<UnityEngine.UI.Text>().text));

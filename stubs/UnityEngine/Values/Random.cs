@@ -5,7 +5,7 @@ namespace UnityEngine
 	{
 		private static readonly System.Random generator = new System.Random();
 
-		// Minimum inclusive, maximum exclusive (max itself when max <= min), as in Unity.
+		// Minimum inclusive, maximum exclusive (min itself when max <= min), as in Unity.
 		public static int Range(int minInclusive, int maxExclusive)
 		{
 			if (maxExclusive <= minInclusive)
