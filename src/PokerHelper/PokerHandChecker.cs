@@ -89,19 +89,19 @@ namespace PokerHelper
 
         static void Highlight5StrongestCards(List<Card> checkCards, CombinationResult result)
         {
-            int currentHighlighCard = result.comboCards.Count;
+            int highlightedCount = result.comboCards.Count;
             for (int k = checkCards.Count - 1; k >= 0; k--)
             {
-                if (currentHighlighCard >= 5)
+                if (highlightedCount >= 5)
                 {
-                    if(currentHighlighCard > 5)
+                    if(highlightedCount > 5)
                     {
-                        for (int j = currentHighlighCard; j > 5; j--)
+                        for (int j = highlightedCount; j > 5; j--)
                         {
                             result.comboCards.RemoveAt(0);
                         }
                     }
-                    Debug.Log("Highlighted Card Count: "+currentHighlighCard);
+                    Debug.Log("Highlighted Card Count: "+highlightedCount);
                     break;
                 }
                 else
@@ -109,13 +109,13 @@ namespace PokerHelper
                     if (!result.comboCards.Contains(checkCards[k]))
                     {
                         result.comboCards.Add(checkCards[k]);
-                        currentHighlighCard++;
+                        highlightedCount++;
                     }
                 }
             }
         }
 
-        static void CalculateResultStregth(CombinationResult result)
+        static void CalculateResultStrength(CombinationResult result)
         {
             int strList = (int)result.combinationType * 100;
             int strNum = 0;
@@ -206,17 +206,17 @@ namespace PokerHelper
             CardCombination cardCombination = result.combinationType;
             if (flush != null && straight != null)
             {
-                MatchCard straghtFlush = GetStraightCombination(flush.cards);
-                if (straghtFlush != null)
+                MatchCard straightFlush = GetStraightCombination(flush.cards);
+                if (straightFlush != null)
                 {
-                    int sFCount = straghtFlush.cards.Count;
+                    int sFCount = straightFlush.cards.Count;
                     result.combinationType = CardCombination.StraightFlush;
-                    if (straghtFlush.cards[sFCount - 1].number == CardNumber.Ace)
+                    if (straightFlush.cards[sFCount - 1].number == CardNumber.Ace)
                     {
                         result.combinationType = CardCombination.RoyalFlush;
                     }
                     Debug.Log("Find a straight flush");
-                    result.comboCards = straghtFlush.cards;
+                    result.comboCards = straightFlush.cards;
                     return;
                 }
             }
