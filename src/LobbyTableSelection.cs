@@ -13,7 +13,7 @@ public class LobbyTableSelection : MonoBehaviour
     public List<GameChannelData> listChannelShow = new List<GameChannelData>();
     public List<Sprite> listBanner = new List<Sprite>();
 
-    private int choosenZoneIDIndex;
+    private int chosenZoneIDIndex;
 
     public List<PrivateGameTableData> listPrivateTable = new List<PrivateGameTableData>();
     public List<PrivateGameTableData> listPrivateTableAfterSearch = new List<PrivateGameTableData>();
@@ -525,9 +525,9 @@ public class LobbyTableSelection : MonoBehaviour
         scrollRectTable.horizontalNormalizedPosition = 0f;
     }
 
-    public void ExecuteTable(GameTableData data, bool isSucccess)
+    public void ExecuteTable(GameTableData data, bool isSuccess)
     {
-        if (isSucccess)
+        if (isSuccess)
         {
             StaticData.isPrivateRoom = false;
             OpenChannelPanel(data);
@@ -752,8 +752,8 @@ public class LobbyTableSelection : MonoBehaviour
 
     private void ClearBlindsOptions()
     {
-        int totalChannel = listBuyinOptions.Count;
-        for (int i = 0; i < totalChannel; i++)
+        int totalOptions = listBuyinOptions.Count;
+        for (int i = 0; i < totalOptions; i++)
         {
             Destroy(listBuyinOptions[i].gameObject);
         }
@@ -761,7 +761,7 @@ public class LobbyTableSelection : MonoBehaviour
     
     private void SetBlindsData(int index, GameTableData data)
     {
-        choosenZoneIDIndex = index;
+        chosenZoneIDIndex = index;
 
         Debug.Log("Set Zone : " + data.zoneID);
         string tempStringBlindSmall = GlobalUtility.CurrencyFormater(data.blind_Small);
@@ -843,24 +843,24 @@ public class LobbyTableSelection : MonoBehaviour
 
     public void DebugChangeValue(int value)
     {
-        int choosenZoneID = listTableDiamondShow[value].zoneID;
-        string choosenZoneName = listTableDiamondShow[value].zoneName;
+        int chosenZoneID = listTableDiamondShow[value].zoneID;
+        string chosenZoneName = listTableDiamondShow[value].zoneName;
         Debug.Log("Choosen Blind : " + value);
-        Debug.Log("Choosen Zone : " + choosenZoneID + " " + choosenZoneName);
+        Debug.Log("Choosen Zone : " + chosenZoneID + " " + chosenZoneName);
     }
     #endregion
 
     #region DIAMOND - CREATE ROOM IMPLEMENTATION
     public void CreateRoom()
     {
-        if (choosenZoneIDIndex < 0 || choosenZoneIDIndex >= listTableDiamondShow.Count)
+        if (chosenZoneIDIndex < 0 || chosenZoneIDIndex >= listTableDiamondShow.Count)
         {
             GlobalSystem.instance.SetPopupSingleBtnMultiLanguage("global_title_notice", "lobby_private_ask_buyin", "btn_ok");
         }
         else
         {
-            Debug.Log("Compare : " + StaticData.listStaticCurrency[2].value + " : " + listTableDiamondShow[choosenZoneIDIndex].buy_In);
-            if (StaticData.listStaticCurrency[2].value >= listTableDiamondShow[choosenZoneIDIndex].buy_In)
+            Debug.Log("Compare : " + StaticData.listStaticCurrency[2].value + " : " + listTableDiamondShow[chosenZoneIDIndex].buy_In);
+            if (StaticData.listStaticCurrency[2].value >= listTableDiamondShow[chosenZoneIDIndex].buy_In)
             {
                 TelvifenCreateRoom();
             }
@@ -881,7 +881,7 @@ public class LobbyTableSelection : MonoBehaviour
 
         Debug.Log("roomName : " + roomName);
 
-        int zoneID = listTableDiamondShow[choosenZoneIDIndex].zoneID;
+        int zoneID = listTableDiamondShow[chosenZoneIDIndex].zoneID;
 
         string roomPassword = passwordInput.text;
 
@@ -1115,9 +1115,9 @@ public class LobbyTableSelection : MonoBehaviour
 
     }
 
-    private void ExecutePrivateRoomTable(PrivateGameTableData data, bool isSucccess)
+    private void ExecutePrivateRoomTable(PrivateGameTableData data, bool isSuccess)
     {
-        if (isSucccess)
+        if (isSuccess)
         {
             if (data.isPassword)
             {

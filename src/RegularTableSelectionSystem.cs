@@ -136,9 +136,9 @@ public class RegularTableSelectionSystem : MonoBehaviour
 		scrollRectTable.horizontalNormalizedPosition = 0;
 	}
 
-	public void ExecuteTable(GameTableData data, bool isSucccess)
+	public void ExecuteTable(GameTableData data, bool isSuccess)
 	{
-		if (isSucccess)
+		if (isSuccess)
 		{
 			OpenChannelPanel(data);
 		}
