@@ -7,7 +7,7 @@ using System;
 public class ListChannelAPI : MonoBehaviour {
 
     private static ListChannelAPI instance;
-    private GameTableData choosenTableData;
+    private GameTableData chosenTableData;
     public Action<List<GameChannelData>> callback;
 
     public static ListChannelAPI Instance
@@ -29,7 +29,7 @@ public class ListChannelAPI : MonoBehaviour {
         request.apiName = "telvifenOpenChannel.php";
 
         this.callback = callback;
-        choosenTableData = tableData;
+        chosenTableData = tableData;
         request.formData.AddField("zoneId", tableData.zoneID);
         StaticData.reconnectIsExist = 0;
       
@@ -75,7 +75,7 @@ public class ListChannelAPI : MonoBehaviour {
             channelData.currentNumber = APIUtility.GetInt(zoneDetailDict, "current_number");
             channelData.thresholdNumber = APIUtility.GetInt(zoneDetailDict, "threshold_number");
             channelData.socketUrl = APIUtility.GetString(zoneDetailDict, "socket_url");
-            channelData.gameTableData = choosenTableData;
+            channelData.gameTableData = chosenTableData;
 
             response.listChannel.Add(channelData);
         }
