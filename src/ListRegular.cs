@@ -33,8 +33,8 @@ public class ListRegular : MonoBehaviour {
     }
     public void btnSelf() {
         GlobalSystem.instance.playSoundTap();
-        int flagCurrency = (int)dataTable.feeCurrencyId - 1;
-        if (StaticData.listStaticCurrency[flagCurrency].value >= dataTable.buy_In){
+        int currencyIndex = (int)dataTable.feeCurrencyId - 1;
+        if (StaticData.listStaticCurrency[currencyIndex].value >= dataTable.buy_In){
             isSuccess = true;
         }else{
             isSuccess = false;
