@@ -75,18 +75,18 @@ public class PokerIngameProfile : MonoBehaviour
         {
             iconBadge.enabled = true;
 
-            List<BadgeAchievementData> temDataAchievement = StaticData.badgeList;
-            int count = temDataAchievement.Count;
+            List<BadgeAchievementData> badges = StaticData.badgeList;
+            int count = badges.Count;
             for (int a = 0; a < count; a++)
             {
-                if (temDataAchievement[a].id == player.achievementId)
+                if (badges[a].id == player.achievementId)
                 {
                     Debug.Log("Found achievement data");
-                    if (temDataAchievement[a].keyword != "0")
+                    if (badges[a].keyword != "0")
                     {
                         Debug.Log("get badge keyword");
-                        iconBadge.sprite = BadgeManager.instance.LoadSprite(temDataAchievement[a].keyword);
-                        Debug.Log("keyword : " + temDataAchievement[a].keyword);
+                        iconBadge.sprite = BadgeManager.instance.LoadSprite(badges[a].keyword);
+                        Debug.Log("keyword : " + badges[a].keyword);
                     }
                     break;
                 }
