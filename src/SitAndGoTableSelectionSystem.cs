@@ -197,18 +197,18 @@ public class SitAndGoTableSelectionSystem : MonoBehaviour {
 	#region popup
 	public void ShowPopupTableConfirm()
 	{
-		long currencyNya = 0;
+		long currencyBalance = 0;
         switch(sagData.blindCurrencyId)
         {
-            case CurrencyType.silver: currencyNya = StaticData.listStaticCurrency[0].value;	break;
+            case CurrencyType.silver: currencyBalance = StaticData.listStaticCurrency[0].value;	break;
 
-            case CurrencyType.gold: currencyNya = StaticData.listStaticCurrency[1].value;	break;
+            case CurrencyType.gold: currencyBalance = StaticData.listStaticCurrency[1].value;	break;
 
-            case CurrencyType.diamond: currencyNya = StaticData.listStaticCurrency[2].value;	break;
+            case CurrencyType.diamond: currencyBalance = StaticData.listStaticCurrency[2].value;	break;
         }
-        Debug.Log("value: " + currencyNya);
+        Debug.Log("value: " + currencyBalance);
         
-		if(currencyNya >= (sagData.fee_join + sagData.fee_service))
+		if(currencyBalance >= (sagData.fee_join + sagData.fee_service))
 		{
             popupState = PopupState.on;
 			popup.ShowTableConfirm(sagData, ConfirmSelected);
