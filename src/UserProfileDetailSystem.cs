@@ -25,7 +25,7 @@ public class UserProfileDetailSystem : MonoBehaviour {
     public Text rank;
     public Text bestCard;
     public Text code;
-    private string spesificID;
+    private string specificID;
     private string rankConverter;
 
     void Start()
