@@ -63,9 +63,9 @@ public class PokerInviteFriend : MonoBehaviour
         {
             GlobalSystem.instance.ShowLoadingRotation(false);
             GlobalSystem.instance.socketManagerLobby.RegisterEvent("check online players success", CheckOnlinePlayers);
-            Dictionary<string, string> test = new Dictionary<string, string>();
-            test["playerId"] = StaticData.listFriend;
-            GlobalSystem.instance.socketManagerLobby.EmitEvent("check online players", new JSONObject(test));
+            Dictionary<string, string> emitData = new Dictionary<string, string>();
+            emitData["playerId"] = StaticData.listFriend;
+            GlobalSystem.instance.socketManagerLobby.EmitEvent("check online players", new JSONObject(emitData));
 
             Debug.Log(StaticData.listFriend);
         }
