@@ -37,7 +37,7 @@ public class PokerTutorialSystem : MonoBehaviour {
 
 	public GameState currentState;
 
-	int tmp = 1;
+	int cpuTurnNumber = 1;
 	SingleSpritesheetAnimation ssAnimMascot;
 
 	Object[] cardSpriteSheet;
@@ -99,7 +99,7 @@ public class PokerTutorialSystem : MonoBehaviour {
 	long tablePot;
 	long currPlayingPlayerChip;
 
-	int tmpIntro;
+	int introStep;
 	string msgIntro;
 	string msgTitle;
 
@@ -587,10 +587,10 @@ public class PokerTutorialSystem : MonoBehaviour {
         yield return new WaitForSeconds(0.3f);
 	}
 
-    IEnumerator SetTurnCPU(int indexCPU, long value, bool isAnnouncemenet = true, bool isCall = false, bool isRaise = false, bool isAllin = false)
+    IEnumerator SetTurnCPU(int indexCPU, long value, bool isAnnouncement = true, bool isCall = false, bool isRaise = false, bool isAllin = false)
     {
     	string name = nameCPU[indexCPU];
-        SetTableAnnouncement(isAnnouncemenet, "poker_history_player_turn", name);
+        SetTableAnnouncement(isAnnouncement, "poker_history_player_turn", name);
         PlayerTurnStatus(indexCPU, EnumData.PokerPlayerActionType.waiting);
 
         if (isCall) {
@@ -724,24 +724,24 @@ public class PokerTutorialSystem : MonoBehaviour {
     public void CPUTurn() {
 		if (currentState == GameState.BeforeFlop) {
 			int index;
-        	if (tmp == 4) {
-				index = tmp - 1;
+        	if (cpuTurnNumber == 4) {
+				index = cpuTurnNumber - 1;
 				StartCoroutine(SetTurnCPU(index, 0L, true, false, false, false));
-        	} else if (tmp == 3) {
-				index = tmp - 1;
+        	} else if (cpuTurnNumber == 3) {
+				index = cpuTurnNumber - 1;
 				StartCoroutine(SetTurnCPU(index, 25L, true, true, false, false));
 				listPlayer[index].SetChip(9950L);
-        	} else if (tmp < 3) {
-				index = tmp - 1;
+        	} else if (cpuTurnNumber < 3) {
+				index = cpuTurnNumber - 1;
         		StartCoroutine(SetTurnCPU(index, 50L, true, true, false, false));
 				listPlayer[index].SetChip(9950L);
         	}
 
-        	tmp++;
-        	if (tmp == 5) {
+        	cpuTurnNumber++;
+        	if (cpuTurnNumber == 5) {
 				currentState = GameState.Flop;
 				StartCoroutine(SetClickAbleTrue());
-        		tmp = 1;
+        		cpuTurnNumber = 1;
         		ChangeToBtnCall(false, 0);
 				Invoke("UpdateTableCard", 1f);
 				Invoke("ShowPlayerButton", 1.5f);
@@ -750,16 +750,16 @@ public class PokerTutorialSystem : MonoBehaviour {
         	}
 		} else if (currentState == GameState.Flop) {
 			int index;
-       	 	if (tmp < 5) {
-				index = tmp - 1;
+       	 	if (cpuTurnNumber < 5) {
+				index = cpuTurnNumber - 1;
 				StartCoroutine(SetTurnCPU(index, 0L, true, false, false, false));
         	}
 			
-        	tmp++;
-			if (tmp == 5) {
+        	cpuTurnNumber++;
+			if (cpuTurnNumber == 5) {
 				currentState = GameState.Turn;
 				StartCoroutine(SetClickAbleTrue());
-				tmp = 1;
+				cpuTurnNumber = 1;
 				UpdateTableCard();
         		ChangeToBtnCall(false, 0);
 				Invoke("ShowPlayerButton", 1f);
@@ -768,15 +768,15 @@ public class PokerTutorialSystem : MonoBehaviour {
 			}
   		} else if (currentState == GameState.River) {
 			int index;
-       	 	if (tmp < 5) {
-				index = tmp - 1;
+       	 	if (cpuTurnNumber < 5) {
+				index = cpuTurnNumber - 1;
 				StartCoroutine(SetTurnCPU(index, 0L, true, false, false, false));
         	}
 			
-        	tmp++;
-			if (tmp == 5) {
+        	cpuTurnNumber++;
+			if (cpuTurnNumber == 5) {
 				currentState = GameState.BeginAllin;
-        		tmp = 1;
+        		cpuTurnNumber = 1;
 				UpdateTableCard();
         		ChangeToBtnCall(false, 0);
         		imgHand.SetActive(false);
@@ -1121,7 +1121,7 @@ public class PokerTutorialSystem : MonoBehaviour {
 
 	public void ButtonIntroOK() {
 		ClosePopIntro();
-		switch(tmpIntro)
+		switch(introStep)
 		{
 			case 1:
 				IntroFold();
@@ -1155,7 +1155,7 @@ public class PokerTutorialSystem : MonoBehaviour {
 		introTitle.text = intro;
 		LanguageManager.instance.SafeTranslateText(introTitle, intro);
 		LanguageManager.instance.SafeTranslateText(introContent, content);
-		tmpIntro++;
+		introStep++;
 	}
 
 	void IntroAction() {
