@@ -1416,12 +1416,12 @@ public class PokerSystem : MonoBehaviour {
 
     public void ShowOtherPlayerJackpot(int indexSeat)
     {
-        GameObject newJackpotEfffect = null;
-        newJackpotEfffect = Instantiate(prefabJackpotEffect);
-        newJackpotEfffect.transform.SetParent(parentEffectWinner);
-        newJackpotEfffect.transform.localPosition = listParentWinEffect[indexSeat].localPosition;
-        newJackpotEfffect.transform.localEulerAngles = listParentWinEffect[indexSeat].localEulerAngles;
-        newJackpotEfffect.transform.localScale = new Vector3(0.6f, 0.6f, 0f);
+        GameObject newJackpotEffect = null;
+        newJackpotEffect = Instantiate(prefabJackpotEffect);
+        newJackpotEffect.transform.SetParent(parentEffectWinner);
+        newJackpotEffect.transform.localPosition = listParentWinEffect[indexSeat].localPosition;
+        newJackpotEffect.transform.localEulerAngles = listParentWinEffect[indexSeat].localEulerAngles;
+        newJackpotEffect.transform.localScale = new Vector3(0.6f, 0.6f, 0f);
         GlobalSystem.instance.playSoundClipType(EnumData.SfxType.win);
     }
 
@@ -2725,7 +2725,7 @@ public class PokerSystem : MonoBehaviour {
     {
         soundTog.isOn = !soundTog.isOn;
         GlobalSystem.instance.soundUtilityScript.turnSFX(!soundTog.isOn);
-        ToogleStringChanger(txtSound, soundTog.isOn);
+        ToggleStringChanger(txtSound, soundTog.isOn);
     }
 
 
@@ -2733,7 +2733,7 @@ public class PokerSystem : MonoBehaviour {
     {
         musicTog.isOn = !musicTog.isOn;
         GlobalSystem.instance.soundUtilityScript.turnBGM(!musicTog.isOn);
-        ToogleStringChanger(txtMusic, musicTog.isOn);
+        ToggleStringChanger(txtMusic, musicTog.isOn);
     }
 
     public void BtnEmo()
@@ -2758,11 +2758,11 @@ public class PokerSystem : MonoBehaviour {
 
         soundTog.isOn = !StaticData.localSettingData.isSoundON;
         musicTog.isOn = !StaticData.localSettingData.isMusicON;
-        ToogleStringChanger(txtSound, soundTog.isOn);
-        ToogleStringChanger(txtMusic, musicTog.isOn);
+        ToggleStringChanger(txtSound, soundTog.isOn);
+        ToggleStringChanger(txtMusic, musicTog.isOn);
     }
 
-    void ToogleStringChanger(Text target, bool targetValue)
+    void ToggleStringChanger(Text target, bool targetValue)
     {
         if (targetValue)
         {
