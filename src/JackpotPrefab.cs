@@ -34,9 +34,9 @@ public class JackpotPrefab : MonoBehaviour {
 	}
 
 	private void ChangeImage(int currencyID){
-		EnumData.CurrencyType cT = (EnumData.CurrencyType)currencyID;
+		EnumData.CurrencyType currencyType = (EnumData.CurrencyType)currencyID;
 
-		switch (cT) {
+		switch (currencyType) {
 		case EnumData.CurrencyType.silver:
 			image777.sprite = sprite777[0];
 			coin.sprite = coinSprite[0];
@@ -55,10 +55,10 @@ public class JackpotPrefab : MonoBehaviour {
 	}
 
 	private void ChangeTitle(int currencyID){
-		EnumData.CurrencyType cT = (EnumData.CurrencyType)currencyID;
+		EnumData.CurrencyType currencyType = (EnumData.CurrencyType)currencyID;
 		string temp = string.Empty;
 
-		switch (cT) {
+		switch (currencyType) {
 		case EnumData.CurrencyType.silver:
 			LanguageManager.instance.SafeTranslateText(this.jackpotTitle, "jackpot_title_silver");
 			break;
@@ -85,8 +85,8 @@ public class JackpotPrefab : MonoBehaviour {
 		if(jackpotBonusType == 1){
 			LanguageManager.instance.SafeTranslateFormattedText(jackpotRatio, "lobby_win_blind", bonusConversionRatio.ToString());
 		} else if(jackpotBonusType == 2) {
-			float temp1 = bonusConversionRatio * 100;
-			LanguageManager.instance.SafeTranslateFormattedText(jackpotRatio, "lobby_win_jackpot", temp1.ToString());
+			float percent = bonusConversionRatio * 100;
+			LanguageManager.instance.SafeTranslateFormattedText(jackpotRatio, "lobby_win_jackpot", percent.ToString());
 		}
 	}
 

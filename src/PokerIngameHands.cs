@@ -35,8 +35,8 @@ public class PokerIngameHands : MonoBehaviour
 
         for (int i = 0; i < dataCount; i++)
         {
-            float rOne = dataCard[i].bonusConversionRatio * 100f;
-            conversion = string.Format("WIN {0}% JACKPOT", rOne.ToString());
+            float percent = dataCard[i].bonusConversionRatio * 100f;
+            conversion = string.Format("WIN {0}% JACKPOT", percent.ToString());
             switch (dataCard[i].jackpotCardName)
             {
                 case "Royal Flush":
