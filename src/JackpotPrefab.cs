@@ -74,9 +74,7 @@ public class JackpotPrefab : MonoBehaviour {
 	}
 
 	private string ChangeAmount(long jackpotValue){
-		string temp = GlobalUtility.CurrencyFormater(jackpotValue);
-
-		return temp;
+		return GlobalUtility.CurrencyFormater(jackpotValue);
 	}
 
 	private void ChangeRatio(int jackpotBonusType, float bonusConversionRatio){

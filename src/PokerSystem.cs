@@ -531,8 +531,7 @@ public class PokerSystem : MonoBehaviour {
 
         if (currPot < tableCurrentPot)
         {
-            long tempChips = tableCurrentPot - currPot;
-            ShowBetValueToPotEffect(GlobalUtility.CurrencyFormater(tempChips));
+            ShowBetValueToPotEffect(GlobalUtility.CurrencyFormater(tableCurrentPot - currPot));
         }
 
         currPot = tableCurrentPot;
@@ -1188,8 +1187,7 @@ public class PokerSystem : MonoBehaviour {
     // event for on click when player want to join a table.
     public void SetSelectedSeat(int seatIndex)
     {
-        int _tempSeatIndex = seatIndex + 1;
-        PokerGameplaySocketManager.instance.RequestASeat(_tempSeatIndex);
+        PokerGameplaySocketManager.instance.RequestASeat(seatIndex + 1);
     }
     // END
 
