@@ -122,7 +122,7 @@ public class RegularTableSelectionSystem : MonoBehaviour
 		{
 			if (listTableShow[i].blindCurrencyId == blindType)
 			{
-				GameObject itemCreated = Instantiate(prefabListRegular) as GameObject;
+				GameObject itemCreated = Instantiate(prefabListRegular);
 				itemCreated.transform.SetParent(parentList);
 
 				itemCreated.transform.localPosition = Vector3.zero;
@@ -255,7 +255,7 @@ public class RegularTableSelectionSystem : MonoBehaviour
 		int ChannelCount = listChannelShow.Count;
 		for (int i = 0; i < ChannelCount; i++)
 		{
-			GameObject itemCreated = Instantiate(listChannelPrefab) as GameObject;
+			GameObject itemCreated = Instantiate(listChannelPrefab);
 			itemCreated.transform.SetParent(listChannelPrefabParent);
 
 			itemCreated.transform.localPosition = Vector3.zero;

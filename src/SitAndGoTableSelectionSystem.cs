@@ -172,7 +172,7 @@ public class SitAndGoTableSelectionSystem : MonoBehaviour {
 
 		for(int i = 0; i < listCount; i++)
 		{
-			prefabCreated = Instantiate(prefabSitAndGo) as GameObject;
+			prefabCreated = Instantiate(prefabSitAndGo);
 
 			prefabCreated.transform.SetParent(parentSitAndGo);
 
