@@ -2554,35 +2554,35 @@ public class PokerSystem : MonoBehaviour {
     public void BtnManualCall()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(2);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.call);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.call);
     }
 
     public void BtnManualCheck()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(1);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.check);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.check);
     }
 
     public void BtnManualFold()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(4);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.fold);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.fold);
     }
 
     public void BtnManualAllin()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(5);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.all_in);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.all_in);
     }
 
     public void BtnRaiseConfirm()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(3);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.raise);
         long newChips = PokerGamePlaySystem.instance.GetRaiseValue(scrollRaise.value);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.raise, newChips);
         Color color = popUp.GetComponent<Image>().color;
