@@ -11,7 +11,7 @@ namespace PokerHelper
             id = cardId;
             if (inputNumber == 1)
             {
-                inputNumber = 14;
+                inputNumber = (int)CardNumber.Ace;
             }
             number = (CardNumber)inputNumber;
             symbol = (CardSymbol)inputSymbol;
