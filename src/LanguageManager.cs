@@ -17,7 +17,7 @@ public class LanguageManager : MonoBehaviour
 	private string jsonPath;
 	private string jsonDirectory;
 	private bool isInit = false;
-	private bool iSForceUpdate = true;
+	private bool isForceUpdate = true;
 	private int localJsonVer;
 	private static Dictionary<string, int> rx;
 
@@ -62,7 +62,7 @@ public class LanguageManager : MonoBehaviour
 			GlobalUtility.DebugLog (string.Format ("Choosen language : {0}", choosenLanguage));
 
 			//check force update
-			if (iSForceUpdate) {
+			if (isForceUpdate) {
 				GlobalUtility.DebugLog ("Force Update");
 				GetLangJson ();
 			} else {
