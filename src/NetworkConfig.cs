@@ -18,7 +18,7 @@ public class NetworkConfig
 	
 	private static bool isInitialize = false;
 
-    private static Dictionary<string, string> environemntConfig;
+    private static Dictionary<string, string> environmentConfig;
 
 	////Prevent Development and Production to release app
 	private const bool preventProduction = false;
@@ -31,7 +31,7 @@ public class NetworkConfig
 	{
 		if(!isInitialize)
 		{
-            environemntConfig = new Dictionary<string, string>();
+            environmentConfig = new Dictionary<string, string>();
 
             string socketAddress = string.Empty;
             string socketPort = string.Empty;
@@ -86,12 +86,12 @@ public class NetworkConfig
                     break;
             }
 
-            environemntConfig["socketAddress"]          = socketAddress;
-            environemntConfig["socketPort"]             = socketPort;
-            environemntConfig["backendAddress"]         = backendAddress;
-            environemntConfig["backendRoot"]            = backendRoot;
-            environemntConfig["pingDestination"]        = pingDestination;
-            environemntConfig["backendScheme"]          = backendScheme;
+            environmentConfig["socketAddress"]          = socketAddress;
+            environmentConfig["socketPort"]             = socketPort;
+            environmentConfig["backendAddress"]         = backendAddress;
+            environmentConfig["backendRoot"]            = backendRoot;
+            environmentConfig["pingDestination"]        = pingDestination;
+            environmentConfig["backendScheme"]          = backendScheme;
 
 			Debug.Log("Game Connected to " + runEnvironment + " Server");
 			isInitialize = true;
@@ -103,7 +103,7 @@ public class NetworkConfig
         get
         {
             InitConfig();
-            return environemntConfig["socketAddress"];
+            return environmentConfig["socketAddress"];
         }
     }
 
@@ -112,7 +112,7 @@ public class NetworkConfig
         get
         {
             InitConfig();
-            return environemntConfig["socketPort"];
+            return environmentConfig["socketPort"];
         }
     }
 
@@ -121,7 +121,7 @@ public class NetworkConfig
         get
         {
             InitConfig();
-            return environemntConfig["backendAddress"];
+            return environmentConfig["backendAddress"];
         }
     }
 
@@ -130,12 +130,12 @@ public class NetworkConfig
         get
         {
             InitConfig();
-            return environemntConfig["backendRoot"];
+            return environmentConfig["backendRoot"];
         }
         set
         {
             InitConfig();
-            environemntConfig["backendRoot"] = value;
+            environmentConfig["backendRoot"] = value;
         }
     }
 
@@ -144,7 +144,7 @@ public class NetworkConfig
         get
         {
             InitConfig();
-            return environemntConfig["backendScheme"];
+            return environmentConfig["backendScheme"];
         }
     }
 
@@ -153,7 +153,7 @@ public class NetworkConfig
         get
         {
             InitConfig();
-            return environemntConfig["pingDestination"];
+            return environmentConfig["pingDestination"];
         }
     }
     public static bool IsUsingEncryption
