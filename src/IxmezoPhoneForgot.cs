@@ -15,12 +15,12 @@ public class IxmezoPhoneForgot : MonoBehaviour {
     public Text loginBtnFgtPwd;
 
     private System.Action closePopup;
-    private System.Action ValdiateForgotPassword;
+    private System.Action validateForgotPassword;
 
     public void Init(System.Action actClose, System.Action actForgotPassword)
     {
         closePopup = actClose;
-        ValdiateForgotPassword = actForgotPassword;
+        validateForgotPassword = actForgotPassword;
 
         // TRANSLATION SUPPORTED
         LanguageManager.instance.SafeTranslateText(loginTitleFgtPwd, "login_title_fgt_pwd");
@@ -45,7 +45,7 @@ public class IxmezoPhoneForgot : MonoBehaviour {
                 StaticData.loginType = EnumData.LoginType.phone;
                 Debug.Log("API forgot password PHONE to servers");
                 LoginSystem.instance.mobileNoLogin = inputPhoneNum.text;
-                ValdiateForgotPassword();
+                validateForgotPassword();
                 Destroy(gameObject);
             }
             else
