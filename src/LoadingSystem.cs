@@ -354,13 +354,13 @@ public class LoadingSystem : MonoBehaviour
         int ratioObjectLen = ratioObject.Count;
         for (int i = 0; i < ratioObjectLen; i++)
         {
-            Dictionary<string, object> rat = ratioObject[i] as Dictionary<string, object>;
+            Dictionary<string, object> ratioItem = ratioObject[i] as Dictionary<string, object>;
 
             RatioData ratio = new RatioData();
 
-            ratio.fromCurrencyId = APIUtility.GetInt(rat, "originCurId");
-            ratio.toCurrencyId = APIUtility.GetInt(rat, "resultCurId");
-            ratio.ratio = APIUtility.GetFloat(rat, "ratio");
+            ratio.fromCurrencyId = APIUtility.GetInt(ratioItem, "originCurId");
+            ratio.toCurrencyId = APIUtility.GetInt(ratioItem, "resultCurId");
+            ratio.ratio = APIUtility.GetFloat(ratioItem, "ratio");
 
             initialData.listRatio.Add(ratio);
         }
