@@ -207,33 +207,33 @@ public class SocketManager  {
 
         for (int i = 0; i < count; i++ )
         {
-            Dictionary<string, object> data1 = listPlayerAction[i] as Dictionary<string, object>;
+            Dictionary<string, object> playerData = listPlayerAction[i] as Dictionary<string, object>;
 
-            ReconnectPlayerActionData dataPer = new ReconnectPlayerActionData();
-            dataPer.playerName = APIUtility.GetString(data1, "member_name");
-            dataPer.playerId = APIUtility.GetInt(data1, "member_id");
-            dataPer.playerChips = APIUtility.GetLong(data1, "game_coin");
-            dataPer.playerAvatarUrl = APIUtility.GetString(data1, "avatar_picture");
-            dataPer.currentAction = (EnumData.PokerPlayerActionType)APIUtility.GetInt(data1, "game_action");
-            dataPer.originalAction = (EnumData.PokerPlayerActionType)APIUtility.GetInt(data1, "original_action");
-            dataPer.currentBet = APIUtility.GetLong(data1, "game_raise");
-            dataPer.seatPosition = APIUtility.GetInt(data1, "seat_position");
-            dataPer.actionNumber = APIUtility.GetInt(data1, "action_number");
-            dataPer.playerStatus = EnumData.PokerPlayerStatusType.active;
+            ReconnectPlayerActionData reconnectPlayer = new ReconnectPlayerActionData();
+            reconnectPlayer.playerName = APIUtility.GetString(playerData, "member_name");
+            reconnectPlayer.playerId = APIUtility.GetInt(playerData, "member_id");
+            reconnectPlayer.playerChips = APIUtility.GetLong(playerData, "game_coin");
+            reconnectPlayer.playerAvatarUrl = APIUtility.GetString(playerData, "avatar_picture");
+            reconnectPlayer.currentAction = (EnumData.PokerPlayerActionType)APIUtility.GetInt(playerData, "game_action");
+            reconnectPlayer.originalAction = (EnumData.PokerPlayerActionType)APIUtility.GetInt(playerData, "original_action");
+            reconnectPlayer.currentBet = APIUtility.GetLong(playerData, "game_raise");
+            reconnectPlayer.seatPosition = APIUtility.GetInt(playerData, "seat_position");
+            reconnectPlayer.actionNumber = APIUtility.GetInt(playerData, "action_number");
+            reconnectPlayer.playerStatus = EnumData.PokerPlayerStatusType.active;
 
-            List<object> cardsList = data1["hand_cards"] as List<object>;
+            List<object> cardsList = playerData["hand_cards"] as List<object>;
             for (int k = 0; k < cardsList.Count; k++)
             {
-                dataPer.holeCards.Add(cardsList[k].ToString());
+                reconnectPlayer.holeCards.Add(cardsList[k].ToString());
             }
 
-            listReconnectData.Add(dataPer);
+            listReconnectData.Add(reconnectPlayer);
         }
 
         List<object> communityCards = result["com_card"] as List<object>;
-        int count1 = communityCards.Count;
+        int communityCardCount = communityCards.Count;
         List<string> comCards = new List<string>();
-        for (int i = 0; i < count1; i++)
+        for (int i = 0; i < communityCardCount; i++)
         {
             comCards.Add(communityCards[i].ToString());
         }
@@ -258,22 +258,22 @@ public class SocketManager  {
         StaticData.reconnectJackpotValue = APIUtility.GetLong(result, "jackpot_pot");
 
         List<object> waitingPlayersObject = result["waiting_player"] as List<object>;
-        int count2 = waitingPlayersObject.Count;
+        int waitingPlayerCount = waitingPlayersObject.Count;
 
-        for (int i = 0; i < count2; i++)
+        for (int i = 0; i < waitingPlayerCount; i++)
         {
-            Dictionary<string, object> data1 = waitingPlayersObject[i] as Dictionary<string, object>;
+            Dictionary<string, object> playerData = waitingPlayersObject[i] as Dictionary<string, object>;
 
-            ReconnectPlayerActionData dataPer = new ReconnectPlayerActionData();
-            dataPer.playerId = APIUtility.GetInt(data1, "member_id");
-            dataPer.playerChips = APIUtility.GetLong(data1, "gameCoin");
-            dataPer.playerName = APIUtility.GetString(data1, "member_name");
-            dataPer.playerAvatarUrl = APIUtility.GetString(data1, "avatar_picture");
-            dataPer.seatPosition = APIUtility.GetInt(data1, "seat_position");
-            dataPer.currentAction = EnumData.PokerPlayerActionType.empty;
-            dataPer.playerStatus = EnumData.PokerPlayerStatusType.waiting;
+            ReconnectPlayerActionData reconnectPlayer = new ReconnectPlayerActionData();
+            reconnectPlayer.playerId = APIUtility.GetInt(playerData, "member_id");
+            reconnectPlayer.playerChips = APIUtility.GetLong(playerData, "gameCoin");
+            reconnectPlayer.playerName = APIUtility.GetString(playerData, "member_name");
+            reconnectPlayer.playerAvatarUrl = APIUtility.GetString(playerData, "avatar_picture");
+            reconnectPlayer.seatPosition = APIUtility.GetInt(playerData, "seat_position");
+            reconnectPlayer.currentAction = EnumData.PokerPlayerActionType.empty;
+            reconnectPlayer.playerStatus = EnumData.PokerPlayerStatusType.waiting;
 
-            listReconnectData.Add(dataPer);
+            listReconnectData.Add(reconnectPlayer);
         }
 
         if (listReconnectData.Count == 0)
