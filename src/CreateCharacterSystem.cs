@@ -254,11 +254,11 @@ public class CreateCharacterSystem : MonoBehaviour {
 
                 GlobalSystem.instance.TrackAPI("Create Character", "Success Create Character", "Create Character");
 
-				var eventParam3 = new Dictionary<string, object> ();
-				eventParam3["fb_content_id"] = "character_creation";
-				eventParam3["fb_description"] = "Character creation was successful!";
-				eventParam3["fb_success"] = "1";
-				GlobalSystem.instance.TrackEventsViaFacebook("Create Character",null, eventParam3);
+				var fbCreateCharacter = new Dictionary<string, object> ();
+				fbCreateCharacter["fb_content_id"] = "character_creation";
+				fbCreateCharacter["fb_description"] = "Character creation was successful!";
+				fbCreateCharacter["fb_success"] = "1";
+				GlobalSystem.instance.TrackEventsViaFacebook("Create Character",null, fbCreateCharacter);
 
 				if(Application.isMobilePlatform) { 
 				System.Collections.Generic.Dictionary<string, string> AfValues = new System.Collections.Generic.Dictionary<string, string>();
@@ -272,11 +272,11 @@ public class CreateCharacterSystem : MonoBehaviour {
                 {
                     GlobalSystem.instance.TrackAPI("Member Get Member", "Friend Referral Success", "Friend Referral");
 
-					var eventParam4 = new Dictionary<string, object> ();
-					eventParam4["fb_content_id"] = "member_get_member";
-					eventParam4["fb_description"] = "Friend referral was successful!";
-					eventParam4["fb_success"] = "1";
-					GlobalSystem.instance.TrackEventsViaFacebook("Member Get Member",null, eventParam4);
+					var fbMemberGetMember = new Dictionary<string, object> ();
+					fbMemberGetMember["fb_content_id"] = "member_get_member";
+					fbMemberGetMember["fb_description"] = "Friend referral was successful!";
+					fbMemberGetMember["fb_success"] = "1";
+					GlobalSystem.instance.TrackEventsViaFacebook("Member Get Member",null, fbMemberGetMember);
 
 					if (Application.isMobilePlatform) { 
 
@@ -529,11 +529,11 @@ public class CreateCharacterSystem : MonoBehaviour {
             {                
                 GlobalSystem.instance.TrackAPI("Member Get Member", "Friend Referral Success", "Friend Referral");
 
-				var eventParam5 = new Dictionary<string, object> ();
-				eventParam5["fb_content_id"] = "member_get_member";
-				eventParam5["fb_description"] = "Friend referral was successful!";
-				eventParam5["fb_success"] = "1";
-				GlobalSystem.instance.TrackEventsViaFacebook("Member Get Member",null, eventParam5);
+				var fbMemberGetMember = new Dictionary<string, object> ();
+				fbMemberGetMember["fb_content_id"] = "member_get_member";
+				fbMemberGetMember["fb_description"] = "Friend referral was successful!";
+				fbMemberGetMember["fb_success"] = "1";
+				GlobalSystem.instance.TrackEventsViaFacebook("Member Get Member",null, fbMemberGetMember);
 
 				if (Application.isMobilePlatform) {
 
