@@ -378,11 +378,11 @@ public class CreateCharacterSystem : MonoBehaviour {
         Debug.Log("Open Android Galery Here");
 
 		#if UNITY_ANDROID
-        string path1 = this.gameObject.name;
-        string path2 = "LoadImageChar";
+        string callbackObjectName = this.gameObject.name;
+        string callbackMethodName = "LoadImageChar";
         object[] parameter = new object[2];
-		parameter [0] = path1;
-		parameter [1] = path2;
+		parameter [0] = callbackObjectName;
+		parameter [1] = callbackMethodName;
 		AndroidJavaClass player = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
         AndroidJavaObject activity = player.GetStatic<AndroidJavaObject>("currentActivity");
 		activity.Call("OpenGallery", parameter);
