@@ -93,7 +93,7 @@ public class ImageUtility
         float incY = (1.0f / source.height) * ((float)source.height / targetHeight);
         for (int px = 0; px < rpixels.Length; px++)
         {
-            rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth), incY * ((float)Mathf.Floor(px / targetWidth)));
+            rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth), incY * Mathf.Floor(px / targetWidth));
         }
         result.SetPixels(rpixels, 0);
         result.Apply();
