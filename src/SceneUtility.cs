@@ -85,8 +85,7 @@ public class SceneUtility {
     {
         if (!string.IsNullOrEmpty(ReadLastScene()))
         {
-            var getLastScene = ReadLastScene();
-            ChangeScene(getLastScene);
+            ChangeScene(ReadLastScene());
         }
         else
         {
