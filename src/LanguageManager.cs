@@ -52,7 +52,7 @@ public class LanguageManager : MonoBehaviour
 			if (choosenLanguage == 0) {
 				int pref = PlayerPrefs.GetInt ("choosenLanguage");
 				if (pref == 0) {
-					choosenLanguage = 1;
+					choosenLanguage = (int)EnumData.LanguageType.English;
 					GlobalUtility.DebugLog ("set player pref choosen language");
 					PlayerPrefs.SetInt ("choosenLanguage", choosenLanguage);
 				} else {
