@@ -51,18 +51,18 @@ public class PokerIngamePlayerFrame : MonoBehaviour
         {
             iconBadge.enabled = true;
             
-            List<BadgeAchievementData> temDataAchievement = StaticData.badgeList;
-            int count = temDataAchievement.Count;
+            List<BadgeAchievementData> badgeList = StaticData.badgeList;
+            int count = badgeList.Count;
             for (int a = 0; a < count; a++)
             {
-                if(temDataAchievement[a].id == playerData.achievementId)
+                if(badgeList[a].id == playerData.achievementId)
                 {
                     Debug.Log("Found achievement data");
-                    if (temDataAchievement[a].keyword != "0")
+                    if (badgeList[a].keyword != "0")
                     {
                         Debug.Log("get badge keyword");
-                        iconBadge.sprite = BadgeManager.instance.LoadSprite(temDataAchievement[a].keyword);
-                        Debug.Log("keyword : " + temDataAchievement[a].keyword);
+                        iconBadge.sprite = BadgeManager.instance.LoadSprite(badgeList[a].keyword);
+                        Debug.Log("keyword : " + badgeList[a].keyword);
                     }
                     break;
                 }
