@@ -484,10 +484,10 @@ public class PokerPlayer : MonoBehaviour
 	/// </summary>
 	public void BtnSelectSeat()
 		{
-		int curentCurrency = (int)StaticData.selectedTableData.blindCurrencyId - 1;
+		int currencyIndex = (int)StaticData.selectedTableData.blindCurrencyId - 1;
 		PokerSystem instance = PokerSystem.pokerInstance;
 
-		if(StaticData.listStaticCurrency[curentCurrency].value >= StaticData.selectedTableData.buy_In) {
+		if(StaticData.listStaticCurrency[currencyIndex].value >= StaticData.selectedTableData.buy_In) {
 			instance.SetSelectedSeat(seatID);
 			} else {
 			instance.SetConfirmNeedChips();
