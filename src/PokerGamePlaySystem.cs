@@ -568,7 +568,7 @@ public class PokerGamePlaySystem: MonoBehaviour
             Debug.Log("SET ACTIVE BET SESSION: " + playerId);
 
             if(playerId !=0){
-                string debugMassage = string.Empty;
+                string debugMessage = string.Empty;
                 pokerUI.turnProfileGlowOn(GetPlayerSeatIndex(playerId));
 
                 if (playerId == StaticData.playerId) {
@@ -577,20 +577,20 @@ public class PokerGamePlaySystem: MonoBehaviour
 
                     isActionChosen=false;
 
-                    debugMassage = "Your Turn Now";
+                    debugMessage = "Your Turn Now";
                     pokerUI.SetTableAnnouncementMultiLanguage(true,"poker_your_action",new string[] {});
                 }
                 else{
                     PokerPlayerData data = activePlayers.Find(x => x.playerID == playerId);
                     if(playerId==0){
-                        debugMassage = "Pleast wait for the match to end...";
+                        debugMessage = "Pleast wait for the match to end...";
                         pokerUI.SetTableAnnouncementMultiLanguage(true,"poker_set_active_bet",new string[] {});
                     }
                     else{
                         if(data!=null)
                         {
                             playerSeatMap[data.seatPosition].SetTimer(actionTime, null);
-                            debugMassage = data.playerName + "'s turn";
+                            debugMessage = data.playerName + "'s turn";
                             Debug.Log("TURN: " + data.playerName);
                             pokerUI.SetTableAnnouncementMultiLanguage(true,"poker_history_player_turn",new string[] {data.playerName});
                         }
@@ -599,7 +599,7 @@ public class PokerGamePlaySystem: MonoBehaviour
                             PokerPlayerData playerData = playersData.Find(x => x.playerID == playerId);
                             if(playerData != null)
                             {
-                                debugMassage = playerData.playerName + "'s turn";
+                                debugMessage = playerData.playerName + "'s turn";
                                 Debug.Log("TURN 2: " + playerData.playerName);
                                 pokerUI.SetTableAnnouncementMultiLanguage(true,"poker_history_player_turn",new string[] {playerData.playerName});
                             }
@@ -1869,15 +1869,15 @@ public class PokerGamePlaySystem: MonoBehaviour
 
     private int GetTotalAllIn()
     {
-        int totalallIn = 0;
+        int totalAllIn = 0;
         foreach(KeyValuePair<int, EnumData.PokerPlayerActionType> entry in playerAction)
         {
             if(entry.Value == EnumData.PokerPlayerActionType.all_in){
-                totalallIn++;
+                totalAllIn++;
             }
         }
 
-        return totalallIn;
+        return totalAllIn;
     }
 
     private int GetTotalFold()
