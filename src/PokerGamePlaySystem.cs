@@ -1690,33 +1690,33 @@ public class PokerGamePlaySystem: MonoBehaviour
             return;
         }
 
-        bool callValue = false;
-        bool raiseValue = false;
-        bool allInValue = false;
-        bool checkValue = false;
+        bool canCall = false;
+        bool canRaise = false;
+        bool canAllIn = false;
+        bool canCheck = false;
 
         if(callValueTemp >= 0){
-            callValue = true;
+            canCall = true;
         }
 
         if(allInValueTemp >= 0L){
-            allInValue = true;
+            canAllIn = true;
         }
 
         if(minRaiseValueTemp >= 0L && maxRaiseValueTemp >= 0L){
-            raiseValue = true;
+            canRaise = true;
         }
 
         if(checkValueTemp >= 0L){
-            checkValue = true;
+            canCheck = true;
         }
 
-        if(!callValue && !allInValue && !raiseValue && !checkValue){
+        if(!canCall && !canAllIn && !canRaise && !canCheck){
             pokerUI.SetMenuManual(false, false, 0, true, false, false);
         }
 
         if(pokerUI.autoAction!=EnumData.PokerAutoActionType.empty){
-            if(!callValue && !allInValue && !raiseValue && !checkValue){
+            if(!canCall && !canAllIn && !canRaise && !canCheck){
                 pokerUI.HideActionMenu();
                 return;
             }
@@ -1735,7 +1735,7 @@ public class PokerGamePlaySystem: MonoBehaviour
                 else{
                     pokerUI.autoAction=EnumData.PokerAutoActionType.empty;
                     pokerUI.ChangeAutoAction();
-                    pokerUI.SetMenuManual(true, callValue, callValueTemp, raiseValue, allInValue, checkValue);
+                    pokerUI.SetMenuManual(true, canCall, callValueTemp, canRaise, canAllIn, canCheck);
                     pokerUI.SetPlayerTimer(actionTime, new System.Action(WaitingTimeOver));
                 }
                 break;
@@ -1760,7 +1760,7 @@ public class PokerGamePlaySystem: MonoBehaviour
                 else{
                     pokerUI.autoAction=EnumData.PokerAutoActionType.empty;
                     pokerUI.ChangeAutoAction();
-                    pokerUI.SetMenuManual(true, callValue, callValueTemp, raiseValue, allInValue, checkValue);
+                    pokerUI.SetMenuManual(true, canCall, callValueTemp, canRaise, canAllIn, canCheck);
                     pokerUI.SetPlayerTimer(actionTime, new System.Action(WaitingTimeOver));
                 }
                 break;
@@ -1775,11 +1775,11 @@ public class PokerGamePlaySystem: MonoBehaviour
         }
         else{
 
-            if(!callValue && !allInValue && !raiseValue && !checkValue){
+            if(!canCall && !canAllIn && !canRaise && !canCheck){
                 pokerUI.HideActionMenu();
             }
             else{
-                pokerUI.SetMenuManual(true, callValue, callValueTemp, raiseValue, allInValue, checkValue);
+                pokerUI.SetMenuManual(true, canCall, callValueTemp, canRaise, canAllIn, canCheck);
                 pokerUI.SetPlayerTimer(actionTime, new System.Action(WaitingTimeOver));
             }
         }
