@@ -651,7 +651,7 @@ public class PokerGamePlaySystem: MonoBehaviour
     private void WaitingTimeOver()
     {
         if(currentActiveBetPlayerId==StaticData.playerId){
-            PokerGameplaySocketManager.instance.setActionType(4);
+            PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.fold);
         }
     }
 
@@ -1725,11 +1725,11 @@ public class PokerGamePlaySystem: MonoBehaviour
         {
             case EnumData.PokerAutoActionType.call_all:
                 if(callValueTemp <= 0L && allInValueTemp < 0L){
-                    PokerGameplaySocketManager.instance.setActionType(1);
+                    PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.check);
                     StartCoroutine(AutoActionDelay(EnumData.PokerPlayerActionType.check, 0));
                 }
                 else if(allInValueTemp < 0L){
-                    PokerGameplaySocketManager.instance.setActionType(2);
+                    PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.call);
                     StartCoroutine(AutoActionDelay(EnumData.PokerPlayerActionType.call, 0));
                 }
                 else{
@@ -1742,18 +1742,18 @@ public class PokerGamePlaySystem: MonoBehaviour
 
             case EnumData.PokerAutoActionType.check_fold:
                 if(checkValueTemp < 0L){
-                    PokerGameplaySocketManager.instance.setActionType(4);
+                    PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.fold);
                     StartCoroutine(AutoActionDelay(EnumData.PokerPlayerActionType.fold, 0));
                 }
                 else{
-                    PokerGameplaySocketManager.instance.setActionType(1);
+                    PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.check);
                     StartCoroutine(AutoActionDelay(EnumData.PokerPlayerActionType.check, 0));
                 }
                 break;
 
             case EnumData.PokerAutoActionType.check:
                 if(checkValueTemp == 0){
-                    PokerGameplaySocketManager.instance.setActionType(1);
+                    PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.check);
                     StartCoroutine(AutoActionDelay(EnumData.PokerPlayerActionType.check, 0));
 
                 }
@@ -1767,7 +1767,7 @@ public class PokerGamePlaySystem: MonoBehaviour
 
             case EnumData.PokerAutoActionType.fold:
                 StartCoroutine(AutoActionDelay(EnumData.PokerPlayerActionType.fold, 0));
-                PokerGameplaySocketManager.instance.setActionType(4);
+                PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.fold);
                 break;
             }
 
