@@ -1268,8 +1268,7 @@ public class PokerGamePlaySystem: MonoBehaviour
 
     public PokerPlayerData GetPlayerNameFromSeatIndex(int seatIndex)
     {
-        PokerPlayerData data = activePlayers.Find(x => x.seatPosition == seatIndex);
-        return data;
+        return activePlayers.Find(x => x.seatPosition == seatIndex);
     }
         #region RECONNECT METHOD
     public void ReconnectGame()
@@ -1323,8 +1322,7 @@ public class PokerGamePlaySystem: MonoBehaviour
 
         isSit = true;
         isPlaying = true;
-        long chip = player.playerChips;
-        SetPlayerChip(chip);
+        SetPlayerChip(player.playerChips);
 
         pokerUI.SetGlobalChipAnimation();
         pokerUI.HideActionMenu();
@@ -1974,8 +1972,7 @@ public class PokerGamePlaySystem: MonoBehaviour
     private Sprite GetCardSprite(string cardId)
     {
         string card = cardIdImageMap[cardId];
-        Sprite thisSprite = GlobalUtility.LoadSpriteFromTexturePack(cardSpriteSheet, card);
-        return thisSprite;
+        return GlobalUtility.LoadSpriteFromTexturePack(cardSpriteSheet, card);
     }
 
     public void SetPlayerHoleCard(string card1Id, string card2Id)
