@@ -1649,9 +1649,9 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
         StaticData.selectedTableData.channelID = 1;
 
-        EnumData.PokerGameStatusType test = (EnumData.PokerGameStatusType)APIUtility.GetInt(gameData, "gameStatus");
+        EnumData.PokerGameStatusType gameStatus = (EnumData.PokerGameStatusType)APIUtility.GetInt(gameData, "gameStatus");
 
-		if(test == EnumData.PokerGameStatusType.inactive)
+		if(gameStatus == EnumData.PokerGameStatusType.inactive)
         {
             if(myPlayerId == StaticData.playerId && SceneUtility.currentScene == "Poker" && !isPopupRematchmakingIsOn)
             {
@@ -1745,7 +1745,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         {
             if (playerData != null && pokerGameplay.isSit == false)
             {
-                if(test == EnumData.PokerGameStatusType.inactive)
+                if(gameStatus == EnumData.PokerGameStatusType.inactive)
                 {
                     if(myPlayerId == StaticData.playerId && SceneUtility.currentScene == "Poker" && !isPopupRematchmakingIsOn)
                     {
@@ -1809,7 +1809,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
                 pokerUI.SetPlayerMenuInit(playerData);
             }
 
-			if (playingPlayers.Count >= 2 && test != EnumData.PokerGameStatusType.active)
+			if (playingPlayers.Count >= 2 && gameStatus != EnumData.PokerGameStatusType.active)
 			{
 				SetGameState(1);
 			}
@@ -2373,12 +2373,12 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
         int playerId = APIUtility.GetInt(gameData, "playerId");
         currentPlayer = APIUtility.GetInt(gameData, "currentPlayer");
-		EnumData.PokerGameStatusType test = (EnumData.PokerGameStatusType) APIUtility.GetInt(gameData, "gameStatus");
+		EnumData.PokerGameStatusType gameStatus = (EnumData.PokerGameStatusType) APIUtility.GetInt(gameData, "gameStatus");
         StaticData.privateRoomID = APIUtility.GetInt(gameData,"roomId");
 
         StaticData.selectedTableData.blindCurrencyId = (EnumData.CurrencyType)APIUtility.GetInt(gameData, "currencyId");
 		
-		if(test == EnumData.PokerGameStatusType.inactive)
+		if(gameStatus == EnumData.PokerGameStatusType.inactive)
         {
             if(playerId == StaticData.playerId && SceneUtility.currentScene == "Poker" && !isPopupRematchmakingIsOn)
             {
@@ -3180,10 +3180,10 @@ public class PokerGameplaySocketManager : MonoBehaviour
         string type = APIUtility.GetString(info, "message");
         int buyIn = APIUtility.GetInt(info, "buyIn");
         int coinTypeId = APIUtility.GetInt(info, "coinTypeId");
-        EnumData.PokerGameStatusType test = (EnumData.PokerGameStatusType) APIUtility.GetInt(info, "gameStatus");
+        EnumData.PokerGameStatusType gameStatus = (EnumData.PokerGameStatusType) APIUtility.GetInt(info, "gameStatus");
 
 		
-		if(test == EnumData.PokerGameStatusType.inactive)
+		if(gameStatus == EnumData.PokerGameStatusType.inactive)
         {
             if(playerId == StaticData.playerId && SceneUtility.currentScene == "Poker" && !isPopupRematchmakingIsOn)
             {
@@ -3216,7 +3216,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         {
             if (playerData != null && pokerGameplay.isSit == false)
             {
-                if(test == EnumData.PokerGameStatusType.inactive)
+                if(gameStatus == EnumData.PokerGameStatusType.inactive)
                 {
                     if(playerId == StaticData.playerId && SceneUtility.currentScene == "Poker" && !isPopupRematchmakingIsOn)
                     {
@@ -3244,7 +3244,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
                     pokerUI.SetPlayerMenuInit(playerData);
             }
 
-			if (playingPlayers.Count >= 2 && test != EnumData.PokerGameStatusType.active)
+			if (playingPlayers.Count >= 2 && gameStatus != EnumData.PokerGameStatusType.active)
 			{
 				SetGameState(1);
 			}
@@ -3292,8 +3292,8 @@ public class PokerGameplaySocketManager : MonoBehaviour
             pokerUI.SetConfirmBuyMoreChips();
         }else
         {		
-            EnumData.PokerGameStatusType test = (EnumData.PokerGameStatusType) APIUtility.GetInt(gameData, "gameStatus");
-            if(test == EnumData.PokerGameStatusType.inactive)
+            EnumData.PokerGameStatusType gameStatus = (EnumData.PokerGameStatusType) APIUtility.GetInt(gameData, "gameStatus");
+            if(gameStatus == EnumData.PokerGameStatusType.inactive)
             {
                 if(playerId == StaticData.playerId && SceneUtility.currentScene == "Poker" && !isPopupRematchmakingIsOn)
                 {
@@ -3816,9 +3816,9 @@ public class PokerGameplaySocketManager : MonoBehaviour
             pokerUI.HidePlayerSidePotBet(int.Parse("" + playerLeft[i]));
         }
 		
-        EnumData.PokerGameStatusType test = (EnumData.PokerGameStatusType) APIUtility.GetInt(info, "gameStatus");
+        EnumData.PokerGameStatusType gameStatus = (EnumData.PokerGameStatusType) APIUtility.GetInt(info, "gameStatus");
         pokerGameplay.isShowBtnSitHere = true;
-		if(test == EnumData.PokerGameStatusType.inactive)
+		if(gameStatus == EnumData.PokerGameStatusType.inactive)
         {
             Debug.Log("Game status = 0");
             if(playerId == StaticData.playerId && SceneUtility.currentScene == "Poker" && !isPopupRematchmakingIsOn)
@@ -4048,8 +4048,8 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
         Dictionary<string, object> gameData = Json.Deserialize(e.data.ToString()) as Dictionary<string, object>;
         string message = APIUtility.GetString(gameData, "message");
-        EnumData.PokerGameStatusType test = (EnumData.PokerGameStatusType) APIUtility.GetInt(gameData, "gameStatus");
-		if( test == EnumData.PokerGameStatusType.inactive)
+        EnumData.PokerGameStatusType gameStatus = (EnumData.PokerGameStatusType) APIUtility.GetInt(gameData, "gameStatus");
+		if( gameStatus == EnumData.PokerGameStatusType.inactive)
         {
             if(SceneUtility.currentScene == "Poker" && !isPopupRematchmakingIsOn)
             {
