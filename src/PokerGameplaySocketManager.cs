@@ -615,15 +615,15 @@ public class PokerGameplaySocketManager : MonoBehaviour
         long allInValue = APIUtility.GetLong(betChoice, "all_in");
 
         List<object> cCard = gameData["comCard"] as List<object>;
-        List<string> per = new List<string>();
+        List<string> communityCards = new List<string>();
         for (int i=0; i<5; i++)
         {
             if(cCard[i].ToString() != "-1")
             {
-                per.Add(cCard[i].ToString());
+                communityCards.Add(cCard[i].ToString());
             }
         }
-        pokerGameplay.ShowCommunityCard(per);
+        pokerGameplay.ShowCommunityCard(communityCards);
         pokerUI.txtGameID.text = gameId.ToString();
 
        
@@ -1428,15 +1428,15 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
 
         List<object> cCard = gameData["comCard"] as List<object>;
-        List<string> per = new List<string>();
+        List<string> communityCards = new List<string>();
         for (int i=0; i<5; i++)
         {
             if(cCard[i].ToString() != "-1")
             {
-                per.Add(cCard[i].ToString());
+                communityCards.Add(cCard[i].ToString());
             }
         }
-        pokerGameplay.ShowCommunityCard(per);
+        pokerGameplay.ShowCommunityCard(communityCards);
         pokerUI.txtGameID.text = gameId.ToString();
 
        
@@ -1679,15 +1679,15 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
 
         List<object> cCard = gameData["comCard"] as List<object>;
-        List<string> per = new List<string>();
+        List<string> communityCards = new List<string>();
         for (int i=0; i<5; i++)
         {
             if(cCard[i].ToString() != "-1")
             {
-                per.Add(cCard[i].ToString());
+                communityCards.Add(cCard[i].ToString());
             }
         }
-        pokerGameplay.ShowCommunityCard(per);
+        pokerGameplay.ShowCommunityCard(communityCards);
         pokerUI.txtGameID.text = gameId.ToString();
 
        
@@ -2395,15 +2395,15 @@ public class PokerGameplaySocketManager : MonoBehaviour
         GetToken(gameData);
 
         List<object> cCard = gameData["comCard"] as List<object>;
-        List<string> per = new List<string>();
+        List<string> communityCards = new List<string>();
         for (int i = 0; i < 5; i++)
         {
             if (cCard[i].ToString() != "-1")
             {
-                per.Add(cCard[i].ToString());
+                communityCards.Add(cCard[i].ToString());
             }
         }
-        pokerGameplay.ShowCommunityCard(per);
+        pokerGameplay.ShowCommunityCard(communityCards);
         pokerUI.txtGameID.text = gameId.ToString();
 
         
