@@ -495,15 +495,15 @@ public class PokerGameplaySocketManager : MonoBehaviour
         int stateTournament = APIUtility.GetInt(gameData, "tournamentState");
 
         int playerIdTournament = 0;
-        int rankFinalt = 0;
+        int finalRank = 0;
         for(int a=0; a<rankListTournament.Count; a++)
         {
             Dictionary<string, object> playing = rankListTournament[a] as Dictionary<string, object>;
             playerIdTournament = APIUtility.GetInt(playing, "playerId");
             if(playerIdTournament == StaticData.playerId)
             {
-                rankFinalt = APIUtility.GetInt(playing, "rank");
-                if(rankFinalt == 1)
+                finalRank = APIUtility.GetInt(playing, "rank");
+                if(finalRank == 1)
                 {
                     if(stateTournament == 1)
                     {
@@ -2520,15 +2520,15 @@ public class PokerGameplaySocketManager : MonoBehaviour
         List<object> rankListTournament = gameData["rankList"] as List<object>;
 
         int playerIdTournament = 0;
-        int rankFinalt = 0;
+        int finalRank = 0;
         for(int a=0; a<rankListTournament.Count; a++)
         {
             Dictionary<string, object> playing = rankListTournament[a] as Dictionary<string, object>;
             playerIdTournament = APIUtility.GetInt(playing, "playerId");
             if(playerIdTournament == StaticData.playerId)
             {
-                rankFinalt = APIUtility.GetInt(playing, "rank");
-                if(rankFinalt == 1)
+                finalRank = APIUtility.GetInt(playing, "rank");
+                if(finalRank == 1)
                 {
                     GlobalSystem.instance.SetPopupSingleBtn("Congratulations!","You win this game!",backToLobby);
                 }
