@@ -870,7 +870,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         pokerUI.txtGameID.text = gameId.ToString();
         PokerSystem.pokerInstance.isPressSitHere = false;
         isAcceptAction = false;
-        List<int> playerId = new List<int>();
+        List<int> winnerIds = new List<int>();
 
         List<object> winningResults = gameData["winner_detail"] as List<object>;
         for (int i=0; i<winningResults.Count; i++)
@@ -894,7 +894,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
             int winFlag = APIUtility.GetInt(result, "winFlag");
 
             long jackpotTotal = APIUtility.GetLong(result, "jackpotTotal");
-            playerId.Add(playerID);
+            winnerIds.Add(playerID);
             pokerGameplay.UpdatePlayerChip(playerID, newIDChip);
             pokerGameplay.UpdatePlayerChipAndBet(playerID, -winningPot);
             Debug.Log("winner: " + playerID);
@@ -940,7 +940,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         }
         Debug.Log("AFTER WINNER DETAIL");
         PokerGamePlaySystem.instance.UpdatePotValue(totalPot);
-        pokerGameplay.HighlightWinnerCard(playerId);
+        pokerGameplay.HighlightWinnerCard(winnerIds);
 
     }
 
@@ -1925,7 +1925,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         pokerUI.txtGameID.text = gameId.ToString();
         PokerSystem.pokerInstance.isPressSitHere = false;
         isAcceptAction = false;
-		List<int> playerId = new List<int>();
+		List<int> winnerIds = new List<int>();
 
 		List<object> winningResults = gameData["winner_detail"] as List<object>;
 		for (int i=0; i<winningResults.Count; i++)
@@ -1949,7 +1949,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 			int winFlag = APIUtility.GetInt(result, "winFlag");
 
             long jackpotTotal = APIUtility.GetLong(result, "jackpotTotal");
-			playerId.Add(playerID);
+			winnerIds.Add(playerID);
 			pokerGameplay.UpdatePlayerChip(playerID, newIDChip);
 			pokerGameplay.UpdatePlayerChipAndBet(playerID, -winningPot);
 			Debug.Log("winner: " + playerID);
@@ -2001,7 +2001,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 			pokerGameplay.FlipAllPlayerCard();
 		}
 
-		pokerGameplay.HighlightWinnerCard(playerId);
+		pokerGameplay.HighlightWinnerCard(winnerIds);
 
 
 	}
@@ -2677,7 +2677,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         pokerUI.txtGameID.text = gameId.ToString();
         PokerSystem.pokerInstance.isPressSitHere = false;
         isAcceptAction = false;
-        List<int> playerId = new List<int>();
+        List<int> winnerIds = new List<int>();
 
         List<object> winningResults = gameData["winner_detail"] as List<object>;
         for (int i=0; i<winningResults.Count; i++)
@@ -2702,7 +2702,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
             int winFlag = APIUtility.GetInt(result, "winFlag");
 
             long jackpotTotal = APIUtility.GetLong(result, "jackpotTotal");
-            playerId.Add(playerID);
+            winnerIds.Add(playerID);
             pokerGameplay.UpdatePlayerChip(playerID, newIDChip);
             pokerGameplay.UpdatePlayerChipAndBet(playerID, -winningPot);
             Debug.Log("winner: " + playerID);
@@ -2747,7 +2747,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         }
         Debug.Log("AFTER WINNER DETAIL");
         PokerGamePlaySystem.instance.UpdatePotValue(totalPot);
-        pokerGameplay.HighlightWinnerCard(playerId);
+        pokerGameplay.HighlightWinnerCard(winnerIds);
 	}
 
     private void updateComCardSNG(SocketIOEvent e)
@@ -3936,7 +3936,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         token = APIUtility.GetString(gameData, "token");
 
         string display = string.Empty;
-        List<int> playerId = new List<int>();
+        List<int> winnerIds = new List<int>();
         int j = 0;
         int i = 0;
         while (j < winners.Count)
@@ -3955,7 +3955,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
                 Debug.Log("playerID: " + live_game_id + ", winningPot: " + winningPot);
                 pokerGameplay.UpdatePlayerChip(live_game_id, winningPot);
                 pokerGameplay.UpdatePlayerChipAndBet(live_game_id, -winningPot);
-                playerId.Add(live_game_id);
+                winnerIds.Add(live_game_id);
                 StartCoroutine(UpdateWinnerDelay(live_game_id, combination, winFlag, winningPot));
             }
             i++;
@@ -3979,7 +3979,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
         pokerGameplay.setIsShowDown(true);
         pokerGameplay.FlipAllPlayerCard();
-        pokerGameplay.HighlightWinnerCard(playerId);
+        pokerGameplay.HighlightWinnerCard(winnerIds);
         pokerGameplay.StopAllTimer();
         Invoke("RestartGame", 5);
     }
