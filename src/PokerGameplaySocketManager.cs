@@ -3946,17 +3946,17 @@ public class PokerGameplaySocketManager : MonoBehaviour
             {
                 j++;
                 Dictionary<string, object> winner = winnerObject as Dictionary<string, object>;
-                int live_game_id = APIUtility.GetInt(winner, "playerId");
+                int winnerId = APIUtility.GetInt(winner, "playerId");
                 long winningPot = APIUtility.GetLong(winner, "win");
                 string combination = APIUtility.GetString(winner, "hand");
                 int winFlag = APIUtility.GetInt(winner, "winnerFlag");
 
-                display += "Player " + live_game_id + " won " + winningPot + " | ";
-                Debug.Log("playerID: " + live_game_id + ", winningPot: " + winningPot);
-                pokerGameplay.UpdatePlayerChip(live_game_id, winningPot);
-                pokerGameplay.UpdatePlayerChipAndBet(live_game_id, -winningPot);
-                winnerIds.Add(live_game_id);
-                StartCoroutine(UpdateWinnerDelay(live_game_id, combination, winFlag, winningPot));
+                display += "Player " + winnerId + " won " + winningPot + " | ";
+                Debug.Log("playerID: " + winnerId + ", winningPot: " + winningPot);
+                pokerGameplay.UpdatePlayerChip(winnerId, winningPot);
+                pokerGameplay.UpdatePlayerChipAndBet(winnerId, -winningPot);
+                winnerIds.Add(winnerId);
+                StartCoroutine(UpdateWinnerDelay(winnerId, combination, winFlag, winningPot));
             }
             i++;
         }
