@@ -31,7 +31,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 	int seatPosition;
 	int temporarySeatPosition;
 	float randomExtraTime;
-	bool isLogginIn;
+	bool isLoggingIn;
 	bool isGameJoined;
 	bool isRestartAndSeat;
 
@@ -345,7 +345,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         string json = e.data.ToString();
         Dictionary<string, object> gameData = Json.Deserialize(json) as Dictionary<string, object>;
         counterTimeOut = 0;
-        isLogginIn = true;
+        isLoggingIn = true;
         int tournamentState = APIUtility.GetInt(gameData, "tournamentState");
         StaticData.zoneIdTournament = APIUtility.GetInt(gameData, "zoneId");
         StaticData.tournamentId = APIUtility.GetInt(gameData, "tournamentId");
@@ -2266,7 +2266,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
     private void CheckSocketConnection()
     {
-        if (socketManager.IsConnected == true && !isLogginIn)
+        if (socketManager.IsConnected == true && !isLoggingIn)
         {
             CancelInvoke("CheckSocketConnection");
             if (StaticData.gameType == EnumData.PokerType.sit_n_go)
@@ -2318,12 +2318,12 @@ public class PokerGameplaySocketManager : MonoBehaviour
             LoginToServer();
             return;
         }
-        if (isLogginIn)
+        if (isLoggingIn)
         {
             return;
         }
 
-        isLogginIn = true;
+        isLoggingIn = true;
 
         Dictionary<string, string> data = new Dictionary<string, string>();
 
@@ -2349,7 +2349,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         yield return new WaitForSeconds(6);
         if (!isGameJoined)
         {
-            isLogginIn = false;
+            isLoggingIn = false;
             if(SceneUtility.currentScene=="Poker" && !isPopupRematchmakingIsOn)
             {
                 isPopupRematchmakingIsOn = true;
@@ -2473,7 +2473,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         Debug.Log("Fail to join a game " + e.data.ToString());
 
         isGameJoined = false;
-        isLogginIn = false;
+        isLoggingIn = false;
         setIsStartOfGame(true);
         counterTimeOut = 0;
         string info = e.data.ToString();
@@ -2982,7 +2982,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         }
 
         StartCoroutine(JoinGameTimeOut());
-        isLogginIn = true;
+        isLoggingIn = true;
 
         if(StaticData.reconnectIsExist == 0)
         {
@@ -3010,7 +3010,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         }
 
         StartCoroutine(JoinGameTimeOut());
-        isLogginIn = true;
+        isLoggingIn = true;
 
         if(StaticData.reconnectIsExist == 0)
         {
@@ -4338,12 +4338,12 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
     private void LoginToServer()
     {
-        if(isLogginIn)
+        if(isLoggingIn)
         {
             return;
         }
 
-        isLogginIn = true;
+        isLoggingIn = true;
         APIRequest request = new APIRequest();
         request.apiName = StaticData.apiLoginGuest;
         if (NetworkConfig.IsUsingEncryption)
@@ -4385,7 +4385,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
     private void LoginCallback(APIResponse response)
 	{
-		isLogginIn = false;
+		isLoggingIn = false;
 		if (response.isError)
 		{
 			return;
