@@ -3397,7 +3397,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         {
             isAcceptAction = true;
 
-            int temp = 0;
+            int dealerCount = 0;
 
             PokerGamePlaySystem.instance.UpdatePotValue(0);
             List<PokerPlayerCard> playerCards = new List<PokerPlayerCard>();
@@ -3422,7 +3422,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
                 
                 if(cardPlayer.isDealer)
                 {
-                    temp++;
+                    dealerCount++;
                 }
                 for (int j = 0; j < cardList.Count; j++)
                 {
@@ -3437,7 +3437,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
             pokerGameplay.SetPlayerCardData(playerCards);
 
-            if(temp == 0)
+            if(dealerCount == 0)
             {
                 playerCards[0].isDealer = true;
             }
