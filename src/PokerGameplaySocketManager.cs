@@ -455,8 +455,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 				seatPosition = playerData.seatPosition;
 					pokerGameplay.isSit = true;
 
-					long pChip = playerChip;
-					pokerGameplay.SetPlayerChip(pChip);
+					pokerGameplay.SetPlayerChip(playerChip);
 
 					PokerGamePlaySystem.instance.clearNonFoldedPlayers();
 					for (int i=0; i < playingPlayers.Count; i++)
@@ -683,8 +682,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         {
             seatPosition = playerData.seatPosition;
             pokerGameplay.isSit = true;
-            long pChip = playerChip;
-            pokerGameplay.SetPlayerChip(pChip);
+            pokerGameplay.SetPlayerChip(playerChip);
 
             PokerGamePlaySystem.instance.clearNonFoldedPlayers();
             for (int i=0; i < playingPlayers.Count; i++)
@@ -1327,8 +1325,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 					
 				pokerGameplay.isSit = true;
 
-				long pChip = playerChip;
-				pokerGameplay.SetPlayerChip(pChip);
+				pokerGameplay.SetPlayerChip(playerChip);
 
 				PokerGamePlaySystem.instance.clearNonFoldedPlayers();
 				for (int i=0; i < playingPlayers.Count; i++)
@@ -1487,8 +1484,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         {
             seatPosition = playerData.seatPosition;
             pokerGameplay.isSit = true;
-            long pChip = playerChip;
-            pokerGameplay.SetPlayerChip(pChip);
+            pokerGameplay.SetPlayerChip(playerChip);
 
             PokerGamePlaySystem.instance.clearNonFoldedPlayers();
             for (int i=0; i < playingPlayers.Count; i++)
@@ -1757,8 +1753,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
                 seatPosition = playerData.seatPosition;
                 pokerGameplay.isSit = true;
 
-                long pChip = playerChip;
-                pokerGameplay.SetPlayerChip(pChip);
+                pokerGameplay.SetPlayerChip(playerChip);
 
                 PokerGamePlaySystem.instance.clearNonFoldedPlayers();
                 for (int i=0; i < playingPlayers.Count; i++)
@@ -2197,8 +2192,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
     private long GetPot(Dictionary<string, object> gameData)
     {
         long pot = 0;
-        long temp = APIUtility.GetLong(gameData, "pot");
-        pot = temp;
+        pot = APIUtility.GetLong(gameData, "pot");
 
         return pot;
     }
@@ -3113,8 +3107,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 						seatPosition = playerData.seatPosition;
 						pokerGameplay.isSit = true;
 
-						long pChip = playerChip;
-						pokerGameplay.SetPlayerChip(pChip);
+						pokerGameplay.SetPlayerChip(playerChip);
 
 						PokerGamePlaySystem.instance.clearNonFoldedPlayers();
 						for (int i=0; i < playingPlayers.Count; i++)
