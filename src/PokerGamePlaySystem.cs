@@ -919,7 +919,7 @@ public class PokerGamePlaySystem: MonoBehaviour
 
                         pokerUI.SetPlayerFoldCards(playerIndex, showCard1, showCard2);
 
-                            PokerPlayerData playerActionData = nonFoldedPlayers.Find(x => x.playerID == card.playerId);
+                            PokerPlayerData winnerData = nonFoldedPlayers.Find(x => x.playerID == card.playerId);
                             List<PokerHelper.Card> kickers = new List<PokerHelper.Card>();
 
                             kickers = FindKickerCards(highlightedCards);
@@ -929,19 +929,19 @@ public class PokerGamePlaySystem: MonoBehaviour
                             switch(kickers.Count)
                             {
                                 case 1:
-                                pokerUI.SetHistoryMultiLanguage("poker_history_won_card",new string[] {playerActionData.playerName,winningHand, kickers[0].number.ToString()});
+                                pokerUI.SetHistoryMultiLanguage("poker_history_won_card",new string[] {winnerData.playerName,winningHand, kickers[0].number.ToString()});
                                     break;
                                 
                                 case 2:
-                                pokerUI.SetHistoryMultiLanguage("poker_history_won_card_2kicker",new string[] {playerActionData.playerName, winningHand, kickers[0].number.ToString(), kickers[1].number.ToString()});
+                                pokerUI.SetHistoryMultiLanguage("poker_history_won_card_2kicker",new string[] {winnerData.playerName, winningHand, kickers[0].number.ToString(), kickers[1].number.ToString()});
                                     break;
                                 
                                 case 3:
-                                pokerUI.SetHistoryMultiLanguage("poker_history_won_card_3kicker",new string[] {playerActionData.playerName, winningHand,  kickers[0].number.ToString(),  kickers[1].number.ToString(), kickers[2].number.ToString()});
+                                pokerUI.SetHistoryMultiLanguage("poker_history_won_card_3kicker",new string[] {winnerData.playerName, winningHand,  kickers[0].number.ToString(),  kickers[1].number.ToString(), kickers[2].number.ToString()});
                                     break;
                             
                                 default:
-                                pokerUI.SetHistoryMultiLanguage("poker_history_won_card",new string[] {playerActionData.playerName, winningHand});
+                                pokerUI.SetHistoryMultiLanguage("poker_history_won_card",new string[] {winnerData.playerName, winningHand});
                                     break;
                             }
                     }
