@@ -75,18 +75,18 @@ public class PokerIngameProfile : MonoBehaviour
         {
             iconBadge.enabled = true;
 
-            List<BadgeAchievementData> badges = StaticData.badgeList;
-            int count = badges.Count;
+            List<BadgeAchievementData> badgeList = StaticData.badgeList;
+            int count = badgeList.Count;
             for (int a = 0; a < count; a++)
             {
-                if (badges[a].id == player.achievementId)
+                if (badgeList[a].id == player.achievementId)
                 {
                     Debug.Log("Found achievement data");
-                    if (badges[a].keyword != "0")
+                    if (badgeList[a].keyword != "0")
                     {
                         Debug.Log("get badge keyword");
-                        iconBadge.sprite = BadgeManager.instance.LoadSprite(badges[a].keyword);
-                        Debug.Log("keyword : " + badges[a].keyword);
+                        iconBadge.sprite = BadgeManager.instance.LoadSprite(badgeList[a].keyword);
+                        Debug.Log("keyword : " + badgeList[a].keyword);
                     }
                     break;
                 }
