@@ -110,8 +110,8 @@ public class LobbyFriendList : MonoBehaviour
 
     private void ClearList(List<ListFriend> list)
     {
-        int leaderboardCount = list.Count;
-        for (int i = 0; i < leaderboardCount; i++)
+        int friendCount = list.Count;
+        for (int i = 0; i < friendCount; i++)
         {
             Destroy(list[i].gameObject);
         }
@@ -190,8 +190,8 @@ public class LobbyFriendList : MonoBehaviour
         Dictionary<string, object> dic = Json.Deserialize(jsonText) as Dictionary<string, object>;
 
         List<object> json = dic["data"] as List<object>;
-        int leaderboardCount = json.Count;
-        for (int i = 0; i < leaderboardCount; i++)
+        int friendCount = json.Count;
+        for (int i = 0; i < friendCount; i++)
         {
             Dictionary<string, object> dicData = json[i] as Dictionary<string, object>;
             PlayerData item = new PlayerData();
@@ -212,8 +212,8 @@ public class LobbyFriendList : MonoBehaviour
         item.readyForGift = APIUtility.GetInt(source, "okSend");
         item.isHide = APIUtility.GetInt(source, "profileStatus");
         List<object> playerCoin = source["playerCoin"] as List<object>;
-        int noCoin = playerCoin.Count;
-        for (int i = 0; i < noCoin; i++)
+        int coinCount = playerCoin.Count;
+        for (int i = 0; i < coinCount; i++)
         {
             Dictionary<string, object> currency = playerCoin[i] as Dictionary<string, object>;
             CurrencyData curr = new CurrencyData();
