@@ -315,7 +315,7 @@ public class LobbyFriendList : MonoBehaviour
     private void ParseInfoCallBack(IResult result)
     {
         GlobalSystem.instance.ShowLoadingRotation(false);
-        string resulta = string.Empty;
+        string errorText = string.Empty;
         friendListJson = string.Empty;
         if (string.IsNullOrEmpty(result.Error))
         {
@@ -350,8 +350,8 @@ public class LobbyFriendList : MonoBehaviour
         }
         else
         {
-            resulta = result.Error.ToString();
-            GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, resulta, "btn_ok");
+            errorText = result.Error.ToString();
+            GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, errorText, "btn_ok");
         }
     }
 
