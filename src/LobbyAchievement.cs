@@ -104,7 +104,7 @@ public class LobbyAchievement : MonoBehaviour {
             
             contentTitleAchievement.SetActive(false);
             contentChipsAchievement.SetActive(true);
-            RefrehPanelReward();
+            RefreshPanelReward();
             
             CreateChips();
 
@@ -114,7 +114,7 @@ public class LobbyAchievement : MonoBehaviour {
         GlobalSystem.instance.playSoundClipType(EnumData.SfxType.tab);
     }
 
-    void RefrehPanelReward()
+    void RefreshPanelReward()
     {
         tempChipsAchievementData = null;
 
@@ -559,7 +559,7 @@ public class LobbyAchievement : MonoBehaviour {
 
         if (isChips.isOn)
         {
-            RefrehPanelReward();
+            RefreshPanelReward();
         }
         GetAllAchievement();
     }
