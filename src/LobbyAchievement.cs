@@ -359,13 +359,13 @@ public class LobbyAchievement : MonoBehaviour {
             int titleLength = StaticData.listAchievementDataTitle.Count;
             int coinLength = StaticData.listAchievementDataCoins.Count;
 
-            int titlePositif = 0;
+            int clearedCount = 0;
             for (int i = 0; i < StaticData.listAchievementDataTitle.Count; i++)
             {
                 AchievementData data = StaticData.listAchievementDataTitle[i];
                 if (data.achievementStatusState == EnumData.AchievementStatusState.cleared)
                 {
-                    titlePositif++;
+                    clearedCount++;
                 }
             }
 
@@ -374,18 +374,18 @@ public class LobbyAchievement : MonoBehaviour {
                 AchievementData data = StaticData.listAchievementDataCoins[i];
                 if (data.achievementStatusState == EnumData.AchievementStatusState.cleared)
                 {
-                    titlePositif++;
+                    clearedCount++;
                 }
             }
 
-            if (titlePositif > 0)
+            if (clearedCount > 0)
             {
                 if (!LobbySystem.instance.achievementBtnNotification.enabled)
                 {
                     LobbySystem.instance.achievementBtnNotification.enabled = true;
                 }
             }
-            else if (titlePositif == 0)
+            else if (clearedCount == 0)
             {
                 if (LobbySystem.instance.achievementBtnNotification.enabled)
                 {
