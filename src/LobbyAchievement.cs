@@ -530,8 +530,8 @@ public class LobbyAchievement : MonoBehaviour {
         int reward = APIUtility.GetInt(data, "rewards");
         response.reward = reward;
 
-        string titlle = APIUtility.GetString(data, "title");
-        response.title = titlle;
+        string title = APIUtility.GetString(data, "title");
+        response.title = title;
 
         int coinType = APIUtility.GetInt(data, "coin_type");
         response.coinType = coinType;
