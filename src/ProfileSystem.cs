@@ -42,11 +42,11 @@ public class ProfileSystem : MonoBehaviour {
             var rows = arrData[i] as Dictionary<string, object>;
             ProfileData itemData = new ProfileData();
 
-            var detail = rows["zoneDetail"] as List<object>;
-            var counterCollect = detail.Count;
-            for (int j = 0; j < counterCollect; j++)
+            var detailHistory = rows["zoneDetail"] as List<object>;
+            var counterHistory = detailHistory.Count;
+            for (int j = 0; j < counterHistory; j++)
             {
-                var data = detail[j] as Dictionary<string, object>;
+                var data = detailHistory[j] as Dictionary<string, object>;
                 HistoryData subData = new HistoryData();
 
 				subData.id = APIUtility.GetInt(data, "playerId");
@@ -55,11 +55,11 @@ public class ProfileSystem : MonoBehaviour {
 
                 itemData.listHistory.Add(subData);
             }
-            var detailHistory = rows["zoneDetail"] as List<object>;
-            var counterHistory = detailHistory.Count;
-            for (int j = 0; j < counterHistory; j++)
+            var detailCollect = rows["zoneDetail"] as List<object>;
+            var counterCollect = detailCollect.Count;
+            for (int j = 0; j < counterCollect; j++)
             {
-                var data = detailHistory[j] as Dictionary<string, object>;
+                var data = detailCollect[j] as Dictionary<string, object>;
                 CollectibleData subData = new CollectibleData();
                 
                 subData.id = APIUtility.GetInt(data, "playerId");
