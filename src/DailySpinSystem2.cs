@@ -121,17 +121,17 @@ public class DailySpinSystem2 : MonoBehaviour {
         response.status = APIUtility.GetInt(jsonDict, "status");
         response.message = APIUtility.GetString(jsonDict, "message");
         
-        List<object> jsonDict2 = jsonDict["dailySpinner"] as List<object>;
+        List<object> spinnerList = jsonDict["dailySpinner"] as List<object>;
                 
-        for(int i=0;i<jsonDict2.Count;i++){
-            Dictionary<string, object> jsonDict3 = jsonDict2[i] as Dictionary<string, object>;
+        for(int i=0;i<spinnerList.Count;i++){
+            Dictionary<string, object> rewardDict = spinnerList[i] as Dictionary<string, object>;
            
             
             CurrencyData currencyData = new CurrencyData();
 
-            currencyData.id = APIUtility.GetInt(jsonDict3, "coin_type_id");
-            currencyData.value = APIUtility.GetLong(jsonDict3, "value");
-            currencyData.stackid = APIUtility.GetInt(jsonDict3, "stack_id");
+            currencyData.id = APIUtility.GetInt(rewardDict, "coin_type_id");
+            currencyData.value = APIUtility.GetLong(rewardDict, "value");
+            currencyData.stackid = APIUtility.GetInt(rewardDict, "stack_id");
 
             response.listChipsReward.Add(currencyData);
             
@@ -197,10 +197,10 @@ public class DailySpinSystem2 : MonoBehaviour {
         response.message = APIUtility.GetString(jsonDict, "message");
         response.stackId = APIUtility.GetInt(jsonDict, "stackId");
         
-        Dictionary<string, object> jsonDict2 = jsonDict["reward"] as Dictionary<string, object>;
-        response.idReward = APIUtility.GetInt(jsonDict2, "id");
-        response.coinValue = APIUtility.GetLong(jsonDict2, "value");
-        response.coinType = APIUtility.GetInt(jsonDict2, "coin_type_id");
+        Dictionary<string, object> rewardDict = jsonDict["reward"] as Dictionary<string, object>;
+        response.idReward = APIUtility.GetInt(rewardDict, "id");
+        response.coinValue = APIUtility.GetLong(rewardDict, "value");
+        response.coinType = APIUtility.GetInt(rewardDict, "coin_type_id");
         
         return response;
     } 
