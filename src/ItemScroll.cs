@@ -53,12 +53,12 @@ public class ItemScroll : MonoBehaviour
                 hGrowth = maxGrowthHorizontal;
             }
 
-            float vGrrowth = (distanceFromCenter / maxDistance) * maxGrowthVertical;
-            if (vGrrowth > maxGrowthVertical)
+            float vGrowth = (distanceFromCenter / maxDistance) * maxGrowthVertical;
+            if (vGrowth > maxGrowthVertical)
             {
-                vGrrowth = maxGrowthVertical;
+                vGrowth = maxGrowthVertical;
             }
-            currentLayout.minHeight = big.y - vGrrowth;
+            currentLayout.minHeight = big.y - vGrowth;
             currentLayout.minWidth = big.x - hGrowth;
         }else if (distanceFromCenter > maxDistance)
         {
