@@ -27,10 +27,10 @@ public class ItemScroll : MonoBehaviour
 
     private void OnTriggerStay2D(Collider2D other)
     {
-        Vector3 xAxisOfOther = other.transform.position;
-        Vector3 currentXPosition = gameObject.transform.position;
+        Vector3 otherPosition = other.transform.position;
+        Vector3 currentPosition = gameObject.transform.position;
 
-        float distanceFromCenter = Mathf.Abs(currentXPosition.x - xAxisOfOther.x);
+        float distanceFromCenter = Mathf.Abs(currentPosition.x - otherPosition.x);
  
         LayoutElement currentLayout = gameObject.GetComponent<LayoutElement>();
 
