@@ -58,10 +58,10 @@ public class LobbyExchange : MonoBehaviour
 
     private void ClearList()
     {
-        var i = listAlriLiaItems.Count;
-        for (var s = 0; s < i; s++)
+        var count = listAlriLiaItems.Count;
+        for (var i = 0; i < count; i++)
         {
-            Destroy(listAlriLiaItems[s]);
+            Destroy(listAlriLiaItems[i]);
         }
         listAlriLiaItems.Clear();
     }
