@@ -63,9 +63,9 @@ public class LobbyJackpot : MonoBehaviour
 
     private void ClearList()
     {
-        int currencyJackpotListCount = listCreatedObject.Count;
+        int createdObjectCount = listCreatedObject.Count;
 
-        for (int i = 0; i < currencyJackpotListCount; i ++)
+        for (int i = 0; i < createdObjectCount; i ++)
         {
             Destroy(listCreatedObject[i]);
         }
@@ -163,9 +163,9 @@ public class LobbyJackpot : MonoBehaviour
             var jackpotCardsDetailData = jackpotCardsData["card"] as List<System.Object>;
 
 
-            int jackpotCardDetail = jackpotCardsDetailData.Count;
+            int jackpotCardDetailCount = jackpotCardsDetailData.Count;
 
-            for (int j = 0; j < jackpotCardDetail; j++)
+            for (int j = 0; j < jackpotCardDetailCount; j++)
             {
 				var detailCardsData = jackpotCardsDetailData[j] as Dictionary<string, object>;
 
