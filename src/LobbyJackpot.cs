@@ -41,9 +41,9 @@ public class LobbyJackpot : MonoBehaviour
 
         Debug.Log("Combination Card : " + jackpotListCount);
 
-        for (int currencyCount = 0; currencyCount < currencyJackpotListCount; currencyCount ++)
+        for (int currencyIndex = 0; currencyIndex < currencyJackpotListCount; currencyIndex ++)
         {
-            for (int jackpotCount = 0; jackpotCount < jackpotListCount; jackpotCount++)
+            for (int jackpotIndex = 0; jackpotIndex < jackpotListCount; jackpotIndex++)
             {
                 GameObject jackpotPrefab = Instantiate(prefabJackpot);
                 jackpotPrefab.transform.SetParent(parentPrefabJackpot);
@@ -51,7 +51,7 @@ public class LobbyJackpot : MonoBehaviour
                 jackpotPrefab.transform.localEulerAngles = Vector3.zero;
                 jackpotPrefab.transform.localScale = Vector3.one; 
 
-                jackpotPrefab.GetComponent<JackpotPrefab>().Init(jackpotData.jackpotValueDataList[currencyCount],jackpotData.jackpotCardDataList[jackpotCount]);
+                jackpotPrefab.GetComponent<JackpotPrefab>().Init(jackpotData.jackpotValueDataList[currencyIndex],jackpotData.jackpotCardDataList[jackpotIndex]);
 
                 listCreatedObject.Add(jackpotPrefab);
             }
