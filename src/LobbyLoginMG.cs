@@ -54,13 +54,13 @@ public class LobbyLoginMG : MonoBehaviour
         string jsonText = Json.Serialize(loginIDMG);
         string encodeText = SecurityEncryptionUtility.Base64Encode(jsonText);
 
-        APIRequest APIRelogin = new APIRequest();
-        APIRelogin.fixUrl = "https://api.gameportal.example/api/game/bindGame";
+        APIRequest request = new APIRequest();
+        request.fixUrl = "https://api.gameportal.example/api/game/bindGame";
 
-        APIRelogin.formData.AddField("data", encodeText);
-        APIRelogin.callback = SendDataMGCallback;
-        APIRelogin.parser = SendDataMGParser;
-        StartCoroutine(CoreAPI.instance.SendRequestToServer(APIRelogin));
+        request.formData.AddField("data", encodeText);
+        request.callback = SendDataMGCallback;
+        request.parser = SendDataMGParser;
+        StartCoroutine(CoreAPI.instance.SendRequestToServer(request));
     }
 
     void SendDataMGCallback(APIResponse response)
@@ -72,8 +72,8 @@ public class LobbyLoginMG : MonoBehaviour
 
         else
         {
-            SendDataMGAPIResponse APIResponse = (SendDataMGAPIResponse)response;
-            GlobalSystem.instance.SetPopupSingleBtnMultiLanguage("global_title_succ", APIResponse.message, "btn_ok");
+            SendDataMGAPIResponse castedResponse = (SendDataMGAPIResponse)response;
+            GlobalSystem.instance.SetPopupSingleBtnMultiLanguage("global_title_succ", castedResponse.message, "btn_ok");
             LobbySystem.instance.CloseAllSecondLayerPopupCondition();
         }
     }
@@ -82,14 +82,14 @@ public class LobbyLoginMG : MonoBehaviour
     {
         Debug.Log("QR Promo Json: " + jsonText);
 
-        SendDataMGAPIResponse qrPromoAPIResponse = new SendDataMGAPIResponse();
+        SendDataMGAPIResponse mgResponse = new SendDataMGAPIResponse();
 
         var jsonData = Json.Deserialize(jsonText) as Dictionary<string, object>;
 
-        qrPromoAPIResponse.status = APIUtility.GetInt(jsonData, "status");
-        qrPromoAPIResponse.message = APIUtility.GetString(jsonData, "message");
+        mgResponse.status = APIUtility.GetInt(jsonData, "status");
+        mgResponse.message = APIUtility.GetString(jsonData, "message");
 
-        return qrPromoAPIResponse;
+        return mgResponse;
     }
     #endregion
 }
