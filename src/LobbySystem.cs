@@ -594,8 +594,8 @@ public class LobbySystem : MonoBehaviour {
 
 	void ManageChatCapacity()
 	{
-		int a = listChat.Count;
-		if (a > 50) {
+		int chatCount = listChat.Count;
+		if (chatCount > 50) {
 			Destroy(listChat[0]);
 			listChat.RemoveAt(0);
 		}
@@ -603,8 +603,8 @@ public class LobbySystem : MonoBehaviour {
 
 	void ManageChatSystemCapacity()
 	{
-		int a = listChatSystem.Count;
-		if (a > 50) {
+		int chatCount = listChatSystem.Count;
+		if (chatCount > 50) {
 			Destroy(listChatSystem[0]);
 			listChatSystem.RemoveAt(0);
 		}
