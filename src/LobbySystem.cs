@@ -634,12 +634,12 @@ public class LobbySystem : MonoBehaviour {
 
 	public void ChipBagSpriteChanger()
 	{
-		int sec1 = maxRemaining / 2;
-		int sec2 = maxRemaining - remaining;
+		int halfSeconds = maxRemaining / 2;
+		int elapsedSeconds = maxRemaining - remaining;
 
-		if (sec2 >= (sec1 * 2)) 
+		if (elapsedSeconds >= (halfSeconds * 2)) 
 		{
-			if (sec2 == (sec1 * 2)) {
+			if (elapsedSeconds == (halfSeconds * 2)) {
 				chipBagAlpha.SetActive (false);
 				chipBagGlow.SetActive (true);
 			}
@@ -648,9 +648,9 @@ public class LobbySystem : MonoBehaviour {
 			chipBagAlpha.SetActive (true);
 			chipBagAlpha.GetComponent<Image> ().sprite = spritesChipBags [3];
 
-		} else if (sec2 >= sec1) 
+		} else if (elapsedSeconds >= halfSeconds) 
 		{
-			if (sec2 == sec1) {
+			if (elapsedSeconds == halfSeconds) {
 				chipBagAlpha.SetActive (false);
 				chipBagGlow.SetActive (true);
 			}
@@ -659,9 +659,9 @@ public class LobbySystem : MonoBehaviour {
 			chipBagAlpha.SetActive (true);
 			chipBagAlpha.GetComponent<Image> ().sprite = spritesChipBags [2];
 
-		} else if (sec2 > 0) 
+		} else if (elapsedSeconds > 0) 
 		{
-			if (sec2 > 0 && sec2 <= 1) {
+			if (elapsedSeconds > 0 && elapsedSeconds <= 1) {
 				chipBagAlpha.SetActive (false);
 				chipBagGlow.SetActive (true);
 			}
