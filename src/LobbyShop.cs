@@ -334,11 +334,11 @@ public class LobbyShop : MonoBehaviour
 
     void ClearListShop()
     {
-        int countInventory = listCreateGameObj.Count;
+        int count = listCreateGameObj.Count;
 
-        if (countInventory > 0)
+        if (count > 0)
         {
-            for (int i = 0; i < countInventory; i++)
+            for (int i = 0; i < count; i++)
             {
                 Destroy(listCreateGameObj[i]);
             }
@@ -566,9 +566,9 @@ public class LobbyShop : MonoBehaviour
     
     void ClearHistoryDataList() 
     {
-        int countInventory = listHistoryDataGameObj.Count;
+        int count = listHistoryDataGameObj.Count;
 
-        for (int i = 0; i < countInventory; i++)
+        for (int i = 0; i < count; i++)
         {
             Destroy(listHistoryDataGameObj[i]);
         }
