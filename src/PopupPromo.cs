@@ -80,7 +80,7 @@ public class PopupPromo : MonoBehaviour
         }
     }
 
-    public void CreateListShop(int stu)
+    public void CreateListShop(int pack)
     {
         shopItemContainer.horizontalNormalizedPosition = 0;
 
@@ -90,7 +90,7 @@ public class PopupPromo : MonoBehaviour
         {
             SKUData data = StaticData.listSKU[i];
             Debug.Log("TEST: " + data.skuID);
-            if (data.isDiscount == 1 && stu == 1 || data.isDiscount == 2 && stu == 2)
+            if (data.isDiscount == 1 && pack == 1 || data.isDiscount == 2 && pack == 2)
             {
                 GameObject go = (GameObject)Instantiate(shopItemPrefab);
                 go.transform.SetParent(shopItemParent);
