@@ -82,20 +82,20 @@ public class ListGameAPI : MonoBehaviour {
                     var zoneDetails = detailTableDict["zoneDetail"] as List<object>;
                     for (int k = 0, kMax = zoneDetails.Count; k < kMax; k++)
                     {
-                        var zoneDetailObjList = zoneDetails[k] as Dictionary<string, object>;
+                        var tableDict = zoneDetails[k] as Dictionary<string, object>;
                         GameTableData tableData = new GameTableData();
 
-                        tableData.zoneID = APIUtility.GetInt(zoneDetailObjList, "zoneId");
-                        tableData.zoneName = APIUtility.GetString(zoneDetailObjList, "zoneName");
-                        tableData.blindCurrencyId = (EnumData.CurrencyType) APIUtility.GetInt(zoneDetailObjList, "currencyTypeId");
-                        tableData.feeCurrencyId = (EnumData.CurrencyType) APIUtility.GetInt(zoneDetailObjList, "currencyTypeId");
-                        tableData.rewardCurrencyId = (EnumData.CurrencyType) APIUtility.GetInt(zoneDetailObjList, "currencyTypeId");
-                        tableData.blind_Small = APIUtility.GetLong(zoneDetailObjList, "smallBlind");
-                        tableData.blind_Big = APIUtility.GetLong(zoneDetailObjList, "bigBlind");
-                        tableData.buy_In = APIUtility.GetLong(zoneDetailObjList, "buyin");
-                        tableData.tip_Value = APIUtility.GetLong(zoneDetailObjList, "tipValue");
-                        tableData.tableSocketUrl = APIUtility.GetString(zoneDetailObjList, "socket_url");
-                        tableData.active_Player = APIUtility.GetInt(zoneDetailObjList, "activePlayers");
+                        tableData.zoneID = APIUtility.GetInt(tableDict, "zoneId");
+                        tableData.zoneName = APIUtility.GetString(tableDict, "zoneName");
+                        tableData.blindCurrencyId = (EnumData.CurrencyType) APIUtility.GetInt(tableDict, "currencyTypeId");
+                        tableData.feeCurrencyId = (EnumData.CurrencyType) APIUtility.GetInt(tableDict, "currencyTypeId");
+                        tableData.rewardCurrencyId = (EnumData.CurrencyType) APIUtility.GetInt(tableDict, "currencyTypeId");
+                        tableData.blind_Small = APIUtility.GetLong(tableDict, "smallBlind");
+                        tableData.blind_Big = APIUtility.GetLong(tableDict, "bigBlind");
+                        tableData.buy_In = APIUtility.GetLong(tableDict, "buyin");
+                        tableData.tip_Value = APIUtility.GetLong(tableDict, "tipValue");
+                        tableData.tableSocketUrl = APIUtility.GetString(tableDict, "socket_url");
+                        tableData.active_Player = APIUtility.GetInt(tableDict, "activePlayers");
                         
                         response.listTable.Add(tableData);
                     }
