@@ -284,7 +284,7 @@ public class LobbyAchievement : MonoBehaviour {
         Debug.Log(Application.loadedLevelName);
         for (int i = 0; i < length; i++)
         {
-            GameObject go = Instantiate(titleAchievementPrefab) as GameObject;
+            GameObject go = Instantiate(titleAchievementPrefab);
             go.transform.SetParent(titleAchievementsParent);
             go.transform.localPosition = Vector3.zero;
             go.transform.localEulerAngles = Vector3.zero;
@@ -313,7 +313,7 @@ public class LobbyAchievement : MonoBehaviour {
         int length = StaticData.listAchievementDataCoins.Count;
         for (int i = 0; i < length; i++)
         {
-            GameObject go = Instantiate(chipsAchievementPrefab) as GameObject;
+            GameObject go = Instantiate(chipsAchievementPrefab);
             go.transform.SetParent(chipsAchievementsParent);
             go.transform.localPosition = Vector3.zero;
             go.transform.localEulerAngles = Vector3.zero;

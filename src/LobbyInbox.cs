@@ -156,7 +156,7 @@ public class LobbyInbox : MonoBehaviour
 						}
 
 						for (int x = 0; x < numberOfMail; x++) {
-								instance = GameObject.Instantiate (mailPrefab) as GameObject;
+								instance = GameObject.Instantiate (mailPrefab);
 								instance.transform.SetParent (mailPrefabParent);
 								instance.transform.localPosition = Vector3.zero;
 								instance.transform.localEulerAngles = Vector3.zero;

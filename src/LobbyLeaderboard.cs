@@ -232,7 +232,7 @@ public class LobbyLeaderboard : MonoBehaviour
         info.rankingType = EnumData.LeaderboardType.richest;
 
         info.ranking = APIUtility.GetInt(source, "ranking");
-        info.dataPokerPlayer.playerID = (int)APIUtility.GetInt(source, "playerid");
+        info.dataPokerPlayer.playerID = APIUtility.GetInt(source, "playerid");
         info.dataPokerPlayer.playerURLProfilePicture = APIUtility.GetString(source, "avatar");
         
          info.dataPokerPlayer.titleName = APIUtility.GetString(source, "title");

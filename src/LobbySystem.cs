@@ -562,7 +562,7 @@ public class LobbySystem : MonoBehaviour {
 	{
 		EnumData.ChatType type = EnumData.ChatType.player;
 
-		GameObject ChatCell = Instantiate(prefabChat) as GameObject;
+		GameObject ChatCell = Instantiate(prefabChat);
 		ChatCell.gameObject.transform.SetParent(parentChatGlobal.transform);
 		ChatCell.gameObject.transform.localPosition = Vector3.zero;
 		ChatCell.gameObject.transform.localEulerAngles = Vector3.zero;
@@ -580,7 +580,7 @@ public class LobbySystem : MonoBehaviour {
 
 	public void SetChatSystem(string user, string newChatMessage)
 	{
-		GameObject ChatCell = Instantiate(prefabChat) as GameObject;
+		GameObject ChatCell = Instantiate(prefabChat);
 		ChatCell.gameObject.transform.SetParent(parentChatSystem.transform);
 		ChatCell.gameObject.transform.localPosition = Vector3.zero;
 		ChatCell.gameObject.transform.localEulerAngles = Vector3.zero;

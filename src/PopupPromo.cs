@@ -92,7 +92,7 @@ public class PopupPromo : MonoBehaviour
             Debug.Log("TEST: " + data.skuID);
             if (data.isDiscount == 1 && pack == 1 || data.isDiscount == 2 && pack == 2)
             {
-                GameObject go = (GameObject)Instantiate(shopItemPrefab);
+                GameObject go = Instantiate(shopItemPrefab);
                 go.transform.SetParent(shopItemParent);
                 go.transform.localPosition = Vector3.zero;
                 go.transform.localEulerAngles = Vector3.zero;
