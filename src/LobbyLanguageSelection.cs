@@ -22,8 +22,7 @@ public class LobbyLanguageSelection : MonoBehaviour {
     public void ChangeLanguage(int language)
 	{
         Debug.Log("Change Language to : " + language);
-		int currentLanguage = language;
-		LanguageManager.instance.ChangeLanguage (currentLanguage);
+		LanguageManager.instance.ChangeLanguage (language);
 	}
 
     #region Translate Text
