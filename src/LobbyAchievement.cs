@@ -245,7 +245,7 @@ public class LobbyAchievement : MonoBehaviour {
         if (isTitle.isOn)
         {
             Debug.Log("Clear List Title");
-            for (int i = listCreatedObjectTitle.Count, j = 0; j < i; j++)
+            for (int count = listCreatedObjectTitle.Count, j = 0; j < count; j++)
             {
                 Destroy(listCreatedObjectTitle[j]);
             }
@@ -255,7 +255,7 @@ public class LobbyAchievement : MonoBehaviour {
         else if (isChips.isOn)
         {
             Debug.Log("Clear List Chips");
-            for (int i = listCreatedObjectChips.Count, j = 0; j < i; j++)
+            for (int count = listCreatedObjectChips.Count, j = 0; j < count; j++)
             {
                 Destroy(listCreatedObjectChips[j]);
             }

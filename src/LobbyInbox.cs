@@ -133,7 +133,7 @@ public class LobbyInbox : MonoBehaviour
 		/// </summary>
 		public void ClearListMail ()
 		{
-				for (int i = listCreatedMail.Count, j = 0; i > j; j++) {
+				for (int count = listCreatedMail.Count, j = 0; count > j; j++) {
 						Destroy (listCreatedMail [j].gameObject);
 				}
 				listCreatedMail.Clear ();

@@ -51,7 +51,7 @@ public class LobbyInfo : MonoBehaviour
 								badge.enabled = true;
 						}
 						System.Collections.Generic.List<BadgeAchievementData> listAchievementData = StaticData.badgeList;
-						for (int i = listAchievementData.Count, j = 0; i > j; j++) {
+						for (int count = listAchievementData.Count, j = 0; count > j; j++) {
 								if (listAchievementData [j].id == achievementId) {
 										Debug.Log ("Found achievement data");
 										if (listAchievementData [j].keyword != "0") {
