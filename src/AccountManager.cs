@@ -224,7 +224,7 @@ public class AccountManager : MonoBehaviour
 		StaticData.playerBadge = guestRes.badgeUrl;
 		StaticData.titleName = guestRes.titleName;
 		StaticData.titleId = guestRes.titleId;
-		StaticData.achievememtId = guestRes.achievementId;
+		StaticData.achievementId = guestRes.achievementId;
 		StaticData.facebookId = string.Empty;
 		StaticData.googleId = string.Empty;
 
@@ -547,7 +547,7 @@ public class AccountManager : MonoBehaviour
 		StaticData.playerBadge = badge;
 		StaticData.titleName = titleName;
 		StaticData.titleId = titleId;
-		StaticData.achievememtId = achievementId;
+		StaticData.achievementId = achievementId;
 		StaticData.userMail = email;
 		StaticData.playerMobile = mobile;
 		StaticData.facebookId = facebookId;

@@ -658,7 +658,7 @@ public class LobbyProfile : MonoBehaviour {
 				PokerProfileData data = new PokerProfileData ();
 				StaticData.playerAvatar = editAPIResponse.avatar;
 				StaticData.titleName = editAPIResponse.titleName;
-				StaticData.achievememtId = editAPIResponse.achievementId;
+				StaticData.achievementId = editAPIResponse.achievementId;
 				playerName.text = editAPIResponse.nickName;
 				StaticData.titleId = editAPIResponse.titleId;
 				SetProfilePicture (StaticData.playerAvatar);

@@ -365,7 +365,7 @@ public class LobbySystem : MonoBehaviour {
 	{
 		StartCoroutine (CoreAPI.instance.LoadImage (StaticData.playerAvatar, null, photoProfile));
 
-		if (StaticData.achievememtId == 0) {
+		if (StaticData.achievementId == 0) {
 			badgeImage.enabled = false;
 		} else {
 			badgeImage.enabled = true;
@@ -373,7 +373,7 @@ public class LobbySystem : MonoBehaviour {
 			List<BadgeAchievementData> lBadge = StaticData.badgeList;
 			for (int i = 0, count = lBadge.Count; i < count; i++) {
 
-				if (lBadge [i].id == StaticData.achievememtId) {
+				if (lBadge [i].id == StaticData.achievementId) {
 
 					if (lBadge [i].keyword != "0") {
 						badgeImage.sprite = BadgeManager.instance.LoadSprite (lBadge [i].keyword);

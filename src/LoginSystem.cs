@@ -630,7 +630,7 @@ public partial class LoginSystem : MonoBehaviour
                 StaticData.playerBadge = verifData.badgeUrl;
                 StaticData.titleName = verifData.titleName;
                 StaticData.titleId = verifData.titleId;
-                StaticData.achievememtId = verifData.achievementId;
+                StaticData.achievementId = verifData.achievementId;
                 StaticData.userMail = verifData.memberEmail;
                 StaticData.playerMobile = verifData.memberMobile;
                 StaticData.facebookId = verifData.facebookId;
@@ -744,7 +744,7 @@ public partial class LoginSystem : MonoBehaviour
                 StaticData.playerBadge = phoneData.playerBadge;
                 StaticData.titleName = phoneData.titleName;
                 StaticData.titleId = phoneData.titleId;
-                StaticData.achievememtId = phoneData.achievementId;
+                StaticData.achievementId = phoneData.achievementId;
                 StaticData.userMail = phoneData.memberEmail;
                 StaticData.playerMobile = phoneData.memberMobile;
                 StaticData.facebookId = phoneData.facebookId;
@@ -914,7 +914,7 @@ public partial class LoginSystem : MonoBehaviour
             StaticData.playerBadge = checkData.badgeUrl;
             StaticData.titleName = checkData.titleName;
             StaticData.titleId = checkData.titleId;
-            StaticData.achievememtId = checkData.achievementId;
+            StaticData.achievementId = checkData.achievementId;
             StaticData.userMail = checkData.memberEmail;
             StaticData.playerMobile = checkData.memberMobile;
             StaticData.facebookId = checkData.facebookId;
@@ -1210,7 +1210,7 @@ public partial class LoginSystem : MonoBehaviour
             StaticData.playerBadge = googleData.playerBadge;
             StaticData.titleName = googleData.titleName;
             StaticData.titleId = googleData.titleId;
-            StaticData.achievememtId = googleData.achievementId;
+            StaticData.achievementId = googleData.achievementId;
             StaticData.userMail = googleData.memberEmail;
             StaticData.playerMobile = googleData.memberMobile;
             StaticData.facebookId = googleData.facebookId;
@@ -1549,7 +1549,7 @@ public partial class LoginSystem : MonoBehaviour
             StaticData.playerBadge = faceData.playerBadge;
             StaticData.titleName = faceData.titleName;
             StaticData.titleId = faceData.titleId;
-            StaticData.achievememtId = faceData.achievementId;
+            StaticData.achievementId = faceData.achievementId;
             StaticData.userMail = faceData.memberEmail;
             StaticData.playerMobile = faceData.memberMobile;
             StaticData.facebookId = faceData.facebookId;
@@ -1778,7 +1778,7 @@ public partial class LoginSystem : MonoBehaviour
             StaticData.playerBadge = guestRes.badgeUrl;
             StaticData.titleName = guestRes.titleName;
             StaticData.titleId = guestRes.titleId;
-            StaticData.achievememtId = guestRes.achievementId;
+            StaticData.achievementId = guestRes.achievementId;
 
             RegisterSession();
 

@@ -40,7 +40,7 @@ public static class StaticData
     public static string referralCode = string.Empty;
     public static string titleName = string.Empty;
     public static int titleId;
-    public static int achievememtId;
+    public static int achievementId;
     public static bool isHideStatus;
     public static bool isFirstTime = true;
     public static bool isCreateCharacterSuccess;
