@@ -203,7 +203,7 @@ public partial class LoginSystem : MonoBehaviour
     {
         overlay.SetActive(true);
 
-        popupLoginPhone = (GameObject)Instantiate(prefabPopPhoneLogin);
+        popupLoginPhone = Instantiate(prefabPopPhoneLogin);
         popupLoginPhone.transform.SetParent(parentPopup);
         popupLoginPhone.transform.localPosition = Vector3.zero;
         popupLoginPhone.transform.localEulerAngles = Vector3.zero;
@@ -217,7 +217,7 @@ public partial class LoginSystem : MonoBehaviour
     {
         overlay.SetActive(true);
 
-        popupPhoneChangePass = (GameObject)Instantiate(prefabPopPhoneChangePass);
+        popupPhoneChangePass = Instantiate(prefabPopPhoneChangePass);
         popupPhoneChangePass.transform.SetParent(parentPopup);
         popupPhoneChangePass.transform.localPosition = Vector3.zero;
         popupPhoneChangePass.transform.localEulerAngles = Vector3.zero;
@@ -231,7 +231,7 @@ public partial class LoginSystem : MonoBehaviour
     {
         overlay.SetActive(true);
 
-        popupPhoneForgotPass = (GameObject)Instantiate(prefabPopPhoneForgetPass);
+        popupPhoneForgotPass = Instantiate(prefabPopPhoneForgetPass);
         popupPhoneForgotPass.transform.SetParent(parentPopup);
         popupPhoneForgotPass.transform.localPosition = Vector3.zero;
         popupPhoneForgotPass.transform.localEulerAngles = Vector3.zero;
